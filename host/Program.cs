@@ -1,0 +1,70 @@
+// The start: registers the GameBoard level, loads it, then runs frames and reads typed lines from
+// standard input or from the file given as an argument. See README.md for the lines.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		TextReader input = Console.In;
+		for (int i = 0; i < args.Length; i++) {
+			if (args[i] == "--settings")
+				BuildConfiguration.Instance = BuildConfiguration.FromJson(File.ReadAllText(args[++i]));
+			else if (args[i] == "--data")
+				Application.persistentDataPath = args[++i];
+			else
+				input = new StreamReader(args[i]);
+		}
+		Start();
+		string line;
+		while (!Application.quitRequested && (line = input.ReadLine()) != null) {
+			if (!Execute(line.Trim()))
+				break;
+		}
+		return 0;
+	}
+
+	public static void Start()
+	{
+		GameBoardLevel.Register();
+		Application.LoadLevel(GameBoardLevel.Name);
+		Engine.RunFrame();
+	}
+
+	/// <summary>Carries out one typed line; false on quit.</summary>
+	public static bool Execute(string line)
+	{
+		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return true;
+		switch (words[0]) {
+		case "quit":
+			return false;
+		case "wait":
+			Engine.RunFor(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : Engine.FrameTime);
+			return true;
+		case "show":
+			Console.WriteLine(Show());
+			return true;
+		}
+		if (CUDLR.Server.Instance != null) {
+			string answer = CUDLR.Console.Run(line);
+			if (answer != "")
+				Console.WriteLine(answer);
+		}
+		else
+			Console.WriteLine("Unknown line: " + line);
+		Engine.RunFrame();
+		return true;
+	}
+
+	/// <summary>What the screen shows: the level and its active objects.</summary>
+	public static string Show()
+	{
+		var roots = Engine.SceneObjects().Where(go => go.activeInHierarchy && go.transform.parent == null);
+		return "Level " + Application.loadedLevelName + ": " + string.Join(", ", roots.Select(go => go.name));
+	}
+}
