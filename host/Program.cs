@@ -46,6 +46,9 @@ public static class Program
 		case "wait":
 			Engine.RunFor(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : Engine.FrameTime);
 			return true;
+		case "tap":
+			Tap(int.Parse(words[1]), int.Parse(words[2]));
+			return true;
 		case "show":
 			Console.WriteLine(Show());
 			return true;
@@ -61,10 +64,29 @@ public static class Program
 		return true;
 	}
 
-	/// <summary>What the screen shows: the level and its active objects.</summary>
+	/// <summary>Touches grid cell X,Y: the finger goes down on the cell's place on the screen, then up.</summary>
+	public static void Tap(int x, int y)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(GameGrid.Instance.GetGridPosWorld(x, y));
+		Input.SetMouse(screen, true);
+		Engine.RunFrame();
+		Input.SetMouse(screen, false);
+		Engine.RunFrame();
+	}
+
+	/// <summary>What the screen shows: the level and its active objects, the board and the game's numbers.</summary>
 	public static string Show()
 	{
 		var roots = Engine.SceneObjects().Where(go => go.activeInHierarchy && go.transform.parent == null);
-		return "Level " + Application.loadedLevelName + ": " + string.Join(", ", roots.Select(go => go.name));
+		string shown = "Level " + Application.loadedLevelName + ": " + string.Join(", ", roots.Select(go => go.name)) + "\n";
+		GameGrid grid = GameGrid.Instance;
+		if (grid && grid.gameObject.activeInHierarchy) {
+			GameState state = GameState.Instance;
+			shown += grid.ToString();
+			shown += "Next: " + (grid.NextItem == null ? "-" : grid.NextItem.Piece.ToString()) + "  Score: " + state.Score
+				+ "  Moves: " + (state.HasUnlimitedMoves ? "unlimited" : state.MovesRemaining.ToString()) + "  Coins: " + state.Gold
+				+ (grid.IsGameOver ? "  GAME OVER" : "") + "\n";
+		}
+		return shown;
 	}
 }

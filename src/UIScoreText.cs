@@ -46,7 +46,7 @@ public class UIScoreText : MonoBehaviour
 
     public void Reset()
     {
-        displayedScore = GameState.Instance.score;
+        displayedScore = GameState.Instance.Score;
 	    prevScore = nextScore = displayedScore;
 	    nextScoreDelay = nextScoreDelayElapsed = 0;
 	    UpdateText();

@@ -703,7 +703,7 @@ class Villagers : MonoBehaviour
 	  {
 	    int talk = lastMediumTalk;
 	    while (talk == lastMediumTalk)
-	      talk = GameState.RandRange(0, mediumTalkList.Length);
+	      talk = GameState.RandRange(0, mediumTalkList.Length - 1);
 
 	    GameAudio.PlaySoundFX(mediumTalkList[talk], 0.7f);
 	    lastMediumTalk = talk;
@@ -713,7 +713,7 @@ class Villagers : MonoBehaviour
 	  {
 	    int talk = lastLongTalk;
 	    while (talk == lastLongTalk)
-	      talk = GameState.RandRange(0, longTalkList.Length);
+	      talk = GameState.RandRange(0, longTalkList.Length - 1);
 
 	    GameAudio.PlaySoundFX(longTalkList[talk], 0.7f);
 	    lastLongTalk = talk;
@@ -1219,8 +1219,8 @@ class Villagers : MonoBehaviour
             // The wait before running home.
             timer = Time.timeSinceLevelLoad + 0.86f;
 
-            // Picks 0 to 3 if the upper bound is exclusive. Any other value is logged.
-            switch (GameState.RandRange(0, 4))
+            // Picks 0 to 3; RandRange includes its upper bound.
+            switch (GameState.RandRange(0, 3))
             {
               case 0: GameAudio.PlaySoundFX(AudioMgr.ID.LITTLEPEOPLE_YELL_03, 1f); break;
               case 1: GameAudio.PlaySoundFX(AudioMgr.ID.LITTLEPEOPLE_YELL_04, 1f); break;

@@ -28,6 +28,36 @@ namespace Tests
 			Program.Start();
 		}
 
+		/// <summary>
+		/// Starts the program on a Tiny game saved as the grid saves one: rows of six cells ("." for
+		/// empty, else the piece's name such as "grass"), the piece in hand, and the pieces to be
+		/// dealt, the last one first.
+		/// </summary>
+		protected GameGrid StartBoard(string rows, string next, int round = 0, params string[] stack)
+		{
+			Start();
+			string[] cells = rows.Split(new[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.Equal(36, cells.Length);
+			string save = LitJson.JsonMapper.ToJson(new {
+				score = 0, round = round, pointsLostToRobin = 0, next = Id(next), storage = (string)null,
+				stack = Array.ConvertAll(stack, Id), cells = Array.ConvertAll(cells, Id) });
+			GameState.Instance.StoreSaveGame(GameGrid.PlayStyle.Tiny, Multiplayer.Disabled, false, "", save);
+			Application.LoadLevel("GameBoard");
+			Engine.RunFrame();
+			return GameGrid.Instance;
+		}
+
+		static string Id(string name)
+		{
+			return name == "." ? "None" : "ITEM_" + name.ToUpper();
+		}
+
+		protected static string Cell(GameGrid grid, int x, int y)
+		{
+			GamePieces.ID piece = grid.GetPiece(x, y).Piece;
+			return piece == GamePieces.ID.None ? "." : piece.ToString().Substring(5).ToLower();
+		}
+
 		public void Dispose()
 		{
 			Engine.Reset();

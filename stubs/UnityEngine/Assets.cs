@@ -111,10 +111,35 @@ namespace UnityEngine
 		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
 		public Material[] sharedMaterials { get { return new[] { m_shared }; } set { sharedMaterial = value.Length > 0 ? value[0] : null; } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		/// <summary>A unit quad under the object's transform.</summary>
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		internal void CopyFrom(Renderer r) { enabled = r.enabled; m_shared = r.m_shared; sortingOrder = r.sortingOrder; }
 	}
 
 	public class MeshRenderer : Renderer { }
+
+	public struct Bounds
+	{
+		public Vector3 center, size;
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+		public Vector3 extents { get { return size * 0.5f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+	}
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAlignment { Left, Center, Right }
+
+	/// <summary>Text shown in the world; the host's screen dump reads it.</summary>
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public TextAnchor anchor;
+		public TextAlignment alignment;
+		public int fontSize;
+		public float characterSize = 1f;
+		public Color color = Color.white;
+	}
 
 	public class AudioClip : Object
 	{
@@ -126,15 +151,118 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		/// <summary>The world box, from the corners of the local one.</summary>
+		internal void WorldBox(out Vector3 min, out Vector3 max)
+		{
+			min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+			max = -min;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+				Vector3 w = transform.TransformPoint(corner);
+				min = Vector3.Min(min, w);
+				max = Vector3.Max(max, w);
+			}
+		}
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+	}
+
+	/// <summary>Orthographic cameras looking down +z, as the game's are.</summary>
 	public class Camera : Behaviour
 	{
-		public static Camera main { get { return (Camera)FindObjectOfType(typeof(Camera)); } }
+		public static Camera main
+		{
+			get
+			{
+				GameObject tagged = GameObject.FindWithTag("MainCamera");
+				return tagged != null ? tagged.GetComponent<Camera>() : (Camera)FindObjectOfType(typeof(Camera));
+			}
+		}
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		public float aspect { get { return pixelWidth / pixelHeight; } }
 		public float depth;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public int cullingMask = -1;
 		public Color backgroundColor;
 		public Rect rect = new Rect(0, 0, 1, 1);
+		public float pixelWidth { get { return Screen.width * rect.width; } }
+		public float pixelHeight { get { return Screen.height * rect.height; } }
+
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			float x = ((p.x - Screen.width * rect.x) / pixelWidth - 0.5f) * 2f * orthographicSize * aspect;
+			float y = ((p.y - Screen.height * rect.y) / pixelHeight - 0.5f) * 2f * orthographicSize;
+			return transform.position + new Vector3(x, y, p.z);
+		}
+		public Vector3 WorldToScreenPoint(Vector3 w)
+		{
+			Vector3 d = w - transform.position;
+			return new Vector3(
+				Screen.width * rect.x + (d.x / (2f * orthographicSize * aspect) + 0.5f) * pixelWidth,
+				Screen.height * rect.y + (d.y / (2f * orthographicSize) + 0.5f) * pixelHeight,
+				d.z);
+		}
+		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
+		public Vector3 WorldToViewportPoint(Vector3 w) { return ScreenToViewportPoint(WorldToScreenPoint(w)); }
+		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), Vector3.forward); }
+	}
+
+	public static class Physics
+	{
+		/// <summary>Every enabled box collider whose world box holds the ray's x,y, nearest first.</summary>
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1)
+		{
+			var hits = new System.Collections.Generic.List<RaycastHit>();
+			foreach (Object o in Object.FindObjectsOfType(typeof(BoxCollider)))
+			{
+				BoxCollider box = (BoxCollider)o;
+				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
+				box.WorldBox(out Vector3 min, out Vector3 max);
+				Vector3 o2 = ray.origin;
+				if (o2.x < min.x || o2.x > max.x || o2.y < min.y || o2.y > max.y) continue;
+				float d = min.z - o2.z;
+				if (max.z < o2.z || d > distance) continue;
+				hits.Add(new RaycastHit { collider = box, distance = Mathf.Max(d, 0f), point = new Vector3(o2.x, o2.y, Mathf.Max(min.z, o2.z)) });
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = -1)
+		{
+			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
+			hit = hits.Length > 0 ? hits[0] : default(RaycastHit);
+			return hits.Length > 0;
+		}
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop, mute;
+		/// <summary>Nothing sounds; the clips asked for are counted.</summary>
+		public int playCount;
+		public AudioClip lastClip;
+		public void Play() { lastClip = clip; playCount++; }
+		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { lastClip = c; playCount++; }
+		public void Stop() { }
+		public bool isPlaying { get { return false; } }
+	}
+
+	public class UnityException : System.Exception
+	{
+		public UnityException() { }
+		public UnityException(string message) : base(message) { }
 	}
 
 	public struct RaycastHit

@@ -180,7 +180,7 @@ namespace UnityEngine
 			foreach (GameObject go in s_scene.ToArray())
 				if (!go.m_destroyed && go.transform.parent == null && !go.m_keepOnLoad) DestroyNow(go);
 			s_destroyQueue.Clear();
-			Application.loadedLevelName = name;
+			Application.loadedLevelName = s_levels.Keys.First(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
 			Time.LevelLoaded();
 			Build(builder);
 			foreach (GameObject go in SceneObjects())

@@ -1,0 +1,515 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using LitJson;
+using VeldeNia.Tiles;
+
+/// <summary>
+/// The board and its rules. The piece in hand goes on an empty cell; a 4-connected region of like
+/// pieces of at least the piece's match_to_upgrade, the placed one included, becomes one piece of
+/// its "build" on the placed cell, which may match again. Each placed or built piece pays its
+/// "score". The next piece comes from the piece stack, else by the "spawn" weights of the pieces
+/// whose start_at_round has come. Cell (0, 0) is the stash: touching it swaps the piece in hand
+/// with the stored one. The game ends when the board is full, paying the final_coins of the pieces
+/// on it. Touches come through the InputDispatcher, on the grid's collider.
+/// </summary>
+public class GameGrid : GuiObject
+{
+	public enum PlayStyle { Tiny, Lakes, AnimalKingdom, BearAttack, BoomTown, Tutorial }
+
+	public static GameGrid Instance { get; private set; }
+
+	public int width = 6;
+	public int height = 6;
+	public HUDController hudController;
+
+	GameItem[] items;
+	GameItem nextItem;
+	GameItem storage;
+	List<GamePieces.ID> pieceStack = new List<GamePieces.ID>();
+	Undo undo = new Undo();
+	Dictionary<GamePieces.ID, int> placed = new Dictionary<GamePieces.ID, int>();
+	Dictionary<GamePieces.ID, int> matched = new Dictionary<GamePieces.ID, int>();
+	int overX = -1, overY = -1;
+
+	public PlayStyle GamePlayStyle { get; private set; }
+	public bool IsGameOver { get; set; }
+	public bool runTutorial { get; set; }
+
+	public int Width {
+		get { return width; }
+	}
+
+	public int Height {
+		get { return height; }
+	}
+
+	void Awake()
+	{
+		Instance = this;
+		items = new GameItem[width * height];
+		for (int i = 0; i < items.Length; i++)
+			items[i] = GameItem.CreateItem(GamePieces.ID.None);
+	}
+
+	void Start()
+	{
+		GameState state = GameState.Instance;
+		GamePlayStyle = state.SavedPlayStyle;
+		undo.SetupUndo(this);
+		string save = state.LoadSaveGame(GamePlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId);
+		if (save == null || save == "init")
+			NewGame();
+		else
+			LoadGame(save);
+		state.SetHasEverPlayedMode(GamePlayStyle, state.IgniteEventId);
+		GridGroundLayer.Instance.DirtyGrid();
+		if (hudController)
+			hudController.score.Reset();
+		EventHub.RaiseEvent(GameFlowEvents.OnGameStart, GamePlayStyle);
+	}
+
+	// ---- cells ----
+
+	bool IsStash(int x, int y)
+	{
+		return x == 0 && y == 0;
+	}
+
+	bool InGrid(int x, int y)
+	{
+		return x >= 0 && y >= 0 && x < width && y < height;
+	}
+
+	public GameItem GetPiece(int x, int y)
+	{
+		return items[y * width + x];
+	}
+
+	void SetPiece(int x, int y, GameItem item)
+	{
+		GameItem old = items[y * width + x];
+		if (old != item)
+			old.OnDestroy();
+		item.x = x;
+		item.y = y;
+		items[y * width + x] = item;
+		item.DrawItem();
+	}
+
+	/// <summary>The cell's centre in the grid's own space: one unit a cell, row 0 at the top.</summary>
+	public Vector3 GetGridPos(float x, float y)
+	{
+		return new Vector3(x - (width - 1) * 0.5f, (height - 1) * 0.5f - y, 0f);
+	}
+
+	public Vector3 GetGridPosWorld(float x, float y)
+	{
+		return transform.TransformPoint(GetGridPos(x, y));
+	}
+
+	/// <summary>Lower rows are drawn in front of the rows above them.</summary>
+	public float ZDepthForRow(float row)
+	{
+		return -0.1f * row;
+	}
+
+	bool CellAt(Vector3 worldPoint, out int x, out int y)
+	{
+		Vector3 local = transform.InverseTransformPoint(worldPoint);
+		x = Mathf.RoundToInt(local.x + (width - 1) * 0.5f);
+		y = Mathf.RoundToInt((height - 1) * 0.5f - local.y);
+		return InGrid(x, y);
+	}
+
+	public GameItem MouseOverPiece {
+		get { return InGrid(overX, overY) ? GetPiece(overX, overY) : null; }
+	}
+
+	// ---- input ----
+
+	public override void OnInputEnter(ref RaycastHit hit)
+	{
+		OnInputMove(ref hit, true);
+	}
+
+	public override void OnInputMove(ref RaycastHit hit, bool pressed)
+	{
+		if (!CellAt(hit.point, out overX, out overY))
+			overX = overY = -1;
+	}
+
+	public override void OnInputLeave()
+	{
+		overX = overY = -1;
+	}
+
+	public override void OnInputRelease(bool releasedOverObject)
+	{
+		if (releasedOverObject && InGrid(overX, overY))
+			TouchCell(overX, overY);
+		overX = overY = -1;
+	}
+
+	/// <summary>A touch of a cell: the stash swaps, an empty cell takes the piece in hand.</summary>
+	public void TouchCell(int x, int y)
+	{
+		if (IsGameOver)
+			return;
+		if (IsStash(x, y)) {
+			SwapStorage();
+			return;
+		}
+		if (!GetPiece(x, y).IsEmpty)
+			return;
+		GameState state = GameState.Instance;
+		if (!state.HasUnlimitedMoves && state.MovesRemaining <= 0) {
+			GameAudio.PlaySoundFX(AudioMgr.ID.TT_OUT_OF_TURNS);
+			return;
+		}
+
+		undo.SnapshotGrid();
+		GameItem item = nextItem;
+		nextItem = null;
+		SetPiece(x, y, item);
+		Count(placed, item.Piece);
+		state.Score += PieceInt(item.Piece, "score");
+		Merge(x, y);
+
+		state.Round++;
+		if (!state.HasUnlimitedMoves)
+			state.MovesRemaining--;
+		DealNextItem();
+		undo.SnapshotNewPiece();
+		if (IsBoardFull())
+			EndTheGame(true);
+		else
+			SaveGame(false);
+	}
+
+	// A swap is no move to take back, and the last move's snapshot no longer fits the hand.
+	void SwapStorage()
+	{
+		undo.CanUndo = false;
+		GameItem stored = storage;
+		storage = nextItem;
+		if (stored != null)
+			nextItem = stored;
+		else
+			DealNextItem();
+		GameAudio.PlaySoundFX(AudioMgr.ID.TT_UI_ITEM_SWAP);
+		SaveGame(false);
+	}
+
+	// ---- rules ----
+
+	int PieceInt(GamePieces.ID piece, string key)
+	{
+		Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
+		return db == null ? 0 : db.GetIntValue(key, 0);
+	}
+
+	static void Count(Dictionary<GamePieces.ID, int> counts, GamePieces.ID piece)
+	{
+		int n;
+		counts.TryGetValue(piece, out n);
+		counts[piece] = n + 1;
+	}
+
+	RegionMap.Region RegionAt(int x, int y, GamePieces.ID piece)
+	{
+		return RegionMap.CreateRegionFromSeed(x, y, (i, j) => InGrid(i, j) && !IsStash(i, j) && GetPiece(i, j).Piece == piece);
+	}
+
+	/// <summary>Merges the region at the placed cell up the chain for as long as it matches.</summary>
+	void Merge(int x, int y)
+	{
+		while (true) {
+			GamePieces.ID piece = GetPiece(x, y).Piece;
+			Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
+			if (db == null)
+				return;
+			int need = db.GetIntValue("match_to_upgrade", 0);
+			GamePieces.ID built = GamePieces.FindIDFromName(db.GetStringValue("build"));
+			RegionMap.Region region = RegionAt(x, y, piece);
+			if (need <= 0 || built == GamePieces.ID.None || region.CellCount < need)
+				return;
+			foreach (Point cell in region.Cells) {
+				SetPiece(cell.x, cell.y, GameItem.CreateItem(GamePieces.ID.None));
+				Count(matched, piece);
+			}
+			SetPiece(x, y, GameItem.CreateItem(built));
+			GameState.Instance.Score += PieceInt(built, "score");
+			int combo = db.GetIntValue("combosound", 1);
+			GameAudio.PlaySoundFX(combo >= 5 ? AudioMgr.ID.TT_COMBO_LVL_05 : combo == 4 ? AudioMgr.ID.TT_COMBO_LVL_04
+				: combo == 3 ? AudioMgr.ID.TT_COMBO_LVL_03 : combo == 2 ? AudioMgr.ID.TT_COMBO_LVL_02 : AudioMgr.ID.TT_COMBO_LVL_01);
+		}
+	}
+
+	bool IsBoardFull()
+	{
+		for (int y = 0; y < height; y++) {
+			for (int x = 0; x < width; x++) {
+				if (!IsStash(x, y) && GetPiece(x, y).IsEmpty)
+					return false;
+			}
+		}
+		return true;
+	}
+
+	/// <summary>A piece drawn by weight from the tables' entries with a weight above 0.</summary>
+	GamePieces.ID PickByWeight(string weightKey, Func<Database, bool> allowed)
+	{
+		Database pieces = GameDatabase.Instance.PieceDB;
+		int total = 0;
+		for (int i = 0; i < pieces.GetNumSubDB(); i++) {
+			Database db = pieces.GetSubDB(i);
+			if (allowed(db))
+				total += Mathf.Max(0, db.GetIntValue(weightKey, 0));
+		}
+		if (total <= 0)
+			return GamePieces.ID.None;
+		int pick = GameState.RandRange(0, total - 1);
+		for (int i = 0; i < pieces.GetNumSubDB(); i++) {
+			Database db = pieces.GetSubDB(i);
+			if (!allowed(db))
+				continue;
+			pick -= Mathf.Max(0, db.GetIntValue(weightKey, 0));
+			if (pick < 0)
+				return GamePieces.FindIDFromName(db.DBName);
+		}
+		return GamePieces.ID.None;
+	}
+
+	GameItem SpawnItem()
+	{
+		int round = GameState.Instance.Round;
+		return GameItem.CreateItem(PickByWeight("spawn", db => db.GetIntValue("start_at_round", 0) <= round));
+	}
+
+	void DealNextItem()
+	{
+		if (pieceStack.Count > 0) {
+			nextItem = GameItem.CreateItem(pieceStack[pieceStack.Count - 1]);
+			pieceStack.RemoveAt(pieceStack.Count - 1);
+		}
+		else
+			nextItem = SpawnItem();
+	}
+
+	/// <summary>
+	/// The start board: half the cells, each piece drawn by start_distribution up to its
+	/// max_at_start, after the min_at_start of each, and never a ready match.
+	/// </summary>
+	void FillStartBoard()
+	{
+		Dictionary<GamePieces.ID, int> onBoard = new Dictionary<GamePieces.ID, int>();
+		List<GamePieces.ID> required = new List<GamePieces.ID>();
+		Database pieces = GameDatabase.Instance.PieceDB;
+		for (int i = 0; i < pieces.GetNumSubDB(); i++) {
+			for (int n = pieces.GetSubDB(i).GetIntValue("min_at_start", 0); n > 0; n--)
+				required.Add(GamePieces.FindIDFromName(pieces.GetSubDB(i).DBName));
+		}
+		int toPlace = width * height / 2;
+		for (int tries = 0; toPlace > 0 && tries < 1000; tries++) {
+			GamePieces.ID piece = required.Count > 0 ? required[0] : PickByWeight("start_distribution", db => {
+				int count;
+				onBoard.TryGetValue(GamePieces.FindIDFromName(db.DBName), out count);
+				return count < db.GetIntValue("max_at_start", 0);
+			});
+			if (piece == GamePieces.ID.None)
+				return;
+			int x = GameState.RandRange(0, width - 1), y = GameState.RandRange(0, height - 1);
+			if (IsStash(x, y) || !GetPiece(x, y).IsEmpty)
+				continue;
+			SetPiece(x, y, GameItem.CreateItem(piece));
+			int need = PieceInt(piece, "match_to_upgrade");
+			if (need > 0 && RegionAt(x, y, piece).CellCount >= need) {
+				SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.None));
+				continue;
+			}
+			if (required.Count > 0)
+				required.RemoveAt(0);
+			Count(onBoard, piece);
+			toPlace--;
+		}
+	}
+
+	// ---- game ----
+
+	void NewGame()
+	{
+		GameState state = GameState.Instance;
+		state.Score = 0;
+		state.Round = 0;
+		state.PointsLostToRobin = 0;
+		IsGameOver = false;
+		storage = null;
+		pieceStack.Clear();
+		for (int y = 0; y < height; y++) {
+			for (int x = 0; x < width; x++)
+				SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.None));
+		}
+		FillStartBoard();
+		nextItem = SpawnItem();
+		SaveGame(false);
+	}
+
+	/// <summary>Ends the game: the pieces on the board pay their final_coins and the save is gone.</summary>
+	public void EndTheGame(bool showTitle)
+	{
+		if (IsGameOver)
+			return;
+		IsGameOver = true;
+		int coins = 0;
+		foreach (GameItem item in items)
+			coins += PieceInt(item.Piece, "final_coins");
+		GameState.Instance.Gold += coins;
+		GameAudio.PlaySoundFX(AudioMgr.ID.TT_CITY_COMPLETE);
+		Debug.Log("Game over: score " + GameState.Instance.Score + ", final coins " + coins);
+		SaveGame(true);
+	}
+
+	public GameItem NextItem {
+		get { return nextItem; }
+		set { nextItem = value; }
+	}
+
+	public GameItem Storage {
+		get { return storage; }
+		set { storage = value; }
+	}
+
+	public int PieceStackCount {
+		get { return pieceStack.Count; }
+		set {
+			while (pieceStack.Count > value)
+				pieceStack.RemoveAt(pieceStack.Count - 1);
+			while (pieceStack.Count < value)
+				pieceStack.Add(GamePieces.ID.None);
+		}
+	}
+
+	public GamePieces.ID GetPieceStackItem(int index)
+	{
+		return pieceStack[index];
+	}
+
+	public void SetPieceStackItem(int index, GamePieces.ID piece)
+	{
+		pieceStack[index] = piece;
+	}
+
+	/// <summary>The given item comes into hand; the one in hand waits on the stack to come next.</summary>
+	public void PushPieceAndReplaceNextItem(GameItem item)
+	{
+		if (nextItem != null)
+			pieceStack.Add(nextItem.Piece);
+		nextItem = item;
+	}
+
+	public int GetAmountOfPiecesMatched(GamePieces.ID piece)
+	{
+		int n;
+		matched.TryGetValue(piece, out n);
+		return n;
+	}
+
+	public int GetAmountOfPiecesPlaced(GamePieces.ID piece)
+	{
+		int n;
+		placed.TryGetValue(piece, out n);
+		return n;
+	}
+
+	// ---- undo ----
+
+	public bool CanUndo {
+		get { return undo.CanUndo && !IsGameOver; }
+	}
+
+	/// <summary>Takes back the last move.</summary>
+	public void UndoMove()
+	{
+		if (CanUndo)
+			undo.UndoGrid();
+	}
+
+	public GameItemGrid CloneItemGrid()
+	{
+		GameItemGrid clone = new GameItemGrid(items.Length);
+		for (int i = 0; i < items.Length; i++)
+			clone.items[i] = GameItem.CreateItem(items[i].RenderPiece);
+		return clone;
+	}
+
+	/// <summary>The board and the snapshot trade their items.</summary>
+	public void SwapItemGrid(GameItemGrid grid)
+	{
+		GameItem[] old = CloneItemGrid().items;
+		for (int i = 0; i < items.Length; i++)
+			SetPiece(i % width, i / width, grid.items[i]);
+		grid.items = old;
+	}
+
+	// ---- save ----
+
+	class SaveData
+	{
+		public int score, round, pointsLostToRobin;
+		public string next, storage;
+		public string[] stack, cells;
+	}
+
+	/// <summary>Keeps the game in play under its style; a game over removes it.</summary>
+	public void SaveGame(bool gameOver)
+	{
+		GameState state = GameState.Instance;
+		if (gameOver) {
+			state.DeleteSaveGame(GamePlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId);
+			return;
+		}
+		SaveData data = new SaveData();
+		data.score = state.Score;
+		data.round = state.Round;
+		data.pointsLostToRobin = state.PointsLostToRobin;
+		data.next = nextItem == null ? null : nextItem.RenderPiece.ToString();
+		data.storage = storage == null ? null : storage.RenderPiece.ToString();
+		data.stack = pieceStack.ConvertAll(p => p.ToString()).ToArray();
+		data.cells = Array.ConvertAll(items, item => item.RenderPiece.ToString());
+		state.StoreSaveGame(GamePlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId, JsonMapper.ToJson(data));
+	}
+
+	void LoadGame(string save)
+	{
+		SaveData data = JsonMapper.ToObject<SaveData>(save);
+		GameState state = GameState.Instance;
+		state.Score = data.score;
+		state.Round = data.round;
+		state.PointsLostToRobin = data.pointsLostToRobin;
+		for (int i = 0; i < items.Length; i++)
+			SetPiece(i % width, i / width, GameItem.CreateItem(GamePieces.FindIDFromName(data.cells[i])));
+		nextItem = data.next == null ? SpawnItem() : GameItem.CreateItem(GamePieces.FindIDFromName(data.next));
+		storage = data.storage == null ? null : GameItem.CreateItem(GamePieces.FindIDFromName(data.storage));
+		pieceStack = new List<GamePieces.ID>(Array.ConvertAll(data.stack, GamePieces.FindIDFromName));
+	}
+
+	/// <summary>The board as text: the stash, then a row a line, "." for an empty cell.</summary>
+	public override string ToString()
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		for (int y = 0; y < height; y++) {
+			for (int x = 0; x < width; x++) {
+				string cell = IsStash(x, y) ? "[" + (storage == null ? "" : Name(storage.Piece)) + "]" : Name(GetPiece(x, y).Piece);
+				sb.Append(cell.PadRight(17));
+			}
+			sb.AppendLine();
+		}
+		return sb.ToString();
+	}
+
+	static string Name(GamePieces.ID piece)
+	{
+		return piece == GamePieces.ID.None ? "." : piece.ToString().Replace("ITEM_", "").ToLower();
+	}
+}

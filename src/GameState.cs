@@ -1,0 +1,151 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The player's lasting state: coins, moves, unlocks and the saved game of each play style, kept in
+/// PlayerPrefs, with the score and round of the game in play. Loaded once and kept across levels.
+/// </summary>
+public class GameState : MonoBehaviour
+{
+	// The moves a new player starts with.
+	const int StartingMoves = 500;
+
+	public static GameState Instance { get; private set; }
+
+	public event Action GoldChanged;
+	public event Action UnlimitedMovesChanged;
+
+	public int Score { get; set; }
+	public int Round { get; set; }
+	public int PointsLostToRobin { get; set; }
+	public bool IsTutorialRequested { get; set; }
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	public int Gold {
+		get { return PlayerPrefs.GetInt("Gold", 0); }
+		set {
+			PlayerPrefs.SetInt("Gold", value);
+			if (GoldChanged != null)
+				GoldChanged();
+		}
+	}
+
+	public int MovesRemaining {
+		get { return PlayerPrefs.GetInt("MovesRemaining", StartingMoves); }
+		set { PlayerPrefs.SetInt("MovesRemaining", value); }
+	}
+
+	public bool HasUnlimitedMoves {
+		get { return PlayerPrefs.GetInt("UnlimitedMoves", 0) == 1; }
+		set {
+			PlayerPrefs.SetInt("UnlimitedMoves", value ? 1 : 0);
+			if (UnlimitedMovesChanged != null)
+				UnlimitedMovesChanged();
+		}
+	}
+
+	public static bool IsTutorialDone {
+		get { return PlayerPrefs.GetInt("TutorialDone", 0) == 1; }
+		set { PlayerPrefs.SetInt("TutorialDone", value ? 1 : 0); }
+	}
+
+	// The mode the next GameBoard level plays, as the map chooser left it.
+	public GameGrid.PlayStyle SavedPlayStyle {
+		get { return (GameGrid.PlayStyle)PlayerPrefs.GetInt("SavedPlayStyle", (int)GameGrid.PlayStyle.Tiny); }
+		set { PlayerPrefs.SetInt("SavedPlayStyle", (int)value); }
+	}
+
+	public Multiplayer SavedMultiplayerFlag {
+		get { return (Multiplayer)PlayerPrefs.GetInt("SavedMultiplayer", (int)Multiplayer.Disabled); }
+		set { PlayerPrefs.SetInt("SavedMultiplayer", (int)value); }
+	}
+
+	public bool IsIgniteEvent {
+		get { return PlayerPrefs.GetInt("IsIgniteEvent", 0) == 1; }
+		set { PlayerPrefs.SetInt("IsIgniteEvent", value ? 1 : 0); }
+	}
+
+	public string IgniteEventId {
+		get { return PlayerPrefs.GetString("IgniteEventId", ""); }
+		set { PlayerPrefs.SetString("IgniteEventId", value ?? ""); }
+	}
+
+	// One saved game for each style, match and event.
+	static string SaveKey(GameGrid.PlayStyle style, Multiplayer multiplayer, bool isIgniteEvent, string igniteEventId)
+	{
+		string key = "SaveGame_" + style + "_" + multiplayer;
+		return isIgniteEvent ? key + "_" + igniteEventId : key;
+	}
+
+	public bool IsSaveGamePresentForStyle(GameGrid.PlayStyle style, Multiplayer multiplayer, bool isIgniteEvent, string igniteEventId)
+	{
+		return PlayerPrefs.HasKey(SaveKey(style, multiplayer, isIgniteEvent, igniteEventId));
+	}
+
+	/// <summary>Keeps a saved game; "init" marks a new game that the grid sets up when it loads.</summary>
+	public void StoreSaveGame(GameGrid.PlayStyle style, Multiplayer multiplayer, bool isIgniteEvent, string igniteEventId, string save)
+	{
+		PlayerPrefs.SetString(SaveKey(style, multiplayer, isIgniteEvent, igniteEventId), save);
+	}
+
+	/// <summary>The saved game, or null when there is none.</summary>
+	public string LoadSaveGame(GameGrid.PlayStyle style, Multiplayer multiplayer, bool isIgniteEvent, string igniteEventId)
+	{
+		string key = SaveKey(style, multiplayer, isIgniteEvent, igniteEventId);
+		return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null;
+	}
+
+	public void DeleteSaveGame(GameGrid.PlayStyle style, Multiplayer multiplayer, bool isIgniteEvent, string igniteEventId)
+	{
+		PlayerPrefs.DeleteKey(SaveKey(style, multiplayer, isIgniteEvent, igniteEventId));
+	}
+
+	public bool GetHasEverPlayedMode(GameGrid.PlayStyle style, string igniteEventId)
+	{
+		return PlayerPrefs.GetInt("EverPlayed_" + style + igniteEventId, 0) == 1;
+	}
+
+	public void SetHasEverPlayedMode(GameGrid.PlayStyle style, string igniteEventId)
+	{
+		PlayerPrefs.SetInt("EverPlayed_" + style + igniteEventId, 1);
+	}
+
+	/// <summary>A whole number from min to max, both included.</summary>
+	public static int RandRange(int min, int max)
+	{
+		return UnityEngine.Random.Range(min, max + 1);
+	}
+
+	public static float RandRange(float min, float max)
+	{
+		return UnityEngine.Random.Range(min, max);
+	}
+
+	public static bool IsLandscape {
+		get { return Screen.width > Screen.height; }
+	}
+
+	public static bool IsHDDisplay {
+		get { return Mathf.Max(Screen.width, Screen.height) >= 960; }
+	}
+
+	public DeviceOrientation Orientation {
+		get { return Input.deviceOrientation; }
+	}
+
+	public float SystemAspectRatio {
+		get { return (float)Screen.width / Screen.height; }
+	}
+
+	/// <summary>The piece's look: its material under Resources/Pieces (a blank one where the art is missing).</summary>
+	public Material ResolveMaterial(GamePieces.ID piece)
+	{
+		if (piece == GamePieces.ID.None)
+			return null;
+		return (Material)Resources.Load("Pieces/" + piece.ToString().ToLower(), typeof(Material));
+	}
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns the touch into GuiObject calls: each frame the finger's ray from the main camera picks the
+/// nearest collider, and the GuiObject on it is told of the press, the moves over it, the leave
+/// and the release.
+/// </summary>
+public class InputDispatcher : MonoBehaviour
+{
+	GuiObject pressed;
+	GuiObject over;
+
+	void Update()
+	{
+		bool down = Input.GetButton(GameConst.MouseButtonName);
+		bool released = Input.GetButtonUp(GameConst.MouseButtonName);
+		if (!down && !released)
+			return;
+
+		RaycastHit hit;
+		GuiObject current = null;
+		Camera cam = Camera.main;
+		if (cam && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit))
+			current = hit.collider.GetComponent<GuiObject>();
+		else
+			hit = new RaycastHit();
+
+		if (Input.GetButtonDown(GameConst.MouseButtonName)) {
+			pressed = current;
+			over = current;
+			if (current) {
+				current.OnInputEnter(ref hit);
+				current.OnInputPress();
+			}
+		}
+		else if (down) {
+			if (over != current) {
+				if (over)
+					over.OnInputLeave();
+				if (current)
+					current.OnInputEnter(ref hit);
+				over = current;
+			}
+			if (current)
+				current.OnInputMove(ref hit, current == pressed);
+		}
+		if (down && pressed && pressed == current)
+			pressed.Recast(ref hit);
+
+		if (released) {
+			if (pressed)
+				pressed.OnInputRelease(pressed == current);
+			if (over && over != pressed)
+				over.OnInputLeave();
+			pressed = null;
+			over = null;
+		}
+	}
+}
