@@ -29,6 +29,8 @@ public static class GameBoardLevel
 			Details(Engine.Prefab("TweenController", go => go.AddComponent<TweenController>()), false),
 			Details(Engine.Prefab("GameState", go => go.AddComponent<GameState>()), false),
 			Details(Engine.Prefab("Audio", go => go.AddComponent<AudioMgr>()), false),
+			Details(Engine.Prefab("BearAnimations", go => go.AddComponent<BearAnimations>()), false),
+			Details(Engine.Prefab("BearNinjaAnimations", go => go.AddComponent<BearNinjaAnimations>()), false),
 			Details(Engine.Prefab("CUDLR", go => go.AddComponent<CUDLR.Server>()), true),
 		};
 

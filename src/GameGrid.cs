@@ -12,12 +12,23 @@ using VeldeNia.Tiles;
 /// whose start_at_round has come. Cell (0, 0) is the stash: touching it swaps the piece in hand
 /// with the stored one. The game ends when the board is full, paying the final_coins of the pieces
 /// on it. Touches come through the InputDispatcher, on the grid's collider.
+/// The special pieces:
+/// - Bears walk to a free neighbouring cell after each move, ninja bears jump to any free cell, and
+///   the robin bear takes RobinTheft points for each step. A group of touching bears where none
+///   has a free neighbour becomes tombstones, which merge up their own chain.
+/// - A crystal becomes the piece that makes the best match around it (the one whose build scores
+///   most), else a rock.
+/// - A bomb removes the piece it is put on, paying its bombscore; a bear becomes a tombstone. On an
+///   empty cell there is nothing to blow up, and the bomb is left as a rock.
+/// - A touched treasure pays its clickcoins as coins and leaves the cell.
 /// </summary>
 public class GameGrid : GuiObject
 {
 	public enum PlayStyle { Tiny, Lakes, AnimalKingdom, BearAttack, BoomTown, Tutorial }
 
 	public static GameGrid Instance { get; private set; }
+
+	const int RobinTheft = 100;
 
 	public int width = 6;
 	public int height = 6;
@@ -160,8 +171,13 @@ public class GameGrid : GuiObject
 			SwapStorage();
 			return;
 		}
-		if (!GetPiece(x, y).IsEmpty)
+		GameItem target = GetPiece(x, y);
+		bool bomb = nextItem.Piece == GamePieces.ID.ITEM_BOMB;
+		if (!target.IsEmpty && !bomb) {
+			if (GamePieces.IsTreasure(target.Piece))
+				CollectTreasure(x, y);
 			return;
+		}
 		GameState state = GameState.Instance;
 		if (!state.HasUnlimitedMoves && state.MovesRemaining <= 0) {
 			GameAudio.PlaySoundFX(AudioMgr.ID.TT_OUT_OF_TURNS);
@@ -171,10 +187,18 @@ public class GameGrid : GuiObject
 		undo.SnapshotGrid();
 		GameItem item = nextItem;
 		nextItem = null;
-		SetPiece(x, y, item);
 		Count(placed, item.Piece);
-		state.Score += PieceInt(item.Piece, "score");
-		Merge(x, y);
+		if (bomb)
+			Bomb(x, y);
+		else {
+			SetPiece(x, y, item);
+			state.Score += PieceInt(item.Piece, "score");
+			if (item.Piece == GamePieces.ID.ITEM_CRYSTAL)
+				SetPiece(x, y, GameItem.CreateItem(CrystalPiece(x, y)));
+			Merge(x, y);
+		}
+		TrapBears();
+		MoveBears(x, y);
 
 		state.Round++;
 		if (!state.HasUnlimitedMoves)
@@ -201,6 +225,126 @@ public class GameGrid : GuiObject
 		SaveGame(false);
 	}
 
+	void CollectTreasure(int x, int y)
+	{
+		GameState.Instance.Gold += PieceInt(GetPiece(x, y).Piece, "clickcoins");
+		SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.None));
+		undo.CanUndo = false;
+		SaveGame(false);
+	}
+
+	void Bomb(int x, int y)
+	{
+		GameItem target = GetPiece(x, y);
+		if (target.IsEmpty) {
+			SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.ITEM_ROCK));
+			Merge(x, y);
+			return;
+		}
+		GameState.Instance.Score += PieceInt(target.Piece, "bombscore");
+		GameAudio.PlaySoundFX(AudioMgr.ID.TT_BOT_ARRIVE);
+		if (target.IsBear) {
+			SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.ITEM_TOMBSTONE));
+			Merge(x, y);
+		}
+		else
+			SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.None));
+	}
+
+	GamePieces.ID CrystalPiece(int x, int y)
+	{
+		GamePieces.ID best = GamePieces.ID.None;
+		int bestScore = -1;
+		foreach (Point step in Point.neighbour4) {
+			int nx = x + step.x, ny = y + step.y;
+			if (!InGrid(nx, ny) || IsStash(nx, ny))
+				continue;
+			GamePieces.ID candidate = GetPiece(nx, ny).Piece;
+			Database db = GameDatabase.Instance.PieceDB.GetSubDB(candidate.ToString().ToLower());
+			if (db == null || db.GetIntValue("match_to_upgrade", 0) <= 0)
+				continue;
+			GamePieces.ID built = GamePieces.FindIDFromName(db.GetStringValue("build"));
+			bool matches = built != GamePieces.ID.None && RegionAt(x, y, candidate).CellCount >= db.GetIntValue("match_to_upgrade", 0);
+			if (matches && PieceInt(built, "score") > bestScore) {
+				best = candidate;
+				bestScore = PieceInt(built, "score");
+			}
+		}
+		if (best == GamePieces.ID.None)
+			GameAudio.PlaySoundFX(AudioMgr.ID.TT_CRYSTAL_TO_ROCK);
+		return best == GamePieces.ID.None ? GamePieces.ID.ITEM_ROCK : best;
+	}
+
+	List<Point> FreeNeighbours(int x, int y)
+	{
+		List<Point> free = new List<Point>();
+		foreach (Point step in Point.neighbour4) {
+			int nx = x + step.x, ny = y + step.y;
+			if (InGrid(nx, ny) && !IsStash(nx, ny) && GetPiece(nx, ny).IsEmpty)
+				free.Add(new Point(nx, ny));
+		}
+		return free;
+	}
+
+	void TrapBears()
+	{
+		foreach (RegionMap.Region region in RegionMap.Create(width, height, (i, j) => InGrid(i, j) && !IsStash(i, j) && GetPiece(i, j).IsBear)) {
+			bool free = false;
+			foreach (Point cell in region.Cells)
+				free |= FreeNeighbours(cell.x, cell.y).Count > 0;
+			if (free)
+				continue;
+			Point last = new Point(0, 0);
+			foreach (Point cell in region.Cells) {
+				SetPiece(cell.x, cell.y, GameItem.CreateItem(GamePieces.ID.ITEM_TOMBSTONE));
+				last = cell;
+			}
+			GameAudio.PlaySoundFX(AudioMgr.ID.TT_BEAR_STUCK_SMALL);
+			Merge(last.x, last.y);
+		}
+	}
+
+	void MoveBears(int placedX, int placedY)
+	{
+		List<Point> bears = new List<Point>();
+		for (int y = 0; y < height; y++) {
+			for (int x = 0; x < width; x++) {
+				if (GetPiece(x, y).IsBear && !(x == placedX && y == placedY))
+					bears.Add(new Point(x, y));
+			}
+		}
+		foreach (Point from in bears) {
+			GameItem bear = GetPiece(from.x, from.y);
+			List<Point> free = bear.IsNinja ? EmptyCells() : FreeNeighbours(from.x, from.y);
+			if (free.Count == 0)
+				continue;
+			Point to = free[GameState.RandRange(0, free.Count - 1)];
+			GameItem left = GameItem.CreateItem(GamePieces.ID.None);
+			left.x = from.x;
+			left.y = from.y;
+			items[from.y * width + from.x] = left;
+			SetPiece(to.x, to.y, bear);
+			bear.Bear.Stepped();
+			if (bear.Piece == GamePieces.ID.ITEM_ROBINBEAR) {
+				int taken = Mathf.Min(RobinTheft, GameState.Instance.Score);
+				GameState.Instance.Score -= taken;
+				GameState.Instance.PointsLostToRobin += taken;
+			}
+		}
+	}
+
+	List<Point> EmptyCells()
+	{
+		List<Point> cells = new List<Point>();
+		for (int y = 0; y < height; y++) {
+			for (int x = 0; x < width; x++) {
+				if (!IsStash(x, y) && GetPiece(x, y).IsEmpty)
+					cells.Add(new Point(x, y));
+			}
+		}
+		return cells;
+	}
+
 	// ---- rules ----
 
 	int PieceInt(GamePieces.ID piece, string key)
@@ -216,9 +360,10 @@ public class GameGrid : GuiObject
 		counts[piece] = n + 1;
 	}
 
+	// The region that a piece on cell x,y would join, the cell included.
 	RegionMap.Region RegionAt(int x, int y, GamePieces.ID piece)
 	{
-		return RegionMap.CreateRegionFromSeed(x, y, (i, j) => InGrid(i, j) && !IsStash(i, j) && GetPiece(i, j).Piece == piece);
+		return RegionMap.CreateRegionFromSeed(x, y, (i, j) => InGrid(i, j) && !IsStash(i, j) && ((i == x && j == y) || GetPiece(i, j).Piece == piece));
 	}
 
 	/// <summary>Merges the region at the placed cell up the chain for as long as it matches.</summary>
@@ -248,13 +393,7 @@ public class GameGrid : GuiObject
 
 	bool IsBoardFull()
 	{
-		for (int y = 0; y < height; y++) {
-			for (int x = 0; x < width; x++) {
-				if (!IsStash(x, y) && GetPiece(x, y).IsEmpty)
-					return false;
-			}
-		}
-		return true;
+		return EmptyCells().Count == 0;
 	}
 
 	/// <summary>A piece drawn by weight from the tables' entries with a weight above 0.</summary>

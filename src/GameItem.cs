@@ -14,6 +14,8 @@ public class GameItem
 	{
 		GameItem item = new GameItem();
 		item.piece = piece;
+		if (item.IsBear)
+			item.Bear = new Bear();
 		return item;
 	}
 
@@ -38,8 +40,10 @@ public class GameItem
 		get { return piece == GamePieces.ID.ITEM_NINJA; }
 	}
 
+	public Bear Bear { get; private set; }
+
 	public bool IsAnimating {
-		get { return false; }
+		get { return Bear != null && Bear.AnimateBear(); }
 	}
 
 	/// <summary>Shows the piece at its cell of the grid.</summary>

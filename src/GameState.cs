@@ -141,6 +141,13 @@ public class GameState : MonoBehaviour
 		get { return (float)Screen.width / Screen.height; }
 	}
 
+	/// <summary>The piece's name in the current language, from its title in the piece table.</summary>
+	public string ResolveItemName(GamePieces.ID piece)
+	{
+		Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
+		return db == null ? piece.ToString() : Localize.Instance.GetText(db.GetStringValue("title"));
+	}
+
 	/// <summary>The piece's look: its material under Resources/Pieces (a blank one where the art is missing).</summary>
 	public Material ResolveMaterial(GamePieces.ID piece)
 	{
