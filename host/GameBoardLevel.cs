@@ -27,19 +27,68 @@ public static class GameBoardLevel
 		PrefabLoader loader = new GameObject("PrefabLoader").AddComponent<PrefabLoader>();
 		loader.prefabs = new[] {
 			Details(Engine.Prefab("TweenController", go => go.AddComponent<TweenController>()), false),
-			Details(Engine.Prefab("GameState", go => go.AddComponent<GameState>()), false),
+			Details(Engine.Prefab("GameState", go => {
+				go.AddComponent<GameState>().highlights = Highlights();
+				go.GetComponent<GameState>().highlights.transform.parent = go.transform;
+			}), false),
 			Details(Engine.Prefab("Audio", go => go.AddComponent<AudioMgr>()), false),
 			Details(Engine.Prefab("BearAnimations", go => go.AddComponent<BearAnimations>()), false),
 			Details(Engine.Prefab("BearNinjaAnimations", go => go.AddComponent<BearNinjaAnimations>()), false),
 			Details(Engine.Prefab("CUDLR", go => go.AddComponent<CUDLR.Server>()), true),
 		};
 
-		// The HUD; its score eases to the game's score.
+		// The HUD: score, coins, rank progress, the piece in hand, recipes and score pop-ups.
 		GameObject hud = new GameObject("HUD");
 		HUDController hudController = hud.AddComponent<HUDController>();
 		GameObject score = Text("Score", hud.transform, new Vector3(-1.5f, 4.2f, -1f));
 		hudController.score = score.AddComponent<UIScoreText>();
 		score.AddComponent<UITextBurstEffect>();
+		Text("Coins", hud.transform, new Vector3(1.5f, 4.2f, -1f)).AddComponent<UICoinsText>();
+
+		GameObject bankObject = Quad("Bank", hud.transform, new Vector3(2.5f, 4.2f, -1f));
+		UIBank bank = bankObject.AddComponent<UIBank>();
+		bank.gold = Text("BankGold", bankObject.transform, Vector3.zero).GetComponent<TextMesh>();
+		bank.title = Text("BankTitle", bankObject.transform, Vector3.down * 0.3f).GetComponent<TextMesh>();
+
+		UIScore rank = new GameObject("Rank").AddComponent<UIScore>();
+		rank.transform.parent = hud.transform;
+		rank.percentage = Text("RankPercent", rank.transform, new Vector3(0f, 3.6f, -1f)).GetComponent<TextMesh>();
+		rank.rankName = Text("RankGoal", rank.transform, new Vector3(0f, 3.3f, -1f)).AddComponent<WrapText>();
+		rank.image = Quad("RankImage", rank.transform, new Vector3(-2.5f, 3.5f, -1f));
+		rank.progressBar = Quad("RankBar", rank.transform, new Vector3(0f, 3.9f, -1f)).AddComponent<ProgressBarNineGridBox>();
+		rank.progressBar.maxWidth = 3f;
+
+		UICurrentMove move = new GameObject("CurrentMove").AddComponent<UICurrentMove>();
+		move.transform.parent = hud.transform;
+		move.placementText = Text("Placement", move.transform, new Vector3(0f, -3.6f, -1f)).AddComponent<WrapText>();
+		move.placementText.width = 5f;
+		move.movesRemainingText = Text("Moves", move.transform, new Vector3(0f, -4.2f, -1f)).AddComponent<WrapText>();
+		move.image = Quad("NextPiece", move.transform, new Vector3(-2.5f, -4f, -1f));
+
+		Recipes recipes = new GameObject("Recipes").AddComponent<Recipes>();
+		recipes.transform.parent = hud.transform;
+		recipes.transform.position = new Vector3(-2f, -3.3f, -3f);
+		recipes.sprites = Engine.Prefab("RecipeSprite", go => Quad("Quad", null, Vector3.zero, go));
+		recipes.symbol = Engine.Prefab("RecipeSymbol", go => Text("Text", null, Vector3.zero, go));
+		recipes.text = Engine.Prefab("RecipeText", go => Text("Text", null, Vector3.zero, go).AddComponent<WrapText>());
+		recipes.textYOffset = -0.5f;
+		recipes.stepX = 0.6f;
+
+		ScoreList scoreList = new GameObject("ScoreList").AddComponent<ScoreList>();
+		scoreList.transform.parent = hud.transform;
+		scoreList.scoreChing = Engine.Prefab("ScoreChing", go => {
+			Quad("Quad", null, Vector3.zero, go);
+			ScoreChing ching = go.AddComponent<ScoreChing>();
+			ching.scoreAlphaOverT = AnimationCurve.Linear(0f, 1f, 1f, 0f);
+			ching.imageAlphaOverT = AnimationCurve.Linear(0f, 1f, 1f, 0f);
+			ching.scoreText = Text("ScoreText", go.transform, Vector3.zero).GetComponent<TextMesh>();
+			ching.doublerObject = Quad("Doubler", go.transform, Vector3.right * 0.5f);
+			ching.doublerObject.AddComponent<IconAnimation>();
+		});
+
+		GameObject spinner = Quad("LoadingSpinner", hud.transform, new Vector3(0f, 0f, -5f));
+		spinner.AddComponent<UILoadingSpinner>();
+		spinner.SetActive(false);
 
 		// The board: six by six cells of one unit, touched through its collider.
 		GameObject gridObject = new GameObject("GameGrid");
@@ -47,16 +96,44 @@ public static class GameBoardLevel
 		gridObject.AddComponent<GridGroundLayer>();
 		GameGrid grid = gridObject.AddComponent<GameGrid>();
 		grid.hudController = hudController;
+		grid.recipes = recipes;
 	}
 
-	static GameObject Text(string name, Transform parent, Vector3 position)
+	static GameObject Text(string name, Transform parent, Vector3 position, GameObject on = null)
 	{
-		GameObject text = new GameObject(name);
-		text.transform.parent = parent;
-		text.transform.localPosition = position;
+		GameObject text = Place(on ?? new GameObject(name), parent, position);
 		text.AddComponent<MeshRenderer>();
 		text.AddComponent<TextMesh>();
 		return text;
+	}
+
+	// A flat quad that shows a material or a sprite.
+	static GameObject Quad(string name, Transform parent, Vector3 position, GameObject on = null)
+	{
+		GameObject quad = Place(on ?? new GameObject(name), parent, position);
+		quad.AddComponent<MeshFilter>();
+		quad.AddComponent<MeshRenderer>();
+		return quad;
+	}
+
+	static GameObject Place(GameObject go, Transform parent, Vector3 position)
+	{
+		if (parent != null)
+			go.transform.parent = parent;
+		go.transform.localPosition = position;
+		return go;
+	}
+
+	// Blank art: one highlight image a piece, named as its table.
+	static SpriteSheet Highlights()
+	{
+		SpriteSheet sheet = new GameObject("Highlights").AddComponent<SpriteSheet>();
+		sheet.material = new Material { name = "Highlights" };
+		var names = System.Enum.GetNames(typeof(GamePieces.ID));
+		sheet.spriteImages = new SpriteSheetImage[names.Length];
+		for (int i = 0; i < names.Length; i++)
+			sheet.spriteImages[i] = new SpriteSheetImage { name = names[i].ToLower(), rect = new Rect(0, 0, 64, 64), uvs = new Rect(0, 0, 1, 1) };
+		return sheet;
 	}
 
 	static PrefabLoadDetails Details(GameObject prefab, bool developmentOnly)

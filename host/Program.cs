@@ -87,6 +87,12 @@ public static class Program
 				+ "  Moves: " + (state.HasUnlimitedMoves ? "unlimited" : state.MovesRemaining.ToString()) + "  Coins: " + state.Gold
 				+ (grid.IsGameOver ? "  GAME OVER" : "") + "\n";
 		}
+		foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType<TextMesh>()) {
+			Renderer renderer = text.GetComponent<Renderer>();
+			Vector3 onScreen = Camera.main.WorldToViewportPoint(text.transform.position);
+			if (text.text != "" && (renderer == null || renderer.enabled) && onScreen.x >= 0f && onScreen.x <= 1f && onScreen.y >= 0f && onScreen.y <= 1f)
+				shown += text.name + ": " + text.text.Replace("\n", " / ") + "\n";
+		}
 		return shown;
 	}
 }

@@ -114,6 +114,11 @@ public class Database {
 		return String.Empty;
 	}
 
+	// The text in the current language of the key that the entry holds
+	public string GetLocalizedStringValue(string key) {
+		return Localize.Instance.GetText(GetStringValue(key));
+	}
+
 	public bool HasString(string key) {
 		object value;
 		return entries.TryGetValue(key, out value) && value is string;

@@ -22,6 +22,49 @@ public class GameDatabase
 		get { return GetPieceDB(GameGrid.Instance ? GameGrid.Instance.GamePlayStyle : GameState.Instance.SavedPlayStyle); }
 	}
 
+	public Database RankDB {
+		get { return db.GetSubDB("ranks"); }
+	}
+
+	public int GetScoreForRank(Ranking.ID rank)
+	{
+		return RankDB.GetSubDB(rank.ToString()).GetIntValue("score", 0);
+	}
+
+	/// <summary>The highest rank the score has reached; None below the first.</summary>
+	public Ranking.ID GetRankFromScore(int score)
+	{
+		Ranking.ID reached = Ranking.ID.None;
+		for (int i = 0; i < Ranking.Length; i++) {
+			if (GetScoreForRank((Ranking.ID)i) <= score)
+				reached = (Ranking.ID)i;
+		}
+		return reached;
+	}
+
+	/// <summary>The score of the next rank above the score; int.MaxValue above the top rank.</summary>
+	public int GetNextRankGoal(int score)
+	{
+		for (int i = 0; i < Ranking.Length; i++) {
+			if (GetScoreForRank((Ranking.ID)i) > score)
+				return GetScoreForRank((Ranking.ID)i);
+		}
+		return int.MaxValue;
+	}
+
+	/// <summary>The score of the rank reached.</summary>
+	public int GetCurrentRankScore(int score)
+	{
+		Ranking.ID rank = GetRankFromScore(score);
+		return rank == Ranking.ID.None ? 0 : GetScoreForRank(rank);
+	}
+
+	public string GetRankName(int score)
+	{
+		Ranking.ID rank = GetRankFromScore(score);
+		return rank == Ranking.ID.None ? "" : RankDB.GetSubDB(rank.ToString()).GetLocalizedStringValue("title");
+	}
+
 	public Database GetPieceDB(GameGrid.PlayStyle style)
 	{
 		switch (style) {

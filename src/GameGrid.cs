@@ -33,6 +33,7 @@ public class GameGrid : GuiObject
 	public int width = 6;
 	public int height = 6;
 	public HUDController hudController;
+	public Recipes recipes;
 
 	GameItem[] items;
 	GameItem nextItem;
@@ -46,6 +47,8 @@ public class GameGrid : GuiObject
 	public PlayStyle GamePlayStyle { get; private set; }
 	public bool IsGameOver { get; set; }
 	public bool runTutorial { get; set; }
+	// Pulses the size of the piece in hand.
+	public Timers.LerpFloat PulseTimer { get; private set; }
 
 	public int Width {
 		get { return width; }
@@ -61,6 +64,9 @@ public class GameGrid : GuiObject
 		items = new GameItem[width * height];
 		for (int i = 0; i < items.Length; i++)
 			items[i] = GameItem.CreateItem(GamePieces.ID.None);
+		PulseTimer = new Timers.LerpFloat(0f, 0.1f, 0.5f);
+		PulseTimer.SetTimerDirection(Timers.TimeDirection.LoopPingPong);
+		PulseTimer.StartTimer();
 	}
 
 	void Start()
@@ -148,18 +154,53 @@ public class GameGrid : GuiObject
 	{
 		if (!CellAt(hit.point, out overX, out overY))
 			overX = overY = -1;
+		ShowRecipe();
 	}
 
 	public override void OnInputLeave()
 	{
 		overX = overY = -1;
+		ShowRecipe();
 	}
 
 	public override void OnInputRelease(bool releasedOverObject)
 	{
-		if (releasedOverObject && InGrid(overX, overY))
-			TouchCell(overX, overY);
+		int x = overX, y = overY;
 		overX = overY = -1;
+		ShowRecipe();
+		if (releasedOverObject && InGrid(x, y))
+			TouchCell(x, y);
+	}
+
+	/// <summary>
+	/// While the finger is on a cell: the merge the piece in hand would make there, else the
+	/// help of the piece in hand.
+	/// </summary>
+	void ShowRecipe()
+	{
+		if (!recipes)
+			return;
+		List<GamePieces.ID> shown = new List<GamePieces.ID>();
+		if (InGrid(overX, overY) && nextItem != null && !IsGameOver) {
+			GamePieces.ID piece = nextItem.Piece;
+			if (IsStash(overX, overY))
+				shown.Add(GamePieces.ID.ITEM_STASH);
+			else if (GetPiece(overX, overY).IsEmpty) {
+				if (piece == GamePieces.ID.ITEM_CRYSTAL)
+					piece = CrystalPiece(overX, overY);
+				Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
+				GamePieces.ID built = db == null ? GamePieces.ID.None : GamePieces.FindIDFromName(db.GetStringValue("build"));
+				RegionMap.Region region = RegionAt(overX, overY, piece);
+				if (built != GamePieces.ID.None && db.GetIntValue("match_to_upgrade", 0) > 0 && region.CellCount >= db.GetIntValue("match_to_upgrade", 0)) {
+					foreach (Point cell in region.Cells)
+						shown.Add(piece);
+					shown.Add(built);
+				}
+			}
+			if (shown.Count == 0 && recipes.HasHelperText(nextItem.Piece))
+				shown.Add(nextItem.Piece);
+		}
+		recipes.ShowRecipes(shown.ToArray());
 	}
 
 	/// <summary>A touch of a cell: the stash swaps, an empty cell takes the piece in hand.</summary>
@@ -192,9 +233,12 @@ public class GameGrid : GuiObject
 			Bomb(x, y);
 		else {
 			SetPiece(x, y, item);
-			state.Score += PieceInt(item.Piece, "score");
-			if (item.Piece == GamePieces.ID.ITEM_CRYSTAL)
+			AddScore(item.Piece, PieceInt(item.Piece, "score"), x, y);
+			if (item.Piece == GamePieces.ID.ITEM_CRYSTAL) {
 				SetPiece(x, y, GameItem.CreateItem(CrystalPiece(x, y)));
+				if (GetPiece(x, y).Piece == GamePieces.ID.ITEM_ROCK)
+					GameAudio.PlaySoundFX(AudioMgr.ID.TT_CRYSTAL_TO_ROCK);
+			}
 			Merge(x, y);
 		}
 		TrapBears();
@@ -227,7 +271,10 @@ public class GameGrid : GuiObject
 
 	void CollectTreasure(int x, int y)
 	{
-		GameState.Instance.Gold += PieceInt(GetPiece(x, y).Piece, "clickcoins");
+		int coins = PieceInt(GetPiece(x, y).Piece, "clickcoins");
+		GameState.Instance.Gold += coins;
+		if (ScoreList.Instance)
+			ScoreList.Instance.AddToScoreList(GetPiece(x, y).Piece, coins, x, y, false, -1);
 		SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.None));
 		undo.CanUndo = false;
 		SaveGame(false);
@@ -241,7 +288,7 @@ public class GameGrid : GuiObject
 			Merge(x, y);
 			return;
 		}
-		GameState.Instance.Score += PieceInt(target.Piece, "bombscore");
+		AddScore(target.Piece, PieceInt(target.Piece, "bombscore"), x, y);
 		GameAudio.PlaySoundFX(AudioMgr.ID.TT_BOT_ARRIVE);
 		if (target.IsBear) {
 			SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.ITEM_TOMBSTONE));
@@ -270,8 +317,6 @@ public class GameGrid : GuiObject
 				bestScore = PieceInt(built, "score");
 			}
 		}
-		if (best == GamePieces.ID.None)
-			GameAudio.PlaySoundFX(AudioMgr.ID.TT_CRYSTAL_TO_ROCK);
 		return best == GamePieces.ID.None ? GamePieces.ID.ITEM_ROCK : best;
 	}
 
@@ -327,7 +372,7 @@ public class GameGrid : GuiObject
 			bear.Bear.Stepped();
 			if (bear.Piece == GamePieces.ID.ITEM_ROBINBEAR) {
 				int taken = Mathf.Min(RobinTheft, GameState.Instance.Score);
-				GameState.Instance.Score -= taken;
+				AddScore(bear.Piece, -taken, to.x, to.y);
 				GameState.Instance.PointsLostToRobin += taken;
 			}
 		}
@@ -346,6 +391,14 @@ public class GameGrid : GuiObject
 	}
 
 	// ---- rules ----
+
+	/// <summary>Adds the points to the score; the HUD shows them rising from the cell.</summary>
+	void AddScore(GamePieces.ID piece, int points, int x, int y)
+	{
+		GameState.Instance.Score += points;
+		if (ScoreList.Instance && points != 0)
+			ScoreList.Instance.AddToScoreList(piece, points, x, y, true, GameState.Instance.Score);
+	}
 
 	int PieceInt(GamePieces.ID piece, string key)
 	{
@@ -384,7 +437,7 @@ public class GameGrid : GuiObject
 				Count(matched, piece);
 			}
 			SetPiece(x, y, GameItem.CreateItem(built));
-			GameState.Instance.Score += PieceInt(built, "score");
+			AddScore(built, PieceInt(built, "score"), x, y);
 			int combo = db.GetIntValue("combosound", 1);
 			GameAudio.PlaySoundFX(combo >= 5 ? AudioMgr.ID.TT_COMBO_LVL_05 : combo == 4 ? AudioMgr.ID.TT_COMBO_LVL_04
 				: combo == 3 ? AudioMgr.ID.TT_COMBO_LVL_03 : combo == 2 ? AudioMgr.ID.TT_COMBO_LVL_02 : AudioMgr.ID.TT_COMBO_LVL_01);

@@ -12,6 +12,9 @@ public class GameState : MonoBehaviour
 
 	public static GameState Instance { get; private set; }
 
+	// The highlight look of each piece, one image a piece named as its table.
+	public SpriteSheet highlights;
+
 	public event Action GoldChanged;
 	public event Action UnlimitedMovesChanged;
 
@@ -46,6 +49,11 @@ public class GameState : MonoBehaviour
 			if (UnlimitedMovesChanged != null)
 				UnlimitedMovesChanged();
 		}
+	}
+
+	// Treasures pay double once the coin doubler is bought.
+	public static bool IsCoinDoublerEnabled {
+		get { return PlayerPrefs.GetInt("CoinDoubler", 0) == 1; }
 	}
 
 	public static bool IsTutorialDone {
@@ -146,6 +154,16 @@ public class GameState : MonoBehaviour
 	{
 		Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
 		return db == null ? piece.ToString() : Localize.Instance.GetText(db.GetStringValue("title"));
+	}
+
+	public Material ResolveRankMaterial(Ranking.ID rank)
+	{
+		return (Material)Resources.Load("Ranks/" + rank, typeof(Material));
+	}
+
+	public Sprite GetSpriteHighlight(GamePieces.ID piece)
+	{
+		return highlights.GetSprite(piece.ToString().ToLower());
 	}
 
 	/// <summary>The piece's look: its material under Resources/Pieces (a blank one where the art is missing).</summary>

@@ -66,6 +66,12 @@ public class Localize
 		return key != null && texts.TryGetValue(key, out text) ? text : key;
 	}
 
+	/// <summary>A language's name, in that language.</summary>
+	public string GetLanguageName(string language)
+	{
+		return GetText("Language_" + language);
+	}
+
 	public string FormatText(string key, params object[] args)
 	{
 		return String.Format(GetText(key), args);

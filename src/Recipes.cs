@@ -34,7 +34,8 @@ public class Recipes : MonoBehaviour
 		case GamePieces.ID.ITEM_NINJA:
 		case GamePieces.ID.ITEM_STASH:
 		case GamePieces.ID.ITEM_LAKE:
-		case GamePieces.ID.ITEM_BLOCKPOND:
+		case GamePieces.ID.ITEM_CRATE:
+		case GamePieces.ID.ITEM_ROBINBEAR:
 		case GamePieces.ID.ITEM_TREASURE:
 			return true;
 		default:
@@ -162,7 +163,7 @@ public class Recipes : MonoBehaviour
 			if(count == 1)
 			{
 				string extra = string.Empty;
-				switch(pieces[0])
+				switch(pieces[i])
 				{
 				case GamePieces.ID.ITEM_LAKE:
 					extra = Localize.Instance.GetText("HelpLake");

@@ -61,6 +61,9 @@ class ScoreChing : MonoBehaviour {
 	
 	public void CreateRankChing(Ranking.ID image, string title)
 	{
+		actualRaiseRate = raiseRate;
+		actualFadeRate = fadeRate;
+
 		// store the original dims
 		EnsureSavedPreUseState();
 		
@@ -84,7 +87,7 @@ class ScoreChing : MonoBehaviour {
 			return;
 		
 		// store the original dims
-		originalHeight = transform.localScale.x;
+		originalHeight = transform.localScale.y;
         originalUVArray = GetComponent<MeshFilter>().mesh.uv;		
 	}
 	

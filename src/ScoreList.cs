@@ -99,7 +99,7 @@ class ScoreList : MonoBehaviour
 			// due to overflow
 			
 			// then update the grid tracking (coin count for example)
-			if(scoreList[0].isScore)
+			if(scoreListCurrent == 0 && scoreList[0].isScore)
 				GameGrid.Instance.hudController.score.SetDisplayedScore(scoreList[0].displayedScore);
 			
 			// then update the scoring list
@@ -107,6 +107,9 @@ class ScoreList : MonoBehaviour
 				scoreList[i] = scoreList[i+1];
 			
 			scoreListCount--;
+			// the next entry to show moved down with the rest
+			if(scoreListCurrent > 0)
+				scoreListCurrent--;
 			
 			// then we're safe to add
 		}

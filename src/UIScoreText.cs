@@ -76,7 +76,7 @@ public class UIScoreText : MonoBehaviour
 	    }
 	}
 
-    public void SetDisplayedScore(int score, float delay)
+    public void SetDisplayedScore(int score, float delay = 0.5f)
 	{
 		// Keeps the largest single jump since the last Burst, which picks the sound tier; Burst
 		// clears it.

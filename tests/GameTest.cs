@@ -18,6 +18,16 @@ namespace Tests
 			Engine.Reset();
 			Application.persistentDataPath = dataPath;
 			BuildConfiguration.Instance = null;
+			Localize.Instance.CurrentLanguage = Localize.DefaultLanguage;
+		}
+
+		/// <summary>The text shown by the active object of that name, null when there is none.</summary>
+		protected static string TextOf(string name)
+		{
+			foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+				if (text.name == name)
+					return text.text;
+			return null;
 		}
 
 		/// <summary>Starts the program as the host does.</summary>
@@ -35,13 +45,19 @@ namespace Tests
 		/// </summary>
 		protected GameGrid StartBoard(string rows, string next, int round = 0, params string[] stack)
 		{
+			return StartBoard(GameGrid.PlayStyle.Tiny, rows, next, round, stack);
+		}
+
+		protected GameGrid StartBoard(GameGrid.PlayStyle style, string rows, string next, int round = 0, params string[] stack)
+		{
 			Start();
+			GameState.Instance.SavedPlayStyle = style;
 			string[] cells = rows.Split(new[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
 			Assert.Equal(36, cells.Length);
 			string save = LitJson.JsonMapper.ToJson(new {
 				score = 0, round = round, pointsLostToRobin = 0, next = Id(next), storage = (string)null,
 				stack = Array.ConvertAll(stack, Id), cells = Array.ConvertAll(cells, Id) });
-			GameState.Instance.StoreSaveGame(GameGrid.PlayStyle.Tiny, Multiplayer.Disabled, false, "", save);
+			GameState.Instance.StoreSaveGame(style, Multiplayer.Disabled, false, "", save);
 			Application.LoadLevel("GameBoard");
 			Engine.RunFrame();
 			return GameGrid.Instance;

@@ -77,13 +77,14 @@ namespace Tests
 				. . . . hut .
 				. . . . . .
 				rock . . . . bear", "bomb", 0, "bomb", "bomb", "bomb");
+			// The bear is bombed first, before it walks away.
+			Program.Tap(5, 5);
+			Assert.Equal("tombstone", Cell(grid, 5, 5));
 			Program.Tap(4, 3);
 			Assert.Equal(".", Cell(grid, 4, 3));
 			Program.Tap(1, 1);
 			Assert.Equal(".", Cell(grid, 1, 1));
 			Assert.Equal(80000, GameState.Instance.Score);
-			Program.Tap(5, 5);
-			Assert.Equal("tombstone", Cell(grid, 5, 5));
 			// On an empty cell the bomb is left as a rock.
 			Program.Tap(1, 5);
 			Assert.Equal("rock", Cell(grid, 1, 5));

@@ -141,6 +141,32 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
+	[Serializable]
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>Values at key times, straight lines between them.</summary>
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve() { keys = new Keyframe[0]; }
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
+		public float Evaluate(float t)
+		{
+			if (keys == null || keys.Length == 0) return 0f;
+			if (t <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (t <= keys[i].time)
+					return Mathf.Lerp(keys[i - 1].value, keys[i].value, Mathf.InverseLerp(keys[i - 1].time, keys[i].time, t));
+			return keys[keys.Length - 1].value;
+		}
+	}
+
 	public class AudioClip : Object
 	{
 		public float length;

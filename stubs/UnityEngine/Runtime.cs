@@ -74,7 +74,7 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogError(object message, Object context) { Write("Error: ", message); }
-		public static void LogException(Exception e) { Write("Exception: ", e); }
+		public static void LogException(Exception e) { Write("Exception: ", e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim()); }
 		public static void Break() { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float d = 0f) { }
 	}
