@@ -11,6 +11,15 @@ namespace Tests
 	/// <summary>Base of the tests that run the program: a fresh engine, saved data in a new folder, the release settings.</summary>
 	public abstract class GameTest : IDisposable
 	{
+		// Grass each side of the centre cell and bushes above and below it.
+		protected const string Board = @"
+			. . . . . .
+			. . bush . . .
+			. grass . grass . .
+			. . bush . . .
+			. . . . . .
+			. . . . . .";
+
 		protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 
 		protected GameTest()

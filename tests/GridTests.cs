@@ -7,14 +7,6 @@ namespace Tests
 	// A game played through the start and typed taps, on boards saved as the grid saves them.
 	public class GridTests : GameTest
 	{
-		const string Board = @"
-			. . . . . .
-			. . bush . . .
-			. grass . grass . .
-			. . bush . . .
-			. . . . . .
-			. . . . . .";
-
 		[Fact]
 		public void APlacedPieceMergesUpTheChainAndTheNextIsDealt()
 		{

@@ -7,14 +7,6 @@ namespace Tests
 	// The HUD as the GameBoard level holds it, after typed taps.
 	public class HudTests : GameTest
 	{
-		const string Board = @"
-			. . . . . .
-			. . bush . . .
-			. grass . grass . .
-			. . bush . . .
-			. . . . . .
-			. . . . . .";
-
 		[Fact]
 		public void AfterAMergeTheScoreEasesToItsTotalAndEachPiecePopsUp()
 		{
