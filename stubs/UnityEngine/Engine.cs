@@ -421,7 +421,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != null && t != stop; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly
 						&& !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						yield return f;
 		}
