@@ -148,13 +148,13 @@ namespace UnityEngine
 				}
 			}
 		}
+		// The object whose activity changed, and those below it that are active themselves.
 		static void CollectBehaviours(GameObject go, List<MonoBehaviour> list)
 		{
-			if (nowInactiveChild(go)) return;
 			list.AddRange(go.m_components.OfType<MonoBehaviour>());
-			foreach (Transform child in go.transform.m_children.ToArray()) CollectBehaviours(child.gameObject, list);
+			foreach (Transform child in go.transform.m_children.ToArray())
+				if (child.gameObject.m_activeSelf) CollectBehaviours(child.gameObject, list);
 		}
-		static bool nowInactiveChild(GameObject go) { return !go.m_activeSelf; }
 
 		/// <summary>Runs the builder with Awake held back, so the fields it sets are in place, as a loaded scene's are.</summary>
 		public static void Build(Action builder)
