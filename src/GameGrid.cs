@@ -188,10 +188,9 @@ public class GameGrid : GuiObject
 			else if (GetPiece(overX, overY).IsEmpty) {
 				if (piece == GamePieces.ID.ITEM_CRYSTAL)
 					piece = CrystalPiece(overX, overY);
-				Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
-				GamePieces.ID built = db == null ? GamePieces.ID.None : GamePieces.FindIDFromName(db.GetStringValue("build"));
-				RegionMap.Region region = RegionAt(overX, overY, piece);
-				if (built != GamePieces.ID.None && db.GetIntValue("match_to_upgrade", 0) > 0 && region.CellCount >= db.GetIntValue("match_to_upgrade", 0)) {
+				RegionMap.Region region;
+				GamePieces.ID built = BuildAt(overX, overY, piece, out region);
+				if (built != GamePieces.ID.None) {
 					foreach (Point cell in region.Cells)
 						shown.Add(piece);
 					shown.Add(built);
@@ -307,12 +306,9 @@ public class GameGrid : GuiObject
 			if (!InGrid(nx, ny) || IsStash(nx, ny))
 				continue;
 			GamePieces.ID candidate = GetPiece(nx, ny).Piece;
-			Database db = GameDatabase.Instance.PieceDB.GetSubDB(candidate.ToString().ToLower());
-			if (db == null || db.GetIntValue("match_to_upgrade", 0) <= 0)
-				continue;
-			GamePieces.ID built = GamePieces.FindIDFromName(db.GetStringValue("build"));
-			bool matches = built != GamePieces.ID.None && RegionAt(x, y, candidate).CellCount >= db.GetIntValue("match_to_upgrade", 0);
-			if (matches && PieceInt(built, "score") > bestScore) {
+			RegionMap.Region region;
+			GamePieces.ID built = BuildAt(x, y, candidate, out region);
+			if (built != GamePieces.ID.None && PieceInt(built, "score") > bestScore) {
 				best = candidate;
 				bestScore = PieceInt(built, "score");
 			}
@@ -400,9 +396,15 @@ public class GameGrid : GuiObject
 			ScoreList.Instance.AddToScoreList(piece, points, x, y, true, GameState.Instance.Score);
 	}
 
+	// The piece's entry in the table of the style being played; null for a piece it lacks.
+	Database PieceTable(GamePieces.ID piece)
+	{
+		return GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
+	}
+
 	int PieceInt(GamePieces.ID piece, string key)
 	{
-		Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
+		Database db = PieceTable(piece);
 		return db == null ? 0 : db.GetIntValue(key, 0);
 	}
 
@@ -419,18 +421,28 @@ public class GameGrid : GuiObject
 		return RegionMap.CreateRegionFromSeed(x, y, (i, j) => InGrid(i, j) && !IsStash(i, j) && ((i == x && j == y) || GetPiece(i, j).Piece == piece));
 	}
 
+	/// <summary>
+	/// The piece that a piece on cell x,y builds with the region it joins there; None when the
+	/// region is short of its match_to_upgrade or the piece builds nothing.
+	/// </summary>
+	GamePieces.ID BuildAt(int x, int y, GamePieces.ID piece, out RegionMap.Region region)
+	{
+		region = RegionAt(x, y, piece);
+		Database db = PieceTable(piece);
+		int need = db == null ? 0 : db.GetIntValue("match_to_upgrade", 0);
+		if (need <= 0 || region.CellCount < need)
+			return GamePieces.ID.None;
+		return GamePieces.FindIDFromName(db.GetStringValue("build"));
+	}
+
 	/// <summary>Merges the region at the placed cell up the chain for as long as it matches.</summary>
 	void Merge(int x, int y)
 	{
 		while (true) {
 			GamePieces.ID piece = GetPiece(x, y).Piece;
-			Database db = GameDatabase.Instance.PieceDB.GetSubDB(piece.ToString().ToLower());
-			if (db == null)
-				return;
-			int need = db.GetIntValue("match_to_upgrade", 0);
-			GamePieces.ID built = GamePieces.FindIDFromName(db.GetStringValue("build"));
-			RegionMap.Region region = RegionAt(x, y, piece);
-			if (need <= 0 || built == GamePieces.ID.None || region.CellCount < need)
+			RegionMap.Region region;
+			GamePieces.ID built = BuildAt(x, y, piece, out region);
+			if (built == GamePieces.ID.None)
 				return;
 			foreach (Point cell in region.Cells) {
 				SetPiece(cell.x, cell.y, GameItem.CreateItem(GamePieces.ID.None));
@@ -438,7 +450,7 @@ public class GameGrid : GuiObject
 			}
 			SetPiece(x, y, GameItem.CreateItem(built));
 			AddScore(built, PieceInt(built, "score"), x, y);
-			int combo = db.GetIntValue("combosound", 1);
+			int combo = PieceTable(piece).GetIntValue("combosound", 1);
 			GameAudio.PlaySoundFX(combo >= 5 ? AudioMgr.ID.TT_COMBO_LVL_05 : combo == 4 ? AudioMgr.ID.TT_COMBO_LVL_04
 				: combo == 3 ? AudioMgr.ID.TT_COMBO_LVL_03 : combo == 2 ? AudioMgr.ID.TT_COMBO_LVL_02 : AudioMgr.ID.TT_COMBO_LVL_01);
 		}
