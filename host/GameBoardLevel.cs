@@ -97,6 +97,76 @@ public static class GameBoardLevel
 		GameGrid grid = gridObject.AddComponent<GameGrid>();
 		grid.hudController = hudController;
 		grid.recipes = recipes;
+
+		// Dialogs: the darkened board behind them, the standard dialog (also the game-over dialog),
+		// and the in-game menu that the menu key opens, with its help and leaderboards dialogs.
+		GameObject darken = Quad("DarkenScreen", null, new Vector3(0f, 0f, -4.5f));
+		darken.AddComponent<BoxCollider>().size = new Vector3(20f, 20f, 0.1f);
+		grid.darkenBackground = darken.AddComponent<DarkenScreen>();
+		darken.SetActive(false);
+
+		GameObject standardDialog = Engine.Prefab("StandardDialog", go => {
+			DialogBox dialog = Panel(go).AddComponent<DialogBox>();
+			dialog.title = Text("Title", go.transform, new Vector3(0f, 2f, -0.1f)).AddComponent<WrapText>();
+			dialog.text = Text("Text", go.transform, new Vector3(0f, 0.5f, -0.1f)).AddComponent<WrapText>();
+			dialog.text.width = 5f;
+			dialog.image = Quad("Image", go.transform, new Vector3(0f, -1f, -0.1f)).GetComponent<Renderer>();
+			dialog.button = Button<ExitStore>("DialogButton", go.transform, new Vector3(0f, -2.2f, -0.1f)).gameObject;
+			dialog.buttonText = Label(dialog.button.transform, "MapSelectContinue");
+		});
+		new GameObject("UICreator").AddComponent<UICreator>().dialogPrefab = standardDialog;
+		grid.gameOverDialog = standardDialog;
+
+		GameObject help = Engine.Prefab("Help", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			Label(Text("Text", go.transform, new Vector3(0f, 1f, -0.1f)).transform, "TinyInstructions").gameObject.AddComponent<WrapText>().width = 5f;
+			Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
+		});
+		GameObject leaderboards = Engine.Prefab("LeaderboardsAchievements", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
+		});
+		GameObject menu = Engine.Prefab("Menu", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			OpenHelpDialog openHelp = Button<OpenHelpDialog>("Help", go.transform, new Vector3(0f, 1.5f, -0.1f));
+			openHelp.closeObject = go;
+			openHelp.openObject = help;
+			OpenLbAchDialog openLeaderboards = Button<OpenLbAchDialog>("Leaderboards", go.transform, new Vector3(0f, 0.5f, -0.1f));
+			openLeaderboards.closeObject = go;
+			openLeaderboards.openObject = leaderboards;
+			Button<ReplayTutorial>("Tutorial", go.transform, new Vector3(0f, -0.5f, -0.1f));
+			Inspect(Button<SendMessageToParentButton>("Close", go.transform, new Vector3(0f, -2.2f, -0.1f)), "m_messageName", "CloseDialog");
+		});
+		hud.AddComponent<OpenMenu>().menuObject = menu;
+	}
+
+	// A dialog's root: a panel in front of the HUD whose collider takes the touches around its buttons.
+	static GameObject Panel(GameObject dialog)
+	{
+		Quad(null, null, new Vector3(0f, 0f, -5f), dialog).AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 0.1f);
+		return dialog;
+	}
+
+	static T Button<T>(string name, Transform parent, Vector3 position) where T : PushButton
+	{
+		GameObject button = Quad(name, parent, position);
+		button.AddComponent<BoxCollider>().size = new Vector3(2f, 0.8f, 0.1f);
+		return button.AddComponent<T>();
+	}
+
+	// A localized text on a new child of parent, or on parent itself when it already has a TextMesh.
+	static LocalizeText Label(Transform parent, string textID)
+	{
+		GameObject text = parent.GetComponent<TextMesh>() ? parent.gameObject : Text("Label", parent, new Vector3(0f, 0f, -0.1f));
+		LocalizeText label = text.AddComponent<LocalizeText>();
+		Inspect(label, "textID", textID);
+		return label;
+	}
+
+	// Sets a field that the scripts keep private and the engine's inspector sets.
+	static void Inspect(object target, string field, object value)
+	{
+		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	static GameObject Text(string name, Transform parent, Vector3 position, GameObject on = null)

@@ -49,6 +49,13 @@ public static class Program
 		case "tap":
 			Tap(int.Parse(words[1]), int.Parse(words[2]));
 			return true;
+		case "press":
+			Press(string.Join(" ", words.Skip(1)));
+			return true;
+		case "key":
+			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+			Engine.RunFrame();
+			return true;
 		case "show":
 			Console.WriteLine(Show());
 			return true;
@@ -74,6 +81,32 @@ public static class Program
 		Engine.RunFrame();
 	}
 
+	/// <summary>Touches the visible button named NAME: the finger goes down on it, then up.</summary>
+	public static void Press(string name)
+	{
+		PushButton button = VisibleButtons().FirstOrDefault(b => b.name == name);
+		if (button == null) {
+			Console.WriteLine("No button " + name);
+			return;
+		}
+		Vector3 screen = Camera.main.WorldToScreenPoint(button.transform.position);
+		Input.SetMouse(screen, true);
+		Engine.RunFrame();
+		Input.SetMouse(screen, false);
+		Engine.RunFrame();
+	}
+
+	static PushButton[] VisibleButtons()
+	{
+		return UnityEngine.Object.FindObjectsOfType<PushButton>().Where(b => OnScreen(b.transform)).ToArray();
+	}
+
+	static bool OnScreen(Transform shown)
+	{
+		Vector3 onScreen = Camera.main.WorldToViewportPoint(shown.position);
+		return onScreen.x >= 0f && onScreen.x <= 1f && onScreen.y >= 0f && onScreen.y <= 1f;
+	}
+
 	/// <summary>What the screen shows: the level and its active objects, the board and the game's numbers.</summary>
 	public static string Show()
 	{
@@ -89,10 +122,12 @@ public static class Program
 		}
 		foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType<TextMesh>()) {
 			Renderer renderer = text.GetComponent<Renderer>();
-			Vector3 onScreen = Camera.main.WorldToViewportPoint(text.transform.position);
-			if (text.text != "" && (renderer == null || renderer.enabled) && onScreen.x >= 0f && onScreen.x <= 1f && onScreen.y >= 0f && onScreen.y <= 1f)
+			if (text.text != "" && (renderer == null || renderer.enabled) && OnScreen(text.transform))
 				shown += text.name + ": " + text.text.Replace("\n", " / ") + "\n";
 		}
+		PushButton[] buttons = VisibleButtons();
+		if (buttons.Length > 0)
+			shown += "Buttons: " + string.Join(", ", buttons.Select(b => b.name)) + "\n";
 		return shown;
 	}
 }

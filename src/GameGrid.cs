@@ -11,7 +11,8 @@ using VeldeNia.Tiles;
 /// "score". The next piece comes from the piece stack, else by the "spawn" weights of the pieces
 /// whose start_at_round has come. Cell (0, 0) is the stash: touching it swaps the piece in hand
 /// with the stored one. The game ends when the board is full, paying the final_coins of the pieces
-/// on it. Touches come through the InputDispatcher, on the grid's collider.
+/// on it and opening the game-over dialog; the in-game menu waits until that dialog is closed.
+/// Touches come through the InputDispatcher, on the grid's collider.
 /// The special pieces:
 /// - Bears walk to a free neighbouring cell after each move, ninja bears jump to any free cell, and
 ///   the robin bear takes RobinTheft points for each step. A group of touching bears where none
@@ -34,6 +35,9 @@ public class GameGrid : GuiObject
 	public int height = 6;
 	public HUDController hudController;
 	public Recipes recipes;
+	public DarkenScreen darkenBackground;
+	public GameObject gameOverDialog;
+	public float tutorialDelay;
 
 	GameItem[] items;
 	GameItem nextItem;
@@ -43,10 +47,15 @@ public class GameGrid : GuiObject
 	Dictionary<GamePieces.ID, int> placed = new Dictionary<GamePieces.ID, int>();
 	Dictionary<GamePieces.ID, int> matched = new Dictionary<GamePieces.ID, int>();
 	int overX = -1, overY = -1;
+	GameObject gameOverShown;
 
 	public PlayStyle GamePlayStyle { get; private set; }
 	public bool IsGameOver { get; set; }
 	public bool runTutorial { get; set; }
+
+	public bool allowDialogs {
+		get { return gameOverShown == null; }
+	}
 	// Pulses the size of the piece in hand.
 	public Timers.LerpFloat PulseTimer { get; private set; }
 
@@ -559,7 +568,10 @@ public class GameGrid : GuiObject
 		SaveGame(false);
 	}
 
-	/// <summary>Ends the game: the pieces on the board pay their final_coins and the save is gone.</summary>
+	/// <summary>
+	/// Ends the game: the pieces on the board pay their final_coins and the save is gone. With
+	/// showTitle the game-over dialog opens with the final score.
+	/// </summary>
 	public void EndTheGame(bool showTitle)
 	{
 		if (IsGameOver)
@@ -572,6 +584,11 @@ public class GameGrid : GuiObject
 		GameAudio.PlaySoundFX(AudioMgr.ID.TT_CITY_COMPLETE);
 		Debug.Log("Game over: score " + GameState.Instance.Score + ", final coins " + coins);
 		SaveGame(true);
+		if (showTitle && gameOverDialog) {
+			gameOverShown = (GameObject)Instantiate(gameOverDialog);
+			gameOverShown.GetComponent<DialogBox>().CreateStandardDialog(Localize.Instance.GetText("GameOver"),
+				Localize.Instance.FormatText("HUDScore", GameState.Instance.Score), null, true);
+		}
 	}
 
 	public GameItem NextItem {

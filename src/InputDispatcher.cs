@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Turns the touch into GuiObject calls: each frame the finger's ray from the main camera picks the
 /// nearest collider, and the GuiObject on it is told of the press, the moves over it, the leave
-/// and the release.
+/// and the release. The menu key, and the back key (Escape), send OnMenuKeyPressed to every
+/// active object.
 /// </summary>
 public class InputDispatcher : MonoBehaviour
 {
@@ -12,6 +13,11 @@ public class InputDispatcher : MonoBehaviour
 
 	void Update()
 	{
+		if (Input.GetKeyDown(KeyCode.Menu) || Input.GetKeyDown(KeyCode.Escape)) {
+			foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
+				go.SendMessage("OnMenuKeyPressed", SendMessageOptions.DontRequireReceiver);
+		}
+
 		bool down = Input.GetButton(GameConst.MouseButtonName);
 		bool released = Input.GetButtonUp(GameConst.MouseButtonName);
 		if (!down && !released)

@@ -304,7 +304,7 @@ class Store : MonoBehaviour {
 		Database database = GameDatabase.Instance.StoreGroupDB;
 
 		if (GameGrid.Instance.runTutorial) {
-			exitButton.Active = false;
+			exitButton.IsActive = false;
 		}
 
 		// The description labels are moved under the scrolling holder so they scroll with the

@@ -40,7 +40,7 @@ public class UIRestoreVisible : MonoBehaviour
         if (button != null)
         {
             // Button activity mirrors the renderer's enabled state.
-            button.Active = GetComponent<Renderer>().enabled;
+            button.IsActive = GetComponent<Renderer>().enabled;
         }
     }
 }

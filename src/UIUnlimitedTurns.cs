@@ -34,7 +34,7 @@ public class UIUnlimitedTurns : MonoBehaviour
 	    if (pb != null)
 		{
 		    // The button's Active state follows the renderer's visibility.
-		    pb.Active = GetComponent<Renderer>().enabled;
+		    pb.IsActive = GetComponent<Renderer>().enabled;
 		}
     }
 }
