@@ -23,9 +23,14 @@ public static class GameBoardLevel
 		cameraObject.transform.position = new Vector3(0f, 0f, -10f);
 		cameraObject.AddComponent<InputDispatcher>();
 
-		// The persistent services, loaded once through the start-up loader.
+		// The persistent services, loaded once through the start-up loader: the A/B tests before the
+		// analytics that read them, Phantasm before Kontagent.
 		PrefabLoader loader = new GameObject("PrefabLoader").AddComponent<PrefabLoader>();
 		loader.prefabs = new[] {
+			Details(Engine.Prefab("ABTest", go => go.AddComponent<ABTest>()), false),
+			Details(Engine.Prefab("PhantasmBinding", go => go.AddComponent<PhantasmBinding>()), false),
+			Details(Engine.Prefab("Kontagent", go => go.AddComponent<KontagentApi>().appVersion = BuildConfiguration.Instance.VersionString), false),
+			Details(Engine.Prefab("Flurry", go => go.AddComponent<Flurry>()), false),
 			Details(Engine.Prefab("TweenController", go => go.AddComponent<TweenController>()), false),
 			Details(Engine.Prefab("GameState", go => {
 				go.AddComponent<GameState>().highlights = Highlights();

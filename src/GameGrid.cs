@@ -84,10 +84,19 @@ public class GameGrid : GuiObject
 		GamePlayStyle = state.SavedPlayStyle;
 		undo.SetupUndo(this);
 		string save = state.LoadSaveGame(GamePlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId);
-		if (save == null || save == "init")
+		string mode = GamePlayStyle.ToString();
+		bool multiplayer = state.SavedMultiplayerFlag == Multiplayer.Enabled;
+		if (save == null || save == "init") {
 			NewGame();
-		else
+			PhantasmBinding.SetActiveGameID();
+			PhantasmBinding.TrackGameStart(mode, multiplayer);
+		}
+		else {
 			LoadGame(save);
+			bool isNewGameId = state.phantasmGameID == null;
+			PhantasmBinding.SetActiveGameID(state.phantasmGameID);
+			PhantasmBinding.TrackGameLoad(mode, multiplayer, isNewGameId);
+		}
 		state.SetHasEverPlayedMode(GamePlayStyle, state.IgniteEventId);
 		GridGroundLayer.Instance.DirtyGrid();
 		if (hudController)
@@ -577,17 +586,21 @@ public class GameGrid : GuiObject
 		if (IsGameOver)
 			return;
 		IsGameOver = true;
+		GameState state = GameState.Instance;
 		int coins = 0;
 		foreach (GameItem item in items)
 			coins += PieceInt(item.Piece, "final_coins");
-		GameState.Instance.Gold += coins;
+		state.Gold += coins;
 		GameAudio.PlaySoundFX(AudioMgr.ID.TT_CITY_COMPLETE);
-		Debug.Log("Game over: score " + GameState.Instance.Score + ", final coins " + coins);
+		Debug.Log("Game over: score " + state.Score + ", final coins " + coins);
 		SaveGame(true);
+		PhantasmBinding.TrackGameEnd(GamePlayStyle.ToString(), coins, state.Score, state.Round,
+			GamePlayStyle == PlayStyle.BoomTown ? state.boomTownCombo.ToString() : null,
+			IsBoardFull() ? "board_full" : "ended", state.SavedMultiplayerFlag == Multiplayer.Enabled);
 		if (showTitle && gameOverDialog) {
 			gameOverShown = (GameObject)Instantiate(gameOverDialog);
 			gameOverShown.GetComponent<DialogBox>().CreateStandardDialog(Localize.Instance.GetText("GameOver"),
-				Localize.Instance.FormatText("HUDScore", GameState.Instance.Score), null, true);
+				Localize.Instance.FormatText("HUDScore", state.Score), null, true);
 		}
 	}
 

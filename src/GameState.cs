@@ -22,6 +22,9 @@ public class GameState : MonoBehaviour
 	public int Round { get; set; }
 	public int PointsLostToRobin { get; set; }
 	public bool IsTutorialRequested { get; set; }
+	// The analytics id of the game being played.
+	public string phantasmGameID { get; set; }
+	public int boomTownCombo;
 
 	void Awake()
 	{

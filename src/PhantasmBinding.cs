@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using CUDLR = AppBotsDotNet.CUDLR;
+using CUDLR;
 
 
 /// <summary>
@@ -547,7 +547,7 @@ public class PhantasmBinding : MonoBehaviour
       gameId = item.gameId;
       priceInCents = item.priceInCents;
     }
-    TrackIAPVerificationProblem(gameId, productID, priceInCents, null, transactionId);
+    TrackIAPVerificationProblem(gameId, productID, priceInCents, errorString, transactionId);
   }
 
   public static void TrackKontagentIdentificationIfNecessary() {

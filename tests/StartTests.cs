@@ -37,7 +37,7 @@ namespace Tests
 		public void TheConsoleIsLoadedOnlyInADevelopmentBuild()
 		{
 			Start();
-			Assert.Null(CUDLR.Server.Instance);
+			Assert.True(CUDLR.Server.Instance == null);
 			Engine.Reset();
 			Start(development: true);
 			Assert.NotNull(CUDLR.Server.Instance);
