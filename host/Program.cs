@@ -30,7 +30,8 @@ public static class Program
 	public static void Start()
 	{
 		Uri manifest = new Uri(BuildConfiguration.Instance.settings.abTestManifestUrl);
-		ContentServer.Start(manifest.GetLeftPart(UriPartial.Authority) + "/");
+		if (manifest.Scheme == "http")
+			ContentServer.Start(manifest.GetLeftPart(UriPartial.Authority) + "/");
 		GameBoardLevel.Register();
 		Application.LoadLevel(GameBoardLevel.Name);
 		Engine.RunFrame();

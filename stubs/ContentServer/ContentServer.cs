@@ -16,18 +16,19 @@ public static class ContentServer
 		if (s_listener != null)
 			return;
 		string root = Path.Combine(AppContext.BaseDirectory, "ContentServer", "files");
-		s_listener = new HttpListener();
-		s_listener.Prefixes.Add(prefix);
+		HttpListener listener = new HttpListener();
+		listener.Prefixes.Add(prefix);
 		try {
-			s_listener.Start();
+			listener.Start();
 		}
 		catch (HttpListenerException e) {
 			Debug.LogWarning("Content server not started on " + prefix + ": " + e.Message);
 			return;
 		}
+		s_listener = listener;
 		Task.Run(() => {
-			while (s_listener.IsListening) {
-				HttpListenerContext context = s_listener.GetContext();
+			while (listener.IsListening) {
+				HttpListenerContext context = listener.GetContext();
 				string file = Path.GetFullPath(Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/')));
 				if (file.StartsWith(root) && File.Exists(file)) {
 					byte[] body = File.ReadAllBytes(file);
