@@ -2,6 +2,7 @@
 // the objects that scene holds and the prefabs its components instantiate, with the inspector
 // fields the scripts expect.
 using UnityEngine;
+using VeldeNia.TripleTown;
 
 public static class GameBoardLevel
 {
@@ -31,6 +32,8 @@ public static class GameBoardLevel
 			Details(Engine.Prefab("PhantasmBinding", go => go.AddComponent<PhantasmBinding>()), false),
 			Details(Engine.Prefab("Kontagent", go => go.AddComponent<KontagentApi>().appVersion = BuildConfiguration.Instance.VersionString), false),
 			Details(Engine.Prefab("Flurry", go => go.AddComponent<Flurry>()), false),
+			Details(Engine.Prefab("FuelSDK", go => Inspect(go.AddComponent<FuelSDKTripleTownIntegration>(), "m_propellerSDKPrefab",
+				Engine.Prefab("PropellerSDK", sdk => sdk.AddComponent<PropellerSDK>()))), false),
 			Details(Engine.Prefab("TweenController", go => go.AddComponent<TweenController>()), false),
 			Details(Engine.Prefab("GameState", go => {
 				go.AddComponent<GameState>().highlights = Highlights();
@@ -54,6 +57,34 @@ public static class GameBoardLevel
 		UIBank bank = bankObject.AddComponent<UIBank>();
 		bank.gold = Text("BankGold", bankObject.transform, Vector3.zero).GetComponent<TextMesh>();
 		bank.title = Text("BankTitle", bankObject.transform, Vector3.down * 0.3f).GetComponent<TextMesh>();
+		StateDependsOnPropellerFairPlay fairPlay = bankObject.AddComponent<StateDependsOnPropellerFairPlay>();
+		Inspect(fairPlay, "m_enabledDuringFairPlay", new Component[0]);
+		Inspect(fairPlay, "m_disabledDuringFairPlay", new Component[] { bank });
+
+		// The tournament: its countdown while one runs, and the challenges waiting.
+		GameObject tournament = new GameObject("Tournament");
+		tournament.transform.parent = hud.transform;
+		StateDependsOnTournament duringTournament = tournament.AddComponent<StateDependsOnTournament>();
+		TournamentCountdownLocalizer countdown = Text("Countdown", tournament.transform, new Vector3(0f, 4.6f, -1f)).AddComponent<TournamentCountdownLocalizer>();
+		Inspect(countdown, "textID", "TournamentEndsIn");
+		Inspect(duringTournament, "m_enabledDuringTournaments", new Component[] { countdown });
+		Inspect(duringTournament, "m_disabledDuringTournaments", new Component[0]);
+		GameObject challenges = Quad("ChallengeBadge", tournament.transform, new Vector3(2.8f, 3.6f, -1f));
+		Text("ChallengeCount", challenges.transform, new Vector3(0f, 0f, -0.1f)).AddComponent<OverrideLabelWithChallengeCount>();
+
+		// The event being played: its mission's progress and time left, or its end.
+		UIIgniteEvent igniteEvent = new GameObject("IgniteEvent").AddComponent<UIIgniteEvent>();
+		igniteEvent.transform.parent = hud.transform;
+		GameObject eventActive = new GameObject("EventActive");
+		eventActive.transform.parent = igniteEvent.transform;
+		Inspect(igniteEvent, "activeStateGO", eventActive);
+		Inspect(igniteEvent, "endGameStateGO", Text("EventEnded", igniteEvent.transform, new Vector3(0f, -2.8f, -1f)));
+		ProgressBarNineGridBox eventBar = Quad("EventBar", eventActive.transform, new Vector3(0f, -3f, -1f)).AddComponent<ProgressBarNineGridBox>();
+		eventBar.maxWidth = 3f;
+		Inspect(igniteEvent, "progressBar", eventBar);
+		Inspect(igniteEvent, "progressText", Text("EventProgress", eventActive.transform, new Vector3(0f, -3f, -1.1f)).GetComponent<TextMesh>());
+		Inspect(igniteEvent, "timeText", Text("EventTime", eventActive.transform, new Vector3(2f, -3f, -1f)).GetComponent<TextMesh>());
+		Inspect(igniteEvent, "icon", Quad("EventIcon", eventActive.transform, new Vector3(-2f, -3f, -1f)).AddComponent<RemoteAtlas>());
 
 		UIScore rank = new GameObject("Rank").AddComponent<UIScore>();
 		rank.transform.parent = hud.transform;
@@ -131,24 +162,94 @@ public static class GameBoardLevel
 			Panel(go).AddComponent<SlideDialog>();
 			Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
 		});
+		GameObject languages = Engine.Prefab("Languages", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			string[] codes = { "en-US", "ru-RU", "nl-NL", "es-MX", "pt-BR" };
+			for (int i = 0; i < codes.Length; i++) {
+				SelectLanguage select = Button<SelectLanguage>(codes[i], go.transform, new Vector3(0f, 2f - i, -0.1f));
+				select.language = codes[i];
+				select.description = Text("Name", select.transform, new Vector3(0f, 0f, -0.1f)).GetComponent<TextMesh>();
+				select.closeObject = go;
+			}
+		});
+		GameObject rate = Engine.Prefab("Rate", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			Label(Text("Title", go.transform, new Vector3(0f, 2f, -0.1f)).transform, "TipLoveTitle");
+			RateTT rateNow = Button<RateTT>("RateNow", go.transform, new Vector3(0f, 0.5f, -0.1f));
+			rateNow.doRateTT = true;
+			rateNow.dlg = go;
+			Button<RateTT>("NoThanks", go.transform, new Vector3(0f, -1f, -0.1f)).dlg = go;
+			PulsePosition arrow = Quad("Arrow", go.transform, Vector3.zero).AddComponent<PulsePosition>();
+			arrow.start = new Vector3(-1.5f, 0.5f, -0.1f);
+			arrow.end = new Vector3(-1.3f, 0.5f, -0.1f);
+			arrow.orientationSpecific = false;
+		});
+		GameObject tips = Engine.Prefab("Tips", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			TipsTricks panel = Button<TipsTricks>("TipPanel", go.transform, new Vector3(0f, 0.5f, -0.1f));
+			panel.GetComponent<Renderer>().sharedMaterial = new Material { name = "Promotion" };
+			panel.textureList = new Texture[] { new Texture2D(2, 2) };
+			panel.tipTitle = Text("TipTitle", panel.transform, new Vector3(0f, 2f, -0.1f)).GetComponent<TextMesh>();
+			panel.tipText = Text("TipText", panel.transform, new Vector3(0f, 1.5f, -0.1f)).GetComponent<TextMesh>();
+			panel.promotionTitle = Text("PromotionTitle", panel.transform, new Vector3(0f, -0.5f, -0.1f)).GetComponent<TextMesh>();
+			panel.promotionText = Text("PromotionText", panel.transform, new Vector3(0f, -1f, -0.1f)).GetComponent<TextMesh>();
+			Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.5f, -0.1f));
+		});
 		GameObject menu = Engine.Prefab("Menu", go => {
 			Panel(go).AddComponent<SlideDialog>();
-			OpenHelpDialog openHelp = Button<OpenHelpDialog>("Help", go.transform, new Vector3(0f, 1.5f, -0.1f));
-			openHelp.closeObject = go;
-			openHelp.openObject = help;
-			OpenLbAchDialog openLeaderboards = Button<OpenLbAchDialog>("Leaderboards", go.transform, new Vector3(0f, 0.5f, -0.1f));
-			openLeaderboards.closeObject = go;
-			openLeaderboards.openObject = leaderboards;
-			Button<ReplayTutorial>("Tutorial", go.transform, new Vector3(0f, -0.5f, -0.1f));
-			Inspect(Button<SendMessageToParentButton>("Close", go.transform, new Vector3(0f, -2.2f, -0.1f)), "m_messageName", "CloseDialog");
+			string[] names = { "Help", "Leaderboards", "Tutorial", "Language", "Rate", "Tips" };
+			GameObject[] opens = { help, leaderboards, null, languages, rate, tips };
+			for (int i = 0; i < names.Length; i++) {
+				Vector3 position = new Vector3(0f, 2.55f - 0.85f * i, -0.1f);
+				if (opens[i] == null) {
+					Button<ReplayTutorial>(names[i], go.transform, position).gameObject.AddComponent<UIGameStateVisibility>().tutorialDone = UIGameStateVisibility.ShowState.Show;
+					continue;
+				}
+				OpenHelpDialog open = Button<OpenHelpDialog>(names[i], go.transform, position);
+				open.closeObject = go;
+				open.openObject = opens[i];
+			}
+			Inspect(Button<SendMessageToParentButton>("Close", go.transform, new Vector3(0f, -2.55f, -0.1f)), "m_messageName", "CloseDialog");
 		});
 		hud.AddComponent<OpenMenu>().menuObject = menu;
+
+		// The map chooser: a button a play style, and the dialog of a locked one, whose button leads back.
+		ExitStore lockedBack = null;
+		GameObject locked = Engine.Prefab("LockedDialog", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			Label(Text("Text", go.transform, new Vector3(0f, 1f, -0.1f)).transform, "MapSelectUnlock");
+			lockedBack = Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
+		});
+		grid.chooseMap = Engine.Prefab("ChooseMap", go => {
+			SlideDialog chooser = Panel(go, -2.5f).AddComponent<SlideDialog>();
+			GameGrid.PlayStyle[] styles = (GameGrid.PlayStyle[])System.Enum.GetValues(typeof(GameGrid.PlayStyle));
+			for (int i = 0; i < styles.Length; i++) {
+				SelectMap select = Button<SelectMap>(styles[i].ToString(), go.transform, new Vector3(i % 2 == 0 ? -1.5f : 1.5f, 2f - 1.6f * (i / 2), -0.1f));
+				select.style = styles[i];
+				select.icon = Quad("Icon", select.transform, new Vector3(0f, 0.3f, -0.1f));
+				select.icon.GetComponent<Renderer>().sharedMaterial = new Material { name = styles[i].ToString() };
+				select.locked = new Material { name = "Locked" };
+				select.description = Label(Text("Description", select.transform, new Vector3(0f, -0.4f, -0.1f)).transform, styles[i] + "Instructions");
+				select.description.gameObject.AddComponent<WrapText>().width = 2.5f;
+				select.closeDialog = chooser;
+				select.openDialogLocked = locked;
+				if (styles[i] == GameGrid.PlayStyle.BoomTown) {
+					GameObject trial = Label(Text("TrialTime", select.transform, new Vector3(0f, -0.7f, -0.1f)).transform, "MapSelectTrial").gameObject;
+					trial.AddComponent<WrapText>().width = 2.5f;
+					trial.AddComponent<SelectMapUnlockTime>();
+				}
+			}
+			GameObject unlimited = Text("UnlimitedTurns", go.transform, new Vector3(0f, -2.7f, -0.1f));
+			Label(unlimited.transform, "MovesRemainingUnlimited");
+			unlimited.AddComponent<UIUnlimitedTurns>().visibleWhenUnlimitedUnlocked = true;
+		});
+		lockedBack.openDialog = grid.chooseMap;
 	}
 
 	// A dialog's root: a panel in front of the HUD whose collider takes the touches around its buttons.
-	static GameObject Panel(GameObject dialog)
+	static GameObject Panel(GameObject dialog, float z = -5f)
 	{
-		Quad(null, null, new Vector3(0f, 0f, -5f), dialog).AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 0.1f);
+		Quad(null, null, new Vector3(0f, 0f, z), dialog).AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 0.1f);
 		return dialog;
 	}
 
@@ -171,7 +272,10 @@ public static class GameBoardLevel
 	// Sets a field that the scripts keep private and the engine's inspector sets.
 	static void Inspect(object target, string field, object value)
 	{
-		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+		System.Type type = target.GetType();
+		while (type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) == null)
+			type = type.BaseType;
+		type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	static GameObject Text(string name, Transform parent, Vector3 position, GameObject on = null)

@@ -101,7 +101,7 @@ public static class Program
 
 	static PushButton[] VisibleButtons()
 	{
-		return UnityEngine.Object.FindObjectsOfType<PushButton>().Where(b => OnScreen(b.transform)).ToArray();
+		return UnityEngine.Object.FindObjectsOfType<PushButton>().Where(b => OnScreen(b.transform) && b.GetComponent<Renderer>().enabled).ToArray();
 	}
 
 	static bool OnScreen(Transform shown)

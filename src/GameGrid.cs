@@ -11,7 +11,8 @@ using VeldeNia.Tiles;
 /// "score". The next piece comes from the piece stack, else by the "spawn" weights of the pieces
 /// whose start_at_round has come. Cell (0, 0) is the stash: touching it swaps the piece in hand
 /// with the stored one. The game ends when the board is full, paying the final_coins of the pieces
-/// on it and opening the game-over dialog; the in-game menu waits until that dialog is closed.
+/// on it and opening the game-over dialog, whose button opens the map chooser; the in-game menu
+/// waits until that dialog is closed. A start with no game saved deals one and opens the chooser.
 /// Touches come through the InputDispatcher, on the grid's collider.
 /// The special pieces:
 /// - Bears walk to a free neighbouring cell after each move, ninja bears jump to any free cell, and
@@ -37,6 +38,7 @@ public class GameGrid : GuiObject
 	public Recipes recipes;
 	public DarkenScreen darkenBackground;
 	public GameObject gameOverDialog;
+	public GameObject chooseMap;
 	public float tutorialDelay;
 
 	GameItem[] items;
@@ -52,6 +54,7 @@ public class GameGrid : GuiObject
 	public PlayStyle GamePlayStyle { get; private set; }
 	public bool IsGameOver { get; set; }
 	public bool runTutorial { get; set; }
+	public event Action TutorialFinished;
 
 	public bool allowDialogs {
 		get { return gameOverShown == null; }
@@ -88,6 +91,9 @@ public class GameGrid : GuiObject
 		bool multiplayer = state.SavedMultiplayerFlag == Multiplayer.Enabled;
 		if (save == null || save == "init") {
 			NewGame();
+			// With no game saved the player picks a mode; "init" is a mode just picked.
+			if (save == null && chooseMap)
+				Instantiate(chooseMap);
 			PhantasmBinding.SetActiveGameID();
 			PhantasmBinding.TrackGameStart(mode, multiplayer);
 		}
@@ -597,11 +603,15 @@ public class GameGrid : GuiObject
 		PhantasmBinding.TrackGameEnd(GamePlayStyle.ToString(), coins, state.Score, state.Round,
 			GamePlayStyle == PlayStyle.BoomTown ? state.boomTownCombo.ToString() : null,
 			IsBoardFull() ? "board_full" : "ended", state.SavedMultiplayerFlag == Multiplayer.Enabled);
-		if (showTitle && gameOverDialog) {
-			gameOverShown = (GameObject)Instantiate(gameOverDialog);
-			gameOverShown.GetComponent<DialogBox>().CreateStandardDialog(Localize.Instance.GetText("GameOver"),
-				Localize.Instance.FormatText("HUDScore", state.Score), null, true);
-		}
+		// A match's score goes to the tournament first; its dialog opens when the service is left.
+		FuelSDKTripleTownIntegration.SubmitScoreThen(() => {
+			if (showTitle && gameOverDialog) {
+				gameOverShown = (GameObject)Instantiate(gameOverDialog);
+				DialogBox dialog = gameOverShown.GetComponent<DialogBox>();
+				dialog.CreateStandardDialog(Localize.Instance.GetText("GameOver"), Localize.Instance.FormatText("HUDScore", state.Score), null, true);
+				dialog.button.GetComponent<ExitStore>().openDialog = chooseMap;
+			}
+		}, state.Score);
 	}
 
 	public GameItem NextItem {

@@ -9,6 +9,8 @@ public class GameState : MonoBehaviour
 {
 	// The moves a new player starts with.
 	const int StartingMoves = 500;
+	// The wait from one Boom Town trial game to the next.
+	const int BoomTownTrialHours = 24;
 
 	public static GameState Instance { get; private set; }
 
@@ -25,6 +27,9 @@ public class GameState : MonoBehaviour
 	// The analytics id of the game being played.
 	public string phantasmGameID { get; set; }
 	public int boomTownCombo;
+	// The Boom Town perks chosen for the game being started, and what they cost.
+	public int boomtownPerkCost;
+	public bool boomTownPerkExtraTime, boomTownPerkExtraCrystals, boomTownPerkFewerBears, boomTownPerkNoBushes;
 
 	void Awake()
 	{
@@ -52,6 +57,26 @@ public class GameState : MonoBehaviour
 			if (UnlimitedMovesChanged != null)
 				UnlimitedMovesChanged();
 		}
+	}
+
+	public bool HasRatedGame {
+		get { return PlayerPrefs.GetInt("RatedGame", 0) == 1; }
+		set { PlayerPrefs.SetInt("RatedGame", value ? 1 : 0); }
+	}
+
+	/// <summary>When the next Boom Town trial game may start, for a player without unlimited moves.</summary>
+	public DateTime boomTownTrialUnlockTime {
+		get { return new DateTime(long.Parse(PlayerPrefs.GetString("BoomTownTrialUnlockTime", "0"))); }
+	}
+
+	/// <summary>A trial game has started: the next one waits BoomTownTrialHours. An event's games have their own wait.</summary>
+	public void ResetBoomTownTrialUnlockTime(string igniteEventId)
+	{
+		PlayerPrefs.SetString("BoomTownTrialUnlockTime" + igniteEventId, DateTime.Now.AddHours(BoomTownTrialHours).Ticks.ToString());
+	}
+
+	public bool IsBoomTownLocked {
+		get { return !HasUnlimitedMoves && boomTownTrialUnlockTime > DateTime.Now; }
 	}
 
 	// Treasures pay double once the coin doubler is bought.

@@ -14,13 +14,14 @@ public class LocalizeText : MonoBehaviour
 		}
 	}
 
-	void Start()
+	// Shown as soon as it is enabled, so that a script's own text set in its Start stays.
+	void OnEnable()
 	{
 		Localize.Instance.languageChanged += LanguageChanged;
 		Refresh();
 	}
 
-	void OnDestroy()
+	void OnDisable()
 	{
 		Localize.Instance.languageChanged -= LanguageChanged;
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-public class PropellerTripleTownIntegration : MonoBehaviour
+public class FuelSDKTripleTownIntegration : MonoBehaviour
 {
 	[SerializeField]
 	private bool m_hackToAlwaysMultiplay;
@@ -41,7 +41,7 @@ public class PropellerTripleTownIntegration : MonoBehaviour
 	private static readonly string s_prefMatchID = "prop_match";
 	private static readonly string s_prefMatchParams = "prop_match_params";
 	
-	private static PropellerTripleTownIntegration s_instance;
+	private static FuelSDKTripleTownIntegration s_instance;
 
 	/// <summary>
 	/// Ads are blocked whenever a tournament is live, regardless of match params.
@@ -53,12 +53,12 @@ public class PropellerTripleTownIntegration : MonoBehaviour
 
     public static bool IsFairPlayEnforced
     {
-        // Fair play needs Propeller enabled, multiplayer disabled in saved state and the FairPlay
+        // Fair play needs Propeller enabled, a multiplayer game in saved state and the FairPlay
         // bit set in the stored match params.
         get { 
 			return ((s_instance != null) && 
 					s_instance.m_isPropellerAvailable && 
-					(GameState.Instance.SavedMultiplayerFlag == Multiplayer.Disabled) &&
+					(GameState.Instance.SavedMultiplayerFlag == Multiplayer.Enabled) &&
 					(s_instance.m_currentParams & MatchParams.FairPlay) > 0);
 		}
     }
@@ -167,7 +167,7 @@ public class PropellerTripleTownIntegration : MonoBehaviour
 		}
 	}
 
-	private static PropellerTripleTownIntegration Instance
+	private static FuelSDKTripleTownIntegration Instance
 	{
 		get { return s_instance; }
 	}
@@ -355,5 +355,56 @@ public class PropellerTripleTownIntegration : MonoBehaviour
             // DateTime.Now.
             m_tournamentEndTime = start.AddSeconds(millis).ToLocalTime();
 		}
+	}
+
+	/// <summary>The event of that id as the SDK has it; null when there is none.</summary>
+	public static IgniteEvent GetEventData(string eventId)
+	{
+		IgniteEvent eventData;
+		return IgniteEvent.events.TryGetValue(eventId, out eventData) ? eventData : null;
+	}
+
+	/// <summary>The piece a mission rule counts: its variable is the piece's name and _MATCHED or _PLACED.</summary>
+	public static GamePieces.ID GetGamePieceFromVariable(string variable)
+	{
+		return GamePieces.FindIDFromName(variable.Replace("_MATCHED", "").Replace("_PLACED", ""));
+	}
+
+	// The event screens are the SDK's own; leaving them comes back to the game.
+	public static void ShowIgniteEventOverUI()
+	{
+		ShowEventScreen("over", null);
+	}
+
+	public static void ShowIgniteEventUnavailableUI()
+	{
+		ShowEventScreen("unavailable", null);
+	}
+
+	public static void ShowIgniteEventDescriptionUI()
+	{
+		ShowEventScreen("description", null);
+	}
+
+	public static void ShowIgniteEventPlainsCompleteUI()
+	{
+		ShowEventScreen("complete", null);
+	}
+
+	/// <summary>The event's description, the first time it is played; leaving it opens dialog, else starts the event.</summary>
+	public static void ShowIgniteEventFirstTimeDescriptionUI(string eventId, GameObject dialog, Action onStart)
+	{
+		ShowEventScreen("first time description of " + eventId, () => {
+			if (dialog != null)
+				Instantiate(dialog);
+			else
+				onStart();
+		});
+	}
+
+	static void ShowEventScreen(string screen, Action onExit)
+	{
+		Debug.Log("Event screen: " + screen);
+		PropellerSDK.Launch(new TripleTownPropellerListener { OnSDKExit = onExit });
 	}
 }

@@ -99,7 +99,7 @@ public class TipsTricks : PushButton
 				
 		}
 		
-		if(promotions ==  null || KindleFireAPI.Instance.IsKindleFire())
+		if(promotions !=  null || KindleFireAPI.Instance.IsKindleFire())
 		{
 			return;
 		}

@@ -45,6 +45,15 @@ public static class Utils
 		return SystemInfo.deviceUniqueIdentifier;
 	}
 
+	/// <summary>Activates or deactivates the object, and its children too when recursive.</summary>
+	public static void SetObjectActive(GameObject obj, bool active, bool recursive)
+	{
+		if (recursive)
+			obj.SetActiveRecursively(active);
+		else
+			obj.SetActive(active);
+	}
+
 	/// <summary>Shows or hides the object's renderers, its children's too unless recursive is false.</summary>
 	public static void SetObjectVisible(GameObject obj, bool visible, bool recursive = true)
 	{

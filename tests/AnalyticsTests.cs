@@ -69,13 +69,7 @@ namespace Tests
 		[Fact]
 		public void AGameStartAndAGameEndEachSendTheirEvent()
 		{
-			StartBoard(@"
-				. rock hut rock hut rock
-				hut rock hut rock hut rock
-				rock hut rock hut rock hut
-				hut rock hut rock hut rock
-				rock hut rock hut rock hut
-				hut rock hut rock hut .", "grass");
+			StartBoard(FullBoard, "grass");
 			Program.Tap(5, 5);
 			Phantasm.Event end = Phantasm.sent.Last();
 			Assert.Equal("game_ends", end.name);

@@ -23,7 +23,7 @@ namespace Tests
 			Start();
 			Program.Execute("key Menu");
 			Engine.RunFor(1f);
-			Assert.Contains("Buttons: Help, Leaderboards, Tutorial, Close\n", Program.Show());
+			Assert.Contains("Help, Leaderboards, Language, Rate, Tips, Close\n", Program.Show());
 			Program.Press("Help");
 			// The menu slides out before help opens.
 			Assert.True(Shown("Menu(Clone)"));
@@ -65,13 +65,7 @@ namespace Tests
 		[Fact]
 		public void AFullBoardOpensTheGameOverDialogAndTheMenuWaitsForIt()
 		{
-			StartBoard(@"
-				. rock hut rock hut rock
-				hut rock hut rock hut rock
-				rock hut rock hut rock hut
-				hut rock hut rock hut rock
-				rock hut rock hut rock hut
-				hut rock hut rock hut .", "grass");
+			StartBoard(FullBoard, "grass");
 			Program.Tap(5, 5);
 			Engine.RunFor(1f);
 			string shown = Program.Show();

@@ -20,6 +20,15 @@ namespace Tests
 			. . . . . .
 			. . . . . .";
 
+		// Full but for the bottom right cell, where nothing merges.
+		protected const string FullBoard = @"
+			. rock hut rock hut rock
+			hut rock hut rock hut rock
+			rock hut rock hut rock hut
+			hut rock hut rock hut rock
+			rock hut rock hut rock hut
+			hut rock hut rock hut .";
+
 		protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 
 		protected GameTest()

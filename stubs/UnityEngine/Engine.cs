@@ -26,6 +26,9 @@ namespace UnityEngine
 		/// <summary>Empties the scene and the registries and sets the clock back to zero.</summary>
 		public static void Reset()
 		{
+			// The program quits: its objects are told, as the engine tells them when it quits.
+			foreach (GameObject go in s_scene.ToArray())
+				if (go.transform.m_parent == null) DestroyNow(go);
 			foreach (GameObject go in s_scene.ToArray())
 			{
 				go.m_destroyed = true;

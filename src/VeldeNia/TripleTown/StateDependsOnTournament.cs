@@ -9,7 +9,7 @@ namespace VeldeNia.TripleTown
 
 		void Awake()
 		{
-			bool isTournamentAvailable = PropellerTripleTownIntegration.IsInTournament;
+			bool isTournamentAvailable = FuelSDKTripleTownIntegration.IsTournamentAvailable;
 			OnTournamentAvailabilityChanged( isTournamentAvailable );
 		}
 

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// Tournaments, matches and events through the tournament service's stand-in.
+	public class TournamentTests : GameTest
+	{
+		public TournamentTests()
+		{
+			PropellerSDK.challengeCount = 0;
+			PropellerSDK.tournamentInfo = null;
+			PropellerSDK.nextMatch = null;
+			PropellerSDK.submittedResults.Clear();
+			IgniteEvent.events.Clear();
+		}
+
+		static void Reload()
+		{
+			Application.LoadLevel("GameBoard");
+			Engine.RunFrame();
+		}
+
+		[Fact]
+		public void TheConsoleTogglesAndQueriesATournament()
+		{
+			Start(development: true);
+			Program.Execute("query tourny");
+			Assert.Equal("Is tournament available? False", Debug.lines.Last());
+			Program.Execute("toggle tourny");
+			Assert.Equal("New tournament availability: True", Debug.lines.Last());
+			Program.Execute("query tourny");
+			Assert.Equal("Is tournament available? True", Debug.lines.Last());
+		}
+
+		[Fact]
+		public void ATournamentTheServiceReportsShowsItsCountdown()
+		{
+			long end = (long)(DateTime.UtcNow.AddHours(2) - new DateTime(1970, 1, 1)).TotalSeconds;
+			PropellerSDK.tournamentInfo = new Dictionary<string, string> { { "name", "cup" }, { "endDate", end.ToString() } };
+			Start();
+			Assert.Equal("", TextOf("Countdown"));
+			// A game start asks the service; the panel reads the answer when the board is next loaded.
+			Reload();
+			Reload();
+			Assert.StartsWith("Tournament ends in 1:59:", TextOf("Countdown"));
+		}
+
+		[Fact]
+		public void TheChallengeLabelShowsTheCountTheServiceReportsAndHidesAtZero()
+		{
+			PropellerSDK.challengeCount = 3;
+			Start();
+			Reload();
+			Assert.Equal("3", TextOf("ChallengeCount"));
+			PropellerSDK.challengeCount = 0;
+			Reload();
+			Assert.Null(TextOf("ChallengeCount"));
+		}
+
+		[Fact]
+		public void AFairPlayMatchHidesTheBankAndItsScoreIsSubmittedAtTheEnd()
+		{
+			Start();
+			PropellerSDK.nextMatch = new Dictionary<string, string> {
+				{ "paramsJSON", "{\"adsAllowed\": true, \"fairPlay\": true}" }, { "tournamentID", "7" }, { "matchID", "8" } };
+			FuelSDKTripleTownIntegration.LaunchThen(() => SelectMap.StartGameMode(GameGrid.PlayStyle.Tiny, Multiplayer.Enabled));
+			Engine.RunFrame();
+			Assert.True(FuelSDKTripleTownIntegration.IsFairPlayEnforced);
+			Assert.False(UnityEngine.Object.FindObjectOfType<UIBank>().enabled);
+
+			GameGrid.Instance.EndTheGame(true);
+			Assert.Equal("8", PropellerSDK.submittedResults.Single()["matchID"]);
+			Assert.Equal(GameState.Instance.Score.ToString(), PropellerSDK.submittedResults.Single()["score"]);
+			// Outside a match, and in a game of one's own, there is no fair play to enforce.
+			Assert.False(FuelSDKTripleTownIntegration.IsFairPlayEnforced);
+			GameState.Instance.SavedMultiplayerFlag = Multiplayer.Disabled;
+			Reload();
+			Assert.True(UnityEngine.Object.FindObjectOfType<UIBank>().enabled);
+		}
+
+		[Fact]
+		public void AnEventMissionCountsThePiecesMatchedAndEndsTheGameWhenDone()
+		{
+			IgniteEvent.events["e1"] = new IgniteEvent {
+				StartTime = DateTime.Now.AddHours(-1), EndTime = DateTime.Now.AddHours(2),
+				activity = new IgniteMission { Rules = new Dictionary<string, MissionRuleData> {
+					{ "bushes", new MissionRuleData { Kind = MissionRuleType.spot, Variable = "ITEM_GRASS_MATCHED", Target = 6 } } } } };
+			StartBoard(@"
+				. . . . . .
+				. grass grass . . .
+				. . . . . .
+				. . . . . .
+				. grass grass . . .
+				. . . . . .", "grass", 0, "rock", "grass");
+			GameState.Instance.IsIgniteEvent = true;
+			GameState.Instance.IgniteEventId = "e1";
+			Engine.RunFrame();
+			Engine.RunFrame();
+			Assert.Equal("0/6", TextOf("EventProgress"));
+			Assert.StartsWith("1h 5", TextOf("EventTime"));
+			Program.Tap(3, 1);
+			Engine.RunFrame();
+			Assert.Equal("3/6", TextOf("EventProgress"));
+			Assert.False(GameGrid.Instance.IsGameOver);
+			Program.Tap(3, 4);
+			Engine.RunFrame();
+			Assert.True(GameGrid.Instance.IsGameOver);
+			Assert.Equal("Game Over", TextOf("Title"));
+		}
+	}
+}
