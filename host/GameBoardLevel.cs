@@ -52,6 +52,15 @@ public static class GameBoardLevel
 		hudController.score = score.AddComponent<UIScoreText>();
 		score.AddComponent<UITextBurstEffect>();
 		Text("Coins", hud.transform, new Vector3(1.5f, 4.2f, -1f)).AddComponent<UICoinsText>();
+		// Boom Town's countdown and combo, shown in that mode only.
+		GameObject timeRemaining = Text("TimeRemaining", hud.transform, new Vector3(-2f, 3.6f, -1f));
+		timeRemaining.AddComponent<UITimeRemaining>();
+		GameObject combo = Text("Combo", hud.transform, new Vector3(2f, 3.3f, -1f));
+		hudController.combo = combo.AddComponent<UICombo>();
+		foreach (GameObject boomTownPart in new[] { timeRemaining, combo }) {
+			boomTownPart.AddComponent<UITextBurstEffect>();
+			boomTownPart.AddComponent<UIGameStateVisibility>().boomTown = UIGameStateVisibility.ShowState.Show;
+		}
 
 		GameObject bankObject = Quad("Bank", hud.transform, new Vector3(2.5f, 4.2f, -1f));
 		UIBank bank = bankObject.AddComponent<UIBank>();
@@ -220,6 +229,26 @@ public static class GameBoardLevel
 			Label(Text("Text", go.transform, new Vector3(0f, 1f, -0.1f)).transform, "MapSelectUnlock");
 			lockedBack = Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
 		});
+		// Boom Town's perks, bought for the game about to start.
+		GameObject perks = Engine.Prefab("PerkDialog", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			PerkToggleController controller = go.AddComponent<PerkToggleController>();
+			string[] names = { "ExtraTime", "ExtraCrystals", "FewerBears", "NoBushes" };
+			int[] costs = { 100, 200, 150, 50 };
+			PerkToggleButton[] toggles = new PerkToggleButton[names.Length];
+			for (int i = 0; i < names.Length; i++) {
+				toggles[i] = Button<PerkToggleButton>(names[i], go.transform, new Vector3(-0.5f, 2.2f - 0.9f * i, -0.1f));
+				toggles[i].cost = costs[i];
+				toggles[i].controller = controller;
+				Text("Cost", toggles[i].transform, new Vector3(1.8f, 0f, -0.1f)).AddComponent<UIPerkCostText>().perkToggleButton = toggles[i];
+			}
+			controller.extraTimeToggle = toggles[0];
+			controller.extraCrystalsToggle = toggles[1];
+			controller.fewerBearsToggle = toggles[2];
+			controller.noBushesToggle = toggles[3];
+			Text("PerkCoins", go.transform, new Vector3(0f, -1.5f, -0.1f)).AddComponent<UIPerkCoinsText>().perkToggleController = controller;
+			Button<StartBoomTownButton>("Start", go.transform, new Vector3(0f, -2.4f, -0.1f)).controller = controller;
+		});
 		grid.chooseMap = Engine.Prefab("ChooseMap", go => {
 			SlideDialog chooser = Panel(go, -2.5f).AddComponent<SlideDialog>();
 			GameGrid.PlayStyle[] styles = (GameGrid.PlayStyle[])System.Enum.GetValues(typeof(GameGrid.PlayStyle));
@@ -234,6 +263,7 @@ public static class GameBoardLevel
 				select.closeDialog = chooser;
 				select.openDialogLocked = locked;
 				if (styles[i] == GameGrid.PlayStyle.BoomTown) {
+					select.openDialog = perks;
 					GameObject trial = Label(Text("TrialTime", select.transform, new Vector3(0f, -0.7f, -0.1f)).transform, "MapSelectTrial").gameObject;
 					trial.AddComponent<WrapText>().width = 2.5f;
 					trial.AddComponent<SelectMapUnlockTime>();
@@ -247,8 +277,10 @@ public static class GameBoardLevel
 	}
 
 	// A dialog's root: a panel in front of the HUD whose collider takes the touches around its buttons.
+	// While it is open Boom Town's countdown waits.
 	static GameObject Panel(GameObject dialog, float z = -5f)
 	{
+		dialog.AddComponent<PauseGame>();
 		Quad(null, null, new Vector3(0f, 0f, z), dialog).AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 0.1f);
 		return dialog;
 	}

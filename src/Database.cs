@@ -106,6 +106,14 @@ public class Database {
 		return def;
 	}
 
+	// def when the key is absent or holds another type
+	public float GetFloatValue(string key, float def) {
+		object value;
+		if (entries.TryGetValue(key, out value) && value is float)
+			return (float)value;
+		return def;
+	}
+
 	// String.Empty when the key is absent or holds another type
 	public string GetStringValue(string key) {
 		object value;

@@ -23,6 +23,10 @@ using VeldeNia.Tiles;
 /// - A bomb removes the piece it is put on, paying its bombscore; a bear becomes a tombstone. On an
 ///   empty cell there is nothing to blow up, and the bomb is left as a rock.
 /// - A touched treasure pays its clickcoins as coins and leaves the cell.
+/// Boom Town is timed: BoomTownSeconds count down while no overlay pauses them, and the game ends at
+/// zero. Each built piece with a bonus_combo raises the combo by it, and every score is multiplied
+/// by the combo. The perks bought for a game add BoomTownExtraSeconds, deal BoomTownExtraCrystals
+/// crystals first, halve the bears' spawn weight, or keep bushes from spawning.
 /// </summary>
 public class GameGrid : GuiObject
 {
@@ -31,6 +35,9 @@ public class GameGrid : GuiObject
 	public static GameGrid Instance { get; private set; }
 
 	const int RobinTheft = 100;
+	const float BoomTownSeconds = 180f;
+	const float BoomTownExtraSeconds = 60f;
+	const int BoomTownExtraCrystals = 3;
 
 	public int width = 6;
 	public int height = 6;
@@ -73,6 +80,8 @@ public class GameGrid : GuiObject
 	void Awake()
 	{
 		Instance = this;
+		// Known from the start, for the HUD parts that show in one style only.
+		GamePlayStyle = GameState.Instance.SavedPlayStyle;
 		items = new GameItem[width * height];
 		for (int i = 0; i < items.Length; i++)
 			items[i] = GameItem.CreateItem(GamePieces.ID.None);
@@ -84,7 +93,6 @@ public class GameGrid : GuiObject
 	void Start()
 	{
 		GameState state = GameState.Instance;
-		GamePlayStyle = state.SavedPlayStyle;
 		undo.SetupUndo(this);
 		string save = state.LoadSaveGame(GamePlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId);
 		string mode = GamePlayStyle.ToString();
@@ -105,9 +113,24 @@ public class GameGrid : GuiObject
 		}
 		state.SetHasEverPlayedMode(GamePlayStyle, state.IgniteEventId);
 		GridGroundLayer.Instance.DirtyGrid();
-		if (hudController)
+		if (hudController) {
 			hudController.score.Reset();
+			if (hudController.combo)
+				hudController.combo.Reset();
+		}
 		EventHub.RaiseEvent(GameFlowEvents.OnGameStart, GamePlayStyle);
+	}
+
+	void Update()
+	{
+		GameState state = GameState.Instance;
+		if (GamePlayStyle != PlayStyle.BoomTown || IsGameOver || state.boomTownTimePausedCount > 0)
+			return;
+		state.boomTownTimeRemaining -= Time.deltaTime;
+		if (state.boomTownTimeRemaining <= 0f) {
+			state.boomTownTimeRemaining = 0f;
+			EndTheGame(true);
+		}
 	}
 
 	// ---- cells ----
@@ -415,6 +438,8 @@ public class GameGrid : GuiObject
 	/// <summary>Adds the points to the score; the HUD shows them rising from the cell.</summary>
 	void AddScore(GamePieces.ID piece, int points, int x, int y)
 	{
+		if (GamePlayStyle == PlayStyle.BoomTown)
+			points = Mathf.RoundToInt(points * GameState.Instance.boomTownCombo);
 		GameState.Instance.Score += points;
 		if (ScoreList.Instance && points != 0)
 			ScoreList.Instance.AddToScoreList(piece, points, x, y, true, GameState.Instance.Score);
@@ -473,6 +498,12 @@ public class GameGrid : GuiObject
 				Count(matched, piece);
 			}
 			SetPiece(x, y, GameItem.CreateItem(built));
+			float bonus = PieceTable(built) == null ? 0f : PieceTable(built).GetFloatValue("bonus_combo", 0f);
+			if (bonus > 0f) {
+				GameState.Instance.boomTownCombo += bonus;
+				if (hudController && hudController.combo)
+					hudController.combo.AddCombo(bonus);
+			}
 			AddScore(built, PieceInt(built, "score"), x, y);
 			int combo = PieceTable(piece).GetIntValue("combosound", 1);
 			GameAudio.PlaySoundFX(combo >= 5 ? AudioMgr.ID.TT_COMBO_LVL_05 : combo == 4 ? AudioMgr.ID.TT_COMBO_LVL_04
@@ -486,14 +517,14 @@ public class GameGrid : GuiObject
 	}
 
 	/// <summary>A piece drawn by weight from the tables' entries with a weight above 0.</summary>
-	GamePieces.ID PickByWeight(string weightKey, Func<Database, bool> allowed)
+	GamePieces.ID PickByWeight(Func<Database, int> weight, Func<Database, bool> allowed)
 	{
 		Database pieces = GameDatabase.Instance.PieceDB;
 		int total = 0;
 		for (int i = 0; i < pieces.GetNumSubDB(); i++) {
 			Database db = pieces.GetSubDB(i);
 			if (allowed(db))
-				total += Mathf.Max(0, db.GetIntValue(weightKey, 0));
+				total += Mathf.Max(0, weight(db));
 		}
 		if (total <= 0)
 			return GamePieces.ID.None;
@@ -502,7 +533,7 @@ public class GameGrid : GuiObject
 			Database db = pieces.GetSubDB(i);
 			if (!allowed(db))
 				continue;
-			pick -= Mathf.Max(0, db.GetIntValue(weightKey, 0));
+			pick -= Mathf.Max(0, weight(db));
 			if (pick < 0)
 				return GamePieces.FindIDFromName(db.DBName);
 		}
@@ -512,7 +543,15 @@ public class GameGrid : GuiObject
 	GameItem SpawnItem()
 	{
 		int round = GameState.Instance.Round;
-		return GameItem.CreateItem(PickByWeight("spawn", db => db.GetIntValue("start_at_round", 0) <= round));
+		GameState state = GameState.Instance;
+		return GameItem.CreateItem(PickByWeight(db => {
+			int spawn = db.GetIntValue("spawn", 0);
+			if (GamePlayStyle == PlayStyle.BoomTown && state.boomTownPerkFewerBears && db.DBName == "item_bear")
+				return spawn / 2;
+			if (GamePlayStyle == PlayStyle.BoomTown && state.boomTownPerkNoBushes && db.DBName == "item_bush")
+				return 0;
+			return spawn;
+		}, db => db.GetIntValue("start_at_round", 0) <= round));
 	}
 
 	void DealNextItem()
@@ -540,7 +579,7 @@ public class GameGrid : GuiObject
 		}
 		int toPlace = width * height / 2;
 		for (int tries = 0; toPlace > 0 && tries < 1000; tries++) {
-			GamePieces.ID piece = required.Count > 0 ? required[0] : PickByWeight("start_distribution", db => {
+			GamePieces.ID piece = required.Count > 0 ? required[0] : PickByWeight(db => db.GetIntValue("start_distribution", 0), db => {
 				int count;
 				onBoard.TryGetValue(GamePieces.FindIDFromName(db.DBName), out count);
 				return count < db.GetIntValue("max_at_start", 0);
@@ -579,7 +618,13 @@ public class GameGrid : GuiObject
 				SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.None));
 		}
 		FillStartBoard();
-		nextItem = SpawnItem();
+		if (GamePlayStyle == PlayStyle.BoomTown) {
+			state.boomTownTimeRemaining = BoomTownSeconds + (state.boomTownPerkExtraTime ? BoomTownExtraSeconds : 0f);
+			state.boomTownCombo = 1f;
+			for (int i = 0; state.boomTownPerkExtraCrystals && i < BoomTownExtraCrystals; i++)
+				pieceStack.Add(GamePieces.ID.ITEM_CRYSTAL);
+		}
+		DealNextItem();
 		SaveGame(false);
 	}
 
@@ -701,6 +746,8 @@ public class GameGrid : GuiObject
 	class SaveData
 	{
 		public int score, round, pointsLostToRobin;
+		public double boomTownTime, boomTownCombo;
+		public bool fewerBears, noBushes;
 		public string next, storage;
 		public string[] stack, cells;
 	}
@@ -717,6 +764,10 @@ public class GameGrid : GuiObject
 		data.score = state.Score;
 		data.round = state.Round;
 		data.pointsLostToRobin = state.PointsLostToRobin;
+		data.boomTownTime = state.boomTownTimeRemaining;
+		data.boomTownCombo = state.boomTownCombo;
+		data.fewerBears = state.boomTownPerkFewerBears;
+		data.noBushes = state.boomTownPerkNoBushes;
 		data.next = nextItem == null ? null : nextItem.RenderPiece.ToString();
 		data.storage = storage == null ? null : storage.RenderPiece.ToString();
 		data.stack = pieceStack.ConvertAll(p => p.ToString()).ToArray();
@@ -731,6 +782,10 @@ public class GameGrid : GuiObject
 		state.Score = data.score;
 		state.Round = data.round;
 		state.PointsLostToRobin = data.pointsLostToRobin;
+		state.boomTownTimeRemaining = (float)data.boomTownTime;
+		state.boomTownCombo = (float)data.boomTownCombo;
+		state.boomTownPerkFewerBears = data.fewerBears;
+		state.boomTownPerkNoBushes = data.noBushes;
 		for (int i = 0; i < items.Length; i++)
 			SetPiece(i % width, i / width, GameItem.CreateItem(GamePieces.FindIDFromName(data.cells[i])));
 		nextItem = data.next == null ? SpawnItem() : GameItem.CreateItem(GamePieces.FindIDFromName(data.next));

@@ -26,7 +26,10 @@ public class GameState : MonoBehaviour
 	public bool IsTutorialRequested { get; set; }
 	// The analytics id of the game being played.
 	public string phantasmGameID { get; set; }
-	public int boomTownCombo;
+	// Boom Town: the seconds left, the overlays that hold the countdown, and the score multiplier.
+	public float boomTownTimeRemaining;
+	public int boomTownTimePausedCount;
+	public float boomTownCombo = 1f;
 	// The Boom Town perks chosen for the game being started, and what they cost.
 	public int boomtownPerkCost;
 	public bool boomTownPerkExtraTime, boomTownPerkExtraCrystals, boomTownPerkFewerBears, boomTownPerkNoBushes;
@@ -73,6 +76,12 @@ public class GameState : MonoBehaviour
 	public void ResetBoomTownTrialUnlockTime(string igniteEventId)
 	{
 		PlayerPrefs.SetString("BoomTownTrialUnlockTime" + igniteEventId, DateTime.Now.AddHours(BoomTownTrialHours).Ticks.ToString());
+	}
+
+	/// <summary>A watched video opens the next trial game now.</summary>
+	public void UnlockBoomTownTrial()
+	{
+		PlayerPrefs.SetString("BoomTownTrialUnlockTime", DateTime.Now.Ticks.ToString());
 	}
 
 	public bool IsBoomTownLocked {

@@ -4,4 +4,5 @@ using UnityEngine;
 public class HUDController : MonoBehaviour
 {
 	public UIScoreText score;
+	public UICombo combo;
 }

@@ -1,6 +1,9 @@
 using UnityEngine;
 
-/// <summary>One Boom Town perk: pressing it picks it or puts it back, as its controller allows.</summary>
+/// <summary>
+/// One Boom Town perk: pressing it picks it, when the coins cover it and the perks already picked,
+/// or puts it back; the dialog's cost and coin texts are then refreshed.
+/// </summary>
 public class PerkToggleButton : PushButton
 {
 	public int cost;
@@ -9,8 +12,10 @@ public class PerkToggleButton : PushButton
 
 	public override void DoButtonAction()
 	{
-		if (controller.CanToggle(this))
+		if (controller.CanToggle(this) && (selected || controller.SelectedPerkCost + cost <= GameState.Instance.Gold)) {
 			selected = !selected;
+			controller.BroadcastMessage("Refresh", SendMessageOptions.DontRequireReceiver);
+		}
 		base.DoButtonAction();
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The Boom Town perk dialog: the four perks the player may pick before the game starts, each
-/// paid in coins. A perk can be picked only while the coins cover it and the perks already picked.
+/// The Boom Town perk dialog: the four perks the player may pick until the game starts, each paid
+/// in coins.
 /// </summary>
 public class PerkToggleController : MonoBehaviour
 {
@@ -25,6 +25,6 @@ public class PerkToggleController : MonoBehaviour
 
 	public bool CanToggle(PerkToggleButton toggle)
 	{
-		return !gameStarted && (toggle.selected || SelectedPerkCost + toggle.cost <= GameState.Instance.Gold);
+		return !gameStarted;
 	}
 }

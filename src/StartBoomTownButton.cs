@@ -42,10 +42,8 @@ public class StartBoomTownButton : PushButton {
         GameState.Instance.IgniteEventId = igniteEventId;
 
 
-        // The save check uses the static event fields rather than the parameters. When called from
-        // SelectMap, these are whatever the last perk dialog setup left there.
-        if (!GameState.Instance.IsSaveGamePresentForStyle(style, multiplayerRequest, s_isIgniteEvent, s_igniteEventId)) {
-            GameState.Instance.StoreSaveGame(style, multiplayerRequest, s_isIgniteEvent, s_igniteEventId, "init");
+        if (!GameState.Instance.IsSaveGamePresentForStyle(style, multiplayerRequest, isIgniteEvent, igniteEventId)) {
+            GameState.Instance.StoreSaveGame(style, multiplayerRequest, isIgniteEvent, igniteEventId, "init");
         }
 
         Application.LoadLevel("GameBoard");

@@ -60,6 +60,12 @@ namespace Tests
 			Engine.RunFor(1f);
 			Assert.True(Shown("LockedDialog(Clone)"));
 			Assert.False(Shown("ChooseMap(Clone)"));
+
+			// Once the unlock time has come (here brought by a watched video) the trial is open again.
+			GameState.Instance.UnlockBoomTownTrial();
+			Program.Press("Back");
+			Engine.RunFor(1f);
+			Assert.Equal("Free trial", Label("BoomTown"));
 		}
 
 		[Fact]
@@ -67,14 +73,15 @@ namespace Tests
 		{
 			Start();
 			Engine.RunFor(1f);
-			Program.Press("BoomTown");
+			Program.Press("Tutorial");
 			Engine.RunFor(1f);
-			Assert.Equal("Build fast before time runs out!\nQuick matches raise your combo.", TextOf("Text"));
+			Assert.Equal("Learn to build your town, step by step.", TextOf("Text"));
 			Assert.Equal("Let's go!", TextOf("Label"));
+			Assert.False(GameState.Instance.IsTutorialRequested);
 			Program.Press("DialogButton");
 			Engine.RunFrame();
-			Assert.Equal(GameGrid.PlayStyle.BoomTown, GameGrid.Instance.GamePlayStyle);
-			Assert.True(GameState.Instance.IsBoomTownLocked);
+			Assert.True(GameState.Instance.IsTutorialRequested);
+			Assert.False(Shown("StandardDialog(Clone)"));
 		}
 
 		[Fact]

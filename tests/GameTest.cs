@@ -73,7 +73,7 @@ namespace Tests
 			string[] cells = rows.Split(new[] { ' ', '\t', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
 			Assert.Equal(36, cells.Length);
 			string save = LitJson.JsonMapper.ToJson(new {
-				score = 0, round = round, pointsLostToRobin = 0, next = Id(next), storage = (string)null,
+				score = 0, round = round, pointsLostToRobin = 0, boomTownTime = 180.0, boomTownCombo = 1.0, next = Id(next), storage = (string)null,
 				stack = Array.ConvertAll(stack, Id), cells = Array.ConvertAll(cells, Id) });
 			GameState.Instance.StoreSaveGame(style, Multiplayer.Disabled, false, "", save);
 			Application.LoadLevel("GameBoard");
