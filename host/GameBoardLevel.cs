@@ -22,6 +22,8 @@ public static class GameBoardLevel
 		camera.orthographic = true;
 		camera.orthographicSize = 5f;
 		cameraObject.transform.position = new Vector3(0f, 0f, -10f);
+		// The main camera sees every layer but the scroll areas' (8), which their own cameras show.
+		camera.cullingMask = ~(1 << 8);
 		cameraObject.AddComponent<InputDispatcher>();
 
 		// The persistent services, loaded once through the start-up loader: the A/B tests before the
@@ -204,12 +206,14 @@ public static class GameBoardLevel
 			panel.promotionText = Text("PromotionText", panel.transform, new Vector3(0f, -1f, -0.1f)).GetComponent<TextMesh>();
 			Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.5f, -0.1f));
 		});
+		GameObject store = Store();
+		grid.store = store;
 		GameObject menu = Engine.Prefab("Menu", go => {
 			Panel(go).AddComponent<SlideDialog>();
-			string[] names = { "Help", "Leaderboards", "Tutorial", "Language", "Rate", "Tips" };
-			GameObject[] opens = { help, leaderboards, null, languages, rate, tips };
+			string[] names = { "Store", "Help", "Leaderboards", "Tutorial", "Language", "Rate", "Tips" };
+			GameObject[] opens = { store, help, leaderboards, null, languages, rate, tips };
 			for (int i = 0; i < names.Length; i++) {
-				Vector3 position = new Vector3(0f, 2.55f - 0.85f * i, -0.1f);
+				Vector3 position = new Vector3(0f, 2.55f - 0.73f * i, -0.1f);
 				if (opens[i] == null) {
 					Button<ReplayTutorial>(names[i], go.transform, position).gameObject.AddComponent<UIGameStateVisibility>().tutorialDone = UIGameStateVisibility.ShowState.Show;
 					continue;
@@ -274,6 +278,88 @@ public static class GameBoardLevel
 			unlimited.AddComponent<UIUnlimitedTurns>().visibleWhenUnlimitedUnlocked = true;
 		});
 		lockedBack.openDialog = grid.chooseMap;
+
+		// The tutorial's marks on the board.
+		grid.cellMarker = Engine.Prefab("CellMarker", go => Quad(null, null, Vector3.zero, go));
+		grid.tutorialDelay = 1f;
+	}
+
+	// The store: three tabs over a scroll area of items for coins, paid items and coin packs.
+	static GameObject Store()
+	{
+		GameObject featureItem = Engine.Prefab("StoreItem", go => {
+			StoreItem item = go.AddComponent<StoreItem>();
+			item.title = Text("Title", go.transform, new Vector3(1.3f, -0.2f, -0.1f)).AddComponent<WrapText>();
+			item.title.width = 2f;
+			item.price = Text("Price", go.transform, new Vector3(1.7f, -0.9f, -0.1f)).AddComponent<WrapText>();
+			item.image = Quad("Image", go.transform, new Vector3(0.4f, -0.6f, -0.1f));
+			item.coinImage = Quad("CoinImage", go.transform, new Vector3(1.1f, -0.9f, -0.1f));
+			item.counterObject = Quad("Counter", go.transform, new Vector3(2.4f, -0.3f, -0.1f));
+			item.counters = new Material[8];
+			for (int i = 0; i < item.counters.Length; i++)
+				item.counters[i] = new Material { name = "Counter" + i };
+			item.buttonObj = Quad("Buy", go.transform, new Vector3(1.3f, -0.6f, 0f)).AddComponent<BuyItem>();
+			item.buttonObj.gameObject.AddComponent<BoxCollider>().size = new Vector3(2.6f, 1.1f, 0.1f);
+		});
+		GameObject coinsItem = Engine.Prefab("CoinPack", go => {
+			BuyCoins coins = Button<BuyCoins>("Button", go.transform, new Vector3(1.3f, -0.6f, 0f));
+			coins.coinObject = Quad("CoinImage", coins.transform, new Vector3(-0.8f, 0f, -0.1f));
+			coins.border = Quad("Border", coins.transform, Vector3.zero);
+			coins.textHowMany = Text("HowMany", coins.transform, new Vector3(0.3f, 0.2f, -0.1f)).AddComponent<WrapText>();
+			coins.textCost = Text("Cost", coins.transform, new Vector3(0.3f, -0.2f, -0.1f)).GetComponent<TextMesh>();
+			coins.goldMaterial = new Material { name = "Gold" };
+			coins.normalMaterial = new Material { name = "Normal" };
+		});
+		GameObject virtualCamera = Engine.Prefab("ScrollCamera", go => {
+			go.AddComponent<Camera>().orthographicSize = 5f;
+			go.AddComponent<CameraScissor>();
+		});
+		return Engine.Prefab("Store", go => {
+			Panel(go).AddComponent<SlideDialog>();
+			Store store = go.AddComponent<Store>();
+			store.featureItem = featureItem;
+			store.coinsItem = coinsItem;
+			store.spaceX = 2.8f;
+			store.spaceY = 1.2f;
+			foreach (var field in typeof(Store).GetFields())
+				if (field.FieldType == typeof(Material))
+					field.SetValue(store, new Material { name = field.Name });
+			GameObject[] tabs = new GameObject[3];
+			GameObject[] tabTexts = new GameObject[3];
+			foreach (Store.TabType tab in System.Enum.GetValues(typeof(Store.TabType))) {
+				int i = (int)tab;
+				Store_Featured tabButton = Button<Store_Featured>(tab + "Tab", go.transform, new Vector3(-2f + 2f * i, 2.5f, -0.1f));
+				tabButton.store = store;
+				tabButton.tab = tab;
+				tabs[i] = tabButton.gameObject;
+				tabTexts[i] = Quad(tab + "Text", tabButton.transform, new Vector3(0f, 0f, -0.1f));
+				Quad("Badge", tabButton.transform, new Vector3(0.8f, 0.3f, -0.1f));
+			}
+			store.featuredTab = tabs[0];
+			store.decorativeTab = tabs[1];
+			store.coinsTab = tabs[2];
+			store.featureTabText = tabTexts[0];
+			store.decorativeTabText = tabTexts[1];
+			store.coinsTabText = tabTexts[2];
+
+			GameObject area = new GameObject("ScrollArea");
+			Place(area, go.transform, new Vector3(0f, -0.2f, -0.1f));
+			area.AddComponent<BoxCollider>().size = new Vector3(5.6f, 4.2f, 0.1f);
+			store.scrollArea = area.AddComponent<ScrollArea>();
+			store.scrollArea.virtualWindow = true;
+			store.scrollArea.virtualWinCamPrefab = virtualCamera;
+			Inspect(area.AddComponent<ScrollAreaConstructor>(), "m_itemVerticalSeperation", 1.2f);
+			Quad("ScrollBar", go.transform, new Vector3(2.9f, 0f, -0.1f)).AddComponent<ScrollBar>().scrollArea = store.scrollArea;
+			Inspect(Quad("MoreBelow", go.transform, new Vector3(0f, -2.4f, -0.1f)).AddComponent<HideIfNoScrolling>(), "m_scrollArea", store.scrollArea);
+
+			store.decorativeDescription = Quad("DecorativeDescription", go.transform, new Vector3(0f, 1.8f, -0.1f));
+			store.animalsDescription = Quad("AnimalsDescription", go.transform, new Vector3(0f, 0f, -0.1f));
+			store.doublerDescription = Quad("DoublerDescription", go.transform, new Vector3(0f, 0f, -0.1f));
+			store.unavailable = Quad("Unavailable", go.transform, new Vector3(0f, 0f, -0.2f));
+			store.unavailable.AddComponent<StoreUnavailable>();
+			Quad("Restore", go.transform, new Vector3(-2.4f, -2.7f, -0.1f)).AddComponent<UIRestoreVisible>();
+			store.exitButton = Button<ExitStore>("Exit", go.transform, new Vector3(2f, -2.7f, -0.1f));
+		});
 	}
 
 	// A dialog's root: a panel in front of the HUD whose collider takes the touches around its buttons.

@@ -87,7 +87,7 @@ public static class Program
 	/// <summary>Touches the visible button named NAME: the finger goes down on it, then up.</summary>
 	public static void Press(string name)
 	{
-		PushButton button = VisibleButtons().FirstOrDefault(b => b.name == name);
+		PushButton button = VisibleButtons().FirstOrDefault(b => ButtonName(b) == name || b.name == name);
 		if (button == null) {
 			Console.WriteLine("No button " + name);
 			return;
@@ -104,10 +104,20 @@ public static class Program
 		return UnityEngine.Object.FindObjectsOfType<PushButton>().Where(b => OnScreen(b.transform) && b.GetComponent<Renderer>().enabled).ToArray();
 	}
 
+	// A store item's buy button is known by its item: "Crystal/Buy".
+	static string ButtonName(PushButton button)
+	{
+		return button.name == "Buy" ? button.transform.parent.name + "/Buy" : button.name;
+	}
+
+	// On the screen; on a layer the main camera does not see, only inside a scroll area's window.
 	static bool OnScreen(Transform shown)
 	{
 		Vector3 onScreen = Camera.main.WorldToViewportPoint(shown.position);
-		return onScreen.x >= 0f && onScreen.x <= 1f && onScreen.y >= 0f && onScreen.y <= 1f;
+		Vector3 at = shown.position;
+		return onScreen.x >= 0f && onScreen.x <= 1f && onScreen.y >= 0f && onScreen.y <= 1f
+			&& ((Camera.main.cullingMask & (1 << shown.gameObject.layer)) != 0 || UnityEngine.Object.FindObjectsOfType<ScrollArea>().Any(area =>
+				area.scissorBounds.min.x <= at.x && at.x <= area.scissorBounds.max.x && area.scissorBounds.min.y <= at.y && at.y <= area.scissorBounds.max.y));
 	}
 
 	/// <summary>What the screen shows: the level and its active objects, the board and the game's numbers.</summary>
@@ -130,7 +140,7 @@ public static class Program
 		}
 		PushButton[] buttons = VisibleButtons();
 		if (buttons.Length > 0)
-			shown += "Buttons: " + string.Join(", ", buttons.Select(b => b.name)) + "\n";
+			shown += "Buttons: " + string.Join(", ", buttons.Select(ButtonName)) + "\n";
 		return shown;
 	}
 }

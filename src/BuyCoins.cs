@@ -27,6 +27,8 @@ class BuyCoins : PushButton
     public void SetupCoins(string gameId, Material mat)
     {
 		BillingItem item = StoreManager.Instance.GetBillingItemFromGameId(gameId);
+		if (item == null)
+			return;
 		if (item.availableInStore)
 		{
         	SetupCoins(item.title, item.localPrice, gameId, mat);
@@ -119,8 +121,10 @@ class BuyCoins : PushButton
 		{
 			BillingItem item = StoreManager.Instance.GetBillingItemFromGameId(gameId);
 			// An unknown gameId does nothing.
-			if (item != null)
+			if (item != null) {
+				buying = true;
 				StoreManager.Instance.BuyItem(item);
+			}
 		}
 	}
 }

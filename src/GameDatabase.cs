@@ -22,6 +22,14 @@ public class GameDatabase
 		get { return GetPieceDB(GameGrid.Instance ? GameGrid.Instance.GamePlayStyle : GameState.Instance.SavedPlayStyle); }
 	}
 
+	/// <summary>The store's catalogue for the style being played.</summary>
+	public Database StoreGroupDB {
+		get {
+			bool boomTown = (GameGrid.Instance ? GameGrid.Instance.GamePlayStyle : GameState.Instance.SavedPlayStyle) == GameGrid.PlayStyle.BoomTown;
+			return db.GetSubDB(boomTown ? "store_boomtown" : "store").GetSubDB("group1");
+		}
+	}
+
 	public Database RankDB {
 		get { return db.GetSubDB("ranks"); }
 	}

@@ -15,7 +15,7 @@ using VeldeNia.Tiles;
 /// waits until that dialog is closed. A start with no game saved deals one and opens the chooser.
 /// Touches come through the InputDispatcher, on the grid's collider.
 /// The special pieces:
-/// - Bears walk to a free neighbouring cell after each move, ninja bears jump to any free cell, and
+/// - Bears, the one just placed too, walk to a free neighbouring cell after each move, ninja bears jump to any free cell, and
 ///   the robin bear takes RobinTheft points for each step. A group of touching bears where none
 ///   has a free neighbour becomes tombstones, which merge up their own chain.
 /// - A crystal becomes the piece that makes the best match around it (the one whose build scores
@@ -27,6 +27,11 @@ using VeldeNia.Tiles;
 /// zero. Each built piece with a bonus_combo raises the combo by it, and every score is multiplied
 /// by the combo. The perks bought for a game add BoomTownExtraSeconds, deal BoomTownExtraCrystals
 /// crystals first, halve the bears' spawn weight, or keep bushes from spawning.
+/// The tutorial (Tutorial.cs) plays on its own board, a step at a time: after the step's delay its
+/// piece is dealt, its cells are marked and its dialog opens. A step with a forced cell takes only
+/// that cell, then its freeplay moves, if any, go anywhere; a step with neither goes on when its
+/// dialog is closed, and the Store1 dialog opens the store, which goes on by itself. After the
+/// last step the tutorial is done and the map chooser opens.
 /// </summary>
 public class GameGrid : GuiObject
 {
@@ -46,6 +51,8 @@ public class GameGrid : GuiObject
 	public DarkenScreen darkenBackground;
 	public GameObject gameOverDialog;
 	public GameObject chooseMap;
+	public GameObject store;
+	public GameObject cellMarker;
 	public float tutorialDelay;
 
 	GameItem[] items;
@@ -80,8 +87,12 @@ public class GameGrid : GuiObject
 	void Awake()
 	{
 		Instance = this;
-		// Known from the start, for the HUD parts that show in one style only.
-		GamePlayStyle = GameState.Instance.SavedPlayStyle;
+		// Known from the start, for the HUD parts that show in one style only. A new player with no
+		// game saved, or one who asks for it, plays the tutorial.
+		GameState state = GameState.Instance;
+		runTutorial = state.IsTutorialRequested || (!GameState.IsTutorialDone
+			&& !state.IsSaveGamePresentForStyle(state.SavedPlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId));
+		GamePlayStyle = runTutorial ? PlayStyle.Tutorial : state.SavedPlayStyle;
 		items = new GameItem[width * height];
 		for (int i = 0; i < items.Length; i++)
 			items[i] = GameItem.CreateItem(GamePieces.ID.None);
@@ -97,7 +108,12 @@ public class GameGrid : GuiObject
 		string save = state.LoadSaveGame(GamePlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId);
 		string mode = GamePlayStyle.ToString();
 		bool multiplayer = state.SavedMultiplayerFlag == Multiplayer.Enabled;
-		if (save == null || save == "init") {
+		if (runTutorial) {
+			StartTutorial();
+			PhantasmBinding.SetActiveGameID();
+			PhantasmBinding.TrackGameStart(mode, multiplayer);
+		}
+		else if (save == null || save == "init") {
 			NewGame();
 			// With no game saved the player picks a mode; "init" is a mode just picked.
 			if (save == null && chooseMap)
@@ -254,8 +270,14 @@ public class GameGrid : GuiObject
 	{
 		if (IsGameOver)
 			return;
+		if (runTutorial && !TutorialAllows(x, y)) {
+			GameAudio.PlaySoundFX(AudioMgr.ID.TT_UI_CLICK_ILLEGAL);
+			return;
+		}
 		if (IsStash(x, y)) {
 			SwapStorage();
+			if (runTutorial)
+				TutorialMoveMade();
 			return;
 		}
 		GameItem target = GetPiece(x, y);
@@ -288,7 +310,7 @@ public class GameGrid : GuiObject
 			Merge(x, y);
 		}
 		TrapBears();
-		MoveBears(x, y);
+		MoveBears();
 
 		state.Round++;
 		if (!state.HasUnlimitedMoves)
@@ -299,6 +321,8 @@ public class GameGrid : GuiObject
 			EndTheGame(true);
 		else
 			SaveGame(false);
+		if (runTutorial)
+			TutorialMoveMade();
 	}
 
 	// A swap is no move to take back, and the last move's snapshot no longer fits the hand.
@@ -392,12 +416,12 @@ public class GameGrid : GuiObject
 		}
 	}
 
-	void MoveBears(int placedX, int placedY)
+	void MoveBears()
 	{
 		List<Point> bears = new List<Point>();
 		for (int y = 0; y < height; y++) {
 			for (int x = 0; x < width; x++) {
-				if (GetPiece(x, y).IsBear && !(x == placedX && y == placedY))
+				if (GetPiece(x, y).IsBear)
 					bears.Add(new Point(x, y));
 			}
 		}
@@ -604,12 +628,14 @@ public class GameGrid : GuiObject
 
 	// ---- game ----
 
-	void NewGame()
+	// An empty board and the numbers of a game not yet begun.
+	void ClearGame()
 	{
 		GameState state = GameState.Instance;
 		state.Score = 0;
 		state.Round = 0;
 		state.PointsLostToRobin = 0;
+		state.ResetStorePurchases();
 		IsGameOver = false;
 		storage = null;
 		pieceStack.Clear();
@@ -617,6 +643,12 @@ public class GameGrid : GuiObject
 			for (int x = 0; x < width; x++)
 				SetPiece(x, y, GameItem.CreateItem(GamePieces.ID.None));
 		}
+	}
+
+	void NewGame()
+	{
+		GameState state = GameState.Instance;
+		ClearGame();
 		FillStartBoard();
 		if (GamePlayStyle == PlayStyle.BoomTown) {
 			state.boomTownTimeRemaining = BoomTownSeconds + (state.boomTownPerkExtraTime ? BoomTownExtraSeconds : 0f);
@@ -690,6 +722,12 @@ public class GameGrid : GuiObject
 	}
 
 	/// <summary>The given item comes into hand; the one in hand waits on the stack to come next.</summary>
+	/// <summary>A piece bought in the store, which the undo of the move takes back.</summary>
+	public void RecordPurchase(GameItem item)
+	{
+		undo.PurchaseItem(item);
+	}
+
 	public void PushPieceAndReplaceNextItem(GameItem item)
 	{
 		if (nextItem != null)
@@ -739,6 +777,116 @@ public class GameGrid : GuiObject
 		for (int i = 0; i < items.Length; i++)
 			SetPiece(i % width, i / width, grid.items[i]);
 		grid.items = old;
+	}
+
+	// ---- tutorial ----
+
+	Database tutorialScript;
+	int tutorialStep = -1;
+	// The step has begun: its delay is over and it takes its moves.
+	bool tutorialStepBegun;
+	bool tutorialForcePending;
+	int tutorialFreeMoves;
+	List<GameObject> tutorialMarks = new List<GameObject>();
+
+	void StartTutorial()
+	{
+		tutorialScript = new Tutorial().DB;
+		GameState.Instance.IsTutorialRequested = false;
+		ClearGame();
+		for (int y = 0; y < height; y++) {
+			for (int x = 0; x < width; x++)
+				SetPiece(x, y, GameItem.CreateItem(GamePieces.FindIDFromName(tutorialScript.GetStringValue("grid" + x + y))));
+		}
+		nextItem = GameItem.CreateItem(GamePieces.FindIDFromName(tutorialScript.GetStringValue("next")));
+		IncrementTutorialWithWait();
+	}
+
+	Database TutorialStep {
+		get { return tutorialScript.GetSubDB(tutorialStep); }
+	}
+
+	/// <summary>Goes on to the next step of the tutorial, which begins after its delay.</summary>
+	public void IncrementTutorialWithWait()
+	{
+		tutorialStepBegun = false;
+		foreach (GameObject mark in tutorialMarks)
+			Destroy(mark);
+		tutorialMarks.Clear();
+		tutorialStep++;
+		if (tutorialStep >= tutorialScript.GetNumSubDB()) {
+			FinishTutorial();
+			return;
+		}
+		// One step writes its delay as an int, the others as a float.
+		Database step = TutorialStep;
+		Invoke("BeginTutorialStep", step.GetFloatValue("delay", step.GetIntValue("delay", 0)));
+	}
+
+	void BeginTutorialStep()
+	{
+		Database step = TutorialStep;
+		tutorialStepBegun = true;
+		if (step.HasString("piece"))
+			nextItem = GameItem.CreateItem(GamePieces.FindIDFromName(step.GetStringValue("piece")));
+		tutorialForcePending = step.GetIntValue("forcex", -1) >= 0;
+		tutorialFreeMoves = step.GetIntValue("freeplay", 0);
+		foreach (string mark in new[] { "force", "highlight", "drop" }) {
+			if (step.GetIntValue(mark + "x", -1) >= 0 && cellMarker)
+				tutorialMarks.Add((GameObject)Instantiate(cellMarker, GetGridPosWorld(step.GetIntValue(mark + "x", 0), step.GetIntValue(mark + "y", 0)), Quaternion.identity));
+		}
+		if (step.HasString("dialog"))
+			ShowTutorialDialog(step);
+		else if (!tutorialForcePending && tutorialFreeMoves == 0)
+			IncrementTutorialWithWait();
+	}
+
+	// The step's dialog, above or below the middle as its type says.
+	void ShowTutorialDialog(Database step)
+	{
+		string type = step.GetStringValue("dialog");
+		GameObject dialogObject = (GameObject)Instantiate(UICreator.Instance.dialogPrefab);
+		dialogObject.transform.position = new Vector3(0f, type.Contains("Up") ? 2.5f : type.Contains("Down") ? -2.5f : 0f, -6f);
+		DialogBox dialog = dialogObject.GetComponent<DialogBox>();
+		string image = step.GetStringValue("dialogimage");
+		GamePieces.ID piece = GamePieces.FindIDFromName(image);
+		Material picture = piece != GamePieces.ID.None ? GameState.Instance.ResolveMaterial(piece) : (Material)Resources.Load("Tutorial/" + image.ToLower(), typeof(Material));
+		dialog.CreateStandardDialog(step.HasString("dialogtitle") ? step.GetLocalizedStringValue("dialogtitle") : null,
+			step.GetLocalizedStringValue("dialogtext"), picture, true);
+		if (type == "Store1")
+			dialog.button.GetComponent<ExitStore>().openDialog = store;
+		else if (!tutorialForcePending && tutorialFreeMoves == 0)
+			dialog.button.GetComponent<PushButton>().OnButtonPress += IncrementTutorialWithWait;
+	}
+
+	bool TutorialAllows(int x, int y)
+	{
+		if (!tutorialStepBegun)
+			return false;
+		if (tutorialForcePending)
+			return x == TutorialStep.GetIntValue("forcex", 0) && y == TutorialStep.GetIntValue("forcey", 0);
+		return tutorialFreeMoves > 0;
+	}
+
+	void TutorialMoveMade()
+	{
+		if (tutorialForcePending)
+			tutorialForcePending = false;
+		else
+			tutorialFreeMoves--;
+		if (!tutorialForcePending && tutorialFreeMoves <= 0)
+			IncrementTutorialWithWait();
+	}
+
+	void FinishTutorial()
+	{
+		runTutorial = false;
+		GameState.IsTutorialDone = true;
+		SaveGame(true);
+		if (TutorialFinished != null)
+			TutorialFinished();
+		if (chooseMap)
+			Instantiate(chooseMap);
 	}
 
 	// ---- save ----

@@ -34,9 +34,114 @@ public class GameState : MonoBehaviour
 	public int boomtownPerkCost;
 	public bool boomTownPerkExtraTime, boomTownPerkExtraCrystals, boomTownPerkFewerBears, boomTownPerkNoBushes;
 
+	static readonly GamePieces.ID[] Seasons = { GamePieces.ID.SKIN_AUTUMN, GamePieces.ID.SKIN_WINTER, GamePieces.ID.SKIN_SPRING, GamePieces.ID.SKIN_CANDY };
+	static readonly GamePieces.ID[] Animals = { GamePieces.ID.ITEM_CAT, GamePieces.ID.ITEM_DOG, GamePieces.ID.ITEM_PIG, GamePieces.ID.ITEM_HORSE };
+
+	public GameSkins Skins { get; private set; }
+
 	void Awake()
 	{
 		Instance = this;
+		Skins = new GameSkins();
+		StoreManager.Instance.successEvent += PurchaseSucceeded;
+	}
+
+	void OnDestroy()
+	{
+		StoreManager.Instance.successEvent -= PurchaseSucceeded;
+	}
+
+	/// <summary>What a paid product grants: turns, skins, animals, the coin doubler or its coins.</summary>
+	void PurchaseSucceeded(BillingItem item)
+	{
+		switch (item.gameId) {
+		case "unlimited":
+			HasUnlimitedMoves = true;
+			break;
+		case "allseasons":
+			foreach (GamePieces.ID skin in Seasons)
+				UnlockDecoration(skin);
+			break;
+		case "autumn":
+		case "winter":
+		case "spring":
+		case "candy":
+			UnlockDecoration(GamePieces.FindIDFromName("SKIN_" + item.gameId));
+			break;
+		case "animals":
+			foreach (GamePieces.ID animal in Animals)
+				UnlockDecoration(animal);
+			break;
+		case "coins_doubler":
+			PlayerPrefs.SetInt("CoinDoubler", 1);
+			break;
+		default:
+			Gold += int.Parse(item.customData);
+			break;
+		}
+	}
+
+	// ---- store ----
+
+	public bool IsSkin(GamePieces.ID piece)
+	{
+		return Array.IndexOf(Seasons, piece) >= 0;
+	}
+
+	/// <summary>Skins and animals: bought once, then turned on and off.</summary>
+	public bool IsDecoration(GamePieces.ID piece)
+	{
+		return IsSkin(piece) || Array.IndexOf(Animals, piece) >= 0 || piece == GamePieces.ID.SKIN_ALLSEASONS || piece == GamePieces.ID.ITEM_ANIMALS;
+	}
+
+	public bool IsDecorationUnlocked(GamePieces.ID piece)
+	{
+		return PlayerPrefs.GetInt("Decoration_" + piece, 0) == 1;
+	}
+
+	public bool IsDecorationEnabled(GamePieces.ID piece)
+	{
+		return PlayerPrefs.GetInt("DecorationEnabled_" + piece, 0) == 1;
+	}
+
+	/// <summary>A decoration bought is turned on.</summary>
+	public void UnlockDecoration(GamePieces.ID piece)
+	{
+		PlayerPrefs.SetInt("Decoration_" + piece, 1);
+		SetDecorationEnabled(piece, true);
+	}
+
+	public void SetDecorationEnabled(GamePieces.ID piece, bool enabled)
+	{
+		PlayerPrefs.SetInt("DecorationEnabled_" + piece, enabled ? 1 : 0);
+	}
+
+	public bool HasAllSeasons {
+		get { return Array.TrueForAll(Seasons, IsDecorationUnlocked); }
+	}
+
+	public bool HasAllAnimals {
+		get { return Array.TrueForAll(Animals, IsDecorationUnlocked); }
+	}
+
+	/// <summary>How many more of the piece the store sells in this game: its limit less those bought.</summary>
+	public int GetNumStoreItemsRemainingID(GamePieces.ID piece)
+	{
+		Database entry = GameDatabase.Instance.StoreGroupDB.GetSubDB(piece.ToString().ToLower());
+		int limit = entry == null ? 0 : entry.GetIntValue("limit", 0);
+		return Mathf.Max(0, limit - PlayerPrefs.GetInt("StoreBought_" + piece, 0));
+	}
+
+	public void CountStorePurchase(GamePieces.ID piece)
+	{
+		PlayerPrefs.SetInt("StoreBought_" + piece, PlayerPrefs.GetInt("StoreBought_" + piece, 0) + 1);
+	}
+
+	/// <summary>A new game: the store's limits start again.</summary>
+	public void ResetStorePurchases()
+	{
+		foreach (GamePieces.ID piece in Enum.GetValues(typeof(GamePieces.ID)))
+			PlayerPrefs.DeleteKey("StoreBought_" + piece);
 	}
 
 	public int Gold {

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Turns the touch into GuiObject calls: each frame the finger's ray from the main camera picks the
-/// nearest collider, and the GuiObject on it is told of the press, the moves over it, the leave
-/// and the release. The menu key, and the back key (Escape), send OnMenuKeyPressed to every
+/// nearest collider on a layer the camera sees, and the GuiObject on it is told of the press, the
+/// moves over it, the leave and the release; while pressed it is first re-cast the hit, so that it
+/// can pass the touch on (a scroll area to its content). The menu key, and the back key (Escape), send OnMenuKeyPressed to every
 /// active object.
 /// </summary>
 public class InputDispatcher : MonoBehaviour
@@ -26,7 +27,7 @@ public class InputDispatcher : MonoBehaviour
 		RaycastHit hit;
 		GuiObject current = null;
 		Camera cam = Camera.main;
-		if (cam && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit))
+		if (cam && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity, cam.cullingMask))
 			current = hit.collider.GetComponent<GuiObject>();
 		else
 			hit = new RaycastHit();
@@ -36,10 +37,13 @@ public class InputDispatcher : MonoBehaviour
 			over = current;
 			if (current) {
 				current.OnInputEnter(ref hit);
+				current.Recast(ref hit);
 				current.OnInputPress();
 			}
 		}
 		else if (down) {
+			if (pressed && pressed == current)
+				pressed.Recast(ref hit);
 			if (over != current) {
 				if (over)
 					over.OnInputLeave();
@@ -50,9 +54,6 @@ public class InputDispatcher : MonoBehaviour
 			if (current)
 				current.OnInputMove(ref hit, current == pressed);
 		}
-		if (down && pressed && pressed == current)
-			pressed.Recast(ref hit);
-
 		if (released) {
 			if (pressed)
 				pressed.OnInputRelease(pressed == current);

@@ -294,6 +294,10 @@ class Store : MonoBehaviour {
 				item.title = Localize.Instance.GetText("StoreItemSpring");
 			} else if (item.gameId == "autumn") {
 				item.title = Localize.Instance.GetText("StoreItemAutumn");
+			} else if (item.gameId == "allseasons") {
+				item.title = Localize.Instance.GetText("StoreItemAllSkins");
+			} else if (item.gameId == "candy") {
+				item.title = Localize.Instance.GetText("StoreItemCandy");
 			} else if (item.gameId == "coins_doubler") {
 				item.title = Localize.Instance.GetText("StoreItemCoinDoubler");
 			} else {

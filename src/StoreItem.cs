@@ -33,7 +33,7 @@ class StoreItem : MonoBehaviour {
 	}
 
 	public void SetupStoreItem(int index, GamePieces.ID piece, bool storeAvailable) {
-		var skin = GameState.Instance.skin;
+		var skin = GameState.Instance.Skins;
 		Sprite sprite = skin.ResolveItemSprite(piece);
 		SetupStoreItem(index, piece, sprite, storeAvailable);
 	}
@@ -124,14 +124,15 @@ class StoreItem : MonoBehaviour {
 			buyItem.cost = cost;
 		}
 
-		if (curDB.HasString("storePurchase") && !skinDecorative) {
-			BillingItem billingItem = StoreManager.Instance.GetBillingItemFromGameId(curDB.GetStringValue("storePurchase"));
+		if (curDB.HasString("storepurchase") && !skinDecorative) {
+			BillingItem billingItem = StoreManager.Instance.GetBillingItemFromGameId(curDB.GetStringValue("storepurchase"));
 
 			// A real-money item shows the store's local price. Without billing, or when the store
 			// marks the item unavailable, the button is disabled.
 			if (storeAvailable && billingItem != null) {
 				price.text = billingItem.localPrice;
-				buyItem.storeManagerItem = billingItem;
+				if (buyItem)
+					buyItem.storeManagerItem = billingItem;
 				if (!billingItem.availableInStore) {
 					price.text = "Unavailable";
 					buttonObj.IsActive = false;

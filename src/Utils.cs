@@ -54,6 +54,14 @@ public static class Utils
 			obj.SetActive(active);
 	}
 
+	/// <summary>Puts the object and all below it on the layer.</summary>
+	public static void SetObjectLayer(GameObject obj, int layer)
+	{
+		obj.layer = layer;
+		foreach (Transform child in obj.transform)
+			SetObjectLayer(child.gameObject, layer);
+	}
+
 	/// <summary>Shows or hides the object's renderers, its children's too unless recursive is false.</summary>
 	public static void SetObjectVisible(GameObject obj, bool visible, bool recursive = true)
 	{

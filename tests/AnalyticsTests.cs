@@ -42,7 +42,7 @@ namespace Tests
 		[Fact]
 		public void AFirstRunDrawsTheGroupsAndSendsTheInstallsAndTheNextRunOnlyStarts()
 		{
-			Start();
+			Start(newPlayer: true);
 			WaitForManifest(() => PlayerPrefs.HasKey("ABTestVersion_doubler"));
 			Assert.Equal(new[] { "game_starts", "app_installs", "phantasm_installs", "proc_starts" }, Sent());
 			Assert.Equal(1, Phantasm.sent[2]["is_also_app_install"]);
@@ -51,7 +51,8 @@ namespace Tests
 
 			Phantasm.sent.Clear();
 			Restart();
-			Assert.Equal(new[] { "game_loads", "proc_starts" }, Sent());
+			// The tutorial not yet done starts again.
+			Assert.Equal(new[] { "game_starts", "proc_starts" }, Sent());
 			Assert.Equal(doubler, ABTest.instance.GetGroup("doubler"));
 			Assert.Contains("doubler:" + doubler + ";", (string)Phantasm.commonFields["split_tests"]);
 		}
@@ -61,7 +62,7 @@ namespace Tests
 		{
 			Application.persistentDataPath = dataPath;
 			PlayerPrefs.SetString("Kontagent_AppVersion", "0.9");
-			Start();
+			Start(newPlayer: true);
 			Assert.Equal(new[] { "game_starts", "phantasm_installs", "proc_starts" }, Sent());
 			Assert.Equal(0, Phantasm.sent[1]["is_also_app_install"]);
 		}

@@ -80,7 +80,7 @@ namespace Tests
 			Assert.False(GameState.Instance.IsTutorialRequested);
 			Program.Press("DialogButton");
 			Engine.RunFrame();
-			Assert.True(GameState.Instance.IsTutorialRequested);
+			Assert.True(GameGrid.Instance.runTutorial);
 			Assert.False(Shown("StandardDialog(Clone)"));
 		}
 

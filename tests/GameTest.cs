@@ -48,9 +48,11 @@ namespace Tests
 			return null;
 		}
 
-		/// <summary>Starts the program as the host does.</summary>
-		protected void Start(bool development = false)
+		/// <summary>Starts the program as the host does, for a player who has done the tutorial unless newPlayer.</summary>
+		protected void Start(bool development = false, bool newPlayer = false)
 		{
+			if (!newPlayer)
+				GameState.IsTutorialDone = true;
 			if (development)
 				BuildConfiguration.Instance = BuildConfiguration.FromJson(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Development.json")));
 			Program.Start();

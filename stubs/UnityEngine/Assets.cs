@@ -123,8 +123,10 @@ namespace UnityEngine
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 		public Vector3 extents { get { return size * 0.5f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
+		public Vector3 min { get { return center - extents; } set { SetMinMax(value, max); } }
+		public Vector3 max { get { return center + extents; } set { SetMinMax(min, value); } }
+		public void SetMinMax(Vector3 min, Vector3 max) { center = (min + max) * 0.5f; size = max - min; }
+		public void Encapsulate(Bounds other) { SetMinMax(Vector3.Min(min, other.min), Vector3.Max(max, other.max)); }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -175,6 +177,7 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class BoxCollider : Collider
@@ -182,6 +185,10 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 		/// <summary>The world box, from the corners of the local one.</summary>
+		public override Bounds bounds
+		{
+			get { WorldBox(out Vector3 min, out Vector3 max); Bounds b = new Bounds(); b.SetMinMax(min, max); return b; }
+		}
 		internal void WorldBox(out Vector3 min, out Vector3 max)
 		{
 			min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);

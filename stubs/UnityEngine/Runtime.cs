@@ -33,6 +33,8 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
 	public enum SystemLanguage { English, French, German, Italian, Spanish, Russian, Japanese, Korean, Chinese, Portuguese, Dutch, Swedish, Unknown }
 
 	public static class Application
@@ -47,10 +49,11 @@ namespace UnityEngine
 		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static readonly List<string> openedUrls = new List<string>();
+		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate = 30;
 
 		static string DefaultDataPath() { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".puzzletown"); }
-		internal static void Reset() { platform = RuntimePlatform.Android; quitRequested = false; loadedLevelName = null; openedUrls.Clear(); }
+		internal static void Reset() { platform = RuntimePlatform.Android; quitRequested = false; loadedLevelName = null; openedUrls.Clear(); internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
 
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL: " + url); }
