@@ -1,6 +1,7 @@
 // The start's part of the engine: the GameBoard scene is data in the engine, so this builder makes
 // the objects that scene holds and the prefabs its components instantiate, with the inspector
 // fields the scripts expect.
+using System.Linq;
 using UnityEngine;
 using VeldeNia.TripleTown;
 
@@ -40,7 +41,10 @@ public static class GameBoardLevel
 			Details(Engine.Prefab("GameState", go => {
 				go.AddComponent<GameState>().highlights = Highlights();
 				go.GetComponent<GameState>().highlights.transform.parent = go.transform;
+				go.GetComponent<GameState>().villagerSpeechBubble = Engine.Prefab("SpeechBubble", bubble => Quad(null, null, Vector3.zero, bubble))
+					.AddComponent<VillagerSpeechBubble>();
 			}), false),
+			Details(Engine.Prefab("AnimationController", go => go.AddComponent<AnimationController>().resources = AnimationResources()), false),
 			Details(Engine.Prefab("Audio", go => go.AddComponent<AudioMgr>()), false),
 			Details(Engine.Prefab("BearAnimations", go => go.AddComponent<BearAnimations>()), false),
 			Details(Engine.Prefab("BearNinjaAnimations", go => go.AddComponent<BearNinjaAnimations>()), false),
@@ -144,6 +148,7 @@ public static class GameBoardLevel
 		GameGrid grid = gridObject.AddComponent<GameGrid>();
 		grid.hudController = hudController;
 		grid.recipes = recipes;
+		grid.villager = Engine.Prefab("Villager", go => Quad(null, null, Vector3.zero, go).AddComponent<Villagers>());
 
 		// Dialogs: the darkened board behind them, the standard dialog (also the game-over dialog),
 		// and the in-game menu that the menu key opens, with its help and leaderboards dialogs.
@@ -421,12 +426,31 @@ public static class GameBoardLevel
 		return go;
 	}
 
-	// Blank art: one highlight image a piece, named as its table.
+	// The villagers' animations: people on 8x16 frames and pets on 8x8 ones, each family drawn with
+	// the first one's material (src/Resources/Animations holds the blank art).
+	static AnimationController.Resource[] AnimationResources()
+	{
+		var resources = new AnimationController.Resource[System.Enum.GetValues(typeof(AnimationController.ID)).Length];
+		for (int i = 0; i < resources.Length; i++)
+			resources[i] = new AnimationController.Resource();
+		foreach (AnimationController.ID id in new[] { AnimationController.ID.Woman, AnimationController.ID.MansionMan, AnimationController.ID.MansionWoman,
+				AnimationController.ID.Priest, AnimationController.ID.King, AnimationController.ID.Queen })
+			resources[(int)id].parentID = AnimationController.ID.Man;
+		foreach (AnimationController.ID id in new[] { AnimationController.ID.Dog, AnimationController.ID.Horse, AnimationController.ID.HorseArmour, AnimationController.ID.Pig })
+			resources[(int)id].parentID = AnimationController.ID.Cat;
+		resources[(int)AnimationController.ID.Man].frameWidth = 8;
+		resources[(int)AnimationController.ID.Man].frameHeight = 16;
+		resources[(int)AnimationController.ID.Cat].frameWidth = 8;
+		resources[(int)AnimationController.ID.Cat].frameHeight = 8;
+		return resources;
+	}
+
+	// Blank art: one highlight image a piece, named as its table, and the speech bubble's.
 	static SpriteSheet Highlights()
 	{
 		SpriteSheet sheet = new GameObject("Highlights").AddComponent<SpriteSheet>();
 		sheet.material = new Material { name = "Highlights" };
-		var names = System.Enum.GetNames(typeof(GamePieces.ID));
+		var names = System.Enum.GetNames(typeof(GamePieces.ID)).Concat(new[] { "ui_alert_small" }).ToArray();
 		sheet.spriteImages = new SpriteSheetImage[names.Length];
 		for (int i = 0; i < names.Length; i++)
 			sheet.spriteImages[i] = new SpriteSheetImage { name = names[i].ToLower(), rect = new Rect(0, 0, 64, 64), uvs = new Rect(0, 0, 1, 1) };

@@ -138,6 +138,10 @@ public static class Program
 			if (text.text != "" && (renderer == null || renderer.enabled) && OnScreen(text.transform))
 				shown += text.name + ": " + text.text.Replace("\n", " / ") + "\n";
 		}
+		Villagers[] villagers = UnityEngine.Object.FindObjectsOfType<Villagers>();
+		if (villagers.Length > 0)
+			shown += "Villagers: " + string.Join(", ", villagers.Select(v => (v.IsAnimal ? v.animalType.ToString().Replace("ITEM_", "").ToLower() : "person")
+				+ " of " + Mathf.RoundToInt(v.home.x) + "," + Mathf.RoundToInt(v.home.y) + " " + v.currentAction)) + "\n";
 		PushButton[] buttons = VisibleButtons();
 		if (buttons.Length > 0)
 			shown += "Buttons: " + string.Join(", ", buttons.Select(ButtonName)) + "\n";

@@ -53,6 +53,7 @@ public class GameGrid : GuiObject
 	public GameObject chooseMap;
 	public GameObject store;
 	public GameObject cellMarker;
+	public GameObject villager;
 	public float tutorialDelay;
 
 	GameItem[] items;
@@ -175,6 +176,8 @@ public class GameGrid : GuiObject
 		item.y = y;
 		items[y * width + x] = item;
 		item.DrawItem();
+		if (old.Piece != item.Piece && Array.IndexOf(Houses, item.Piece) >= 0)
+			SpawnVillagers(x, y, item.Piece);
 	}
 
 	/// <summary>The cell's centre in the grid's own space: one unit a cell, row 0 at the top.</summary>
@@ -311,6 +314,7 @@ public class GameGrid : GuiObject
 		}
 		TrapBears();
 		MoveBears();
+		ScareVillagers();
 
 		state.Round++;
 		if (!state.HasUnlimitedMoves)
@@ -677,6 +681,7 @@ public class GameGrid : GuiObject
 		GameAudio.PlaySoundFX(AudioMgr.ID.TT_CITY_COMPLETE);
 		Debug.Log("Game over: score " + state.Score + ", final coins " + coins);
 		SaveGame(true);
+		SendVillagersHome();
 		PhantasmBinding.TrackGameEnd(GamePlayStyle.ToString(), coins, state.Score, state.Round,
 			GamePlayStyle == PlayStyle.BoomTown ? state.boomTownCombo.ToString() : null,
 			IsBoardFull() ? "board_full" : "ended", state.SavedMultiplayerFlag == Multiplayer.Enabled);
@@ -721,13 +726,13 @@ public class GameGrid : GuiObject
 		pieceStack[index] = piece;
 	}
 
-	/// <summary>The given item comes into hand; the one in hand waits on the stack to come next.</summary>
 	/// <summary>A piece bought in the store, which the undo of the move takes back.</summary>
 	public void RecordPurchase(GameItem item)
 	{
 		undo.PurchaseItem(item);
 	}
 
+	/// <summary>The given item comes into hand; the one in hand waits on the stack to come next.</summary>
 	public void PushPieceAndReplaceNextItem(GameItem item)
 	{
 		if (nextItem != null)
@@ -777,6 +782,61 @@ public class GameGrid : GuiObject
 		for (int i = 0; i < items.Length; i++)
 			SetPiece(i % width, i / width, grid.items[i]);
 		grid.items = old;
+	}
+
+	// ---- villagers ----
+
+	// The pieces people live in.
+	static readonly GamePieces.ID[] Houses = {
+		GamePieces.ID.ITEM_HUT, GamePieces.ID.ITEM_HUT2, GamePieces.ID.ITEM_HOUSE, GamePieces.ID.ITEM_HOUSE2,
+		GamePieces.ID.ITEM_MANSION, GamePieces.ID.ITEM_MANSION2, GamePieces.ID.ITEM_CHURCH, GamePieces.ID.ITEM_CATHEDRAL,
+		GamePieces.ID.ITEM_CASTLE, GamePieces.ID.ITEM_CASTLE2, GamePieces.ID.ITEM_FLOATINGCASTLE, GamePieces.ID.ITEM_FLOATINGCASTLE2,
+		GamePieces.ID.ITEM_TRIPLECASTLE };
+	static readonly GamePieces.ID[] Pets = { GamePieces.ID.ITEM_CAT, GamePieces.ID.ITEM_DOG, GamePieces.ID.ITEM_PIG, GamePieces.ID.ITEM_HORSE };
+
+	/// <summary>
+	/// A new house gets its villager, who leaves by himself when the house changes or goes; a hut,
+	/// house or mansion also gets a pet of the animals the player has turned on.
+	/// </summary>
+	void SpawnVillagers(int x, int y, GamePieces.ID house)
+	{
+		if (!villager)
+			return;
+		Villagers resident = NewVillager();
+		resident.SetupVillagers(house, x, y);
+		List<GamePieces.ID> pets = new List<GamePieces.ID>(Array.FindAll(Pets, GameState.Instance.IsDecorationEnabled));
+		if (pets.Count > 0 && Array.IndexOf(Houses, house) < 6)
+			NewVillager().SetupAnimal(house, x, y, pets[GameState.RandRange(0, pets.Count - 1)], resident);
+	}
+
+	Villagers NewVillager()
+	{
+		GameObject made = (GameObject)Instantiate(villager);
+		made.transform.parent = transform;
+		return made.GetComponent<Villagers>();
+	}
+
+	// People out next to a bear run home.
+	void ScareVillagers()
+	{
+		foreach (Villagers person in FindObjectsOfType<Villagers>()) {
+			for (int y = Mathf.RoundToInt(person.current.y) - 1; y <= Mathf.RoundToInt(person.current.y) + 1; y++) {
+				for (int x = Mathf.RoundToInt(person.current.x) - 1; x <= Mathf.RoundToInt(person.current.x) + 1; x++) {
+					if (InGrid(x, y) && GetPiece(x, y).IsBear)
+						person.VillagerScaredGoHome(GameState.RandRange(0f, 0.3f));
+				}
+			}
+		}
+	}
+
+	// At the end of a game no one stays out talking.
+	void SendVillagersHome()
+	{
+		Villagers[] people = FindObjectsOfType<Villagers>();
+		if (people.Length > 0)
+			people[0].VillagerIdleTalkers();
+		foreach (Villagers person in people)
+			person.VillagerGoHome(Villagers.Action.Walk, 1f);
 	}
 
 	// ---- tutorial ----

@@ -16,6 +16,8 @@ public class GameState : MonoBehaviour
 
 	// The highlight look of each piece, one image a piece named as its table.
 	public SpriteSheet highlights;
+	// The bubble a talking villager shows.
+	public VillagerSpeechBubble villagerSpeechBubble;
 
 	public event Action GoldChanged;
 	public event Action UnlimitedMovesChanged;

@@ -46,7 +46,7 @@ public class VillagerSpeechBubble : SpriteRender {
     // Select an image to use.
     ID id = imageIDs[GameState.RandRange(0, imageIDs.Length - 1)];
     // Get the sprite.
-    Sprite s = GameState.Instance.skin.ResolveItemSprite(id);
+    Sprite s = GameState.Instance.Skins.ResolveItemSprite(id);
     // Set the renderer's material.
     GetComponent<Renderer>().sharedMaterial = s.Material;
     SpriteSheetImage image = s.Image;

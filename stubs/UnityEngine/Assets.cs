@@ -41,8 +41,8 @@ namespace UnityEngine
 	{
 		Color32[] m_pixels;
 		public Texture2D() : this(2, 2) { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; m_pixels = new Color32[width * height]; }
-		public Color32[] GetPixels32() { return (Color32[])m_pixels.Clone(); }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Color32[] GetPixels32() { return m_pixels == null ? new Color32[width * height] : (Color32[])m_pixels.Clone(); }
 		public void SetPixels32(Color32[] pixels) { m_pixels = (Color32[])pixels.Clone(); }
 		public void Apply() { }
 		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }

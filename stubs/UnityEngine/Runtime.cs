@@ -129,6 +129,14 @@ namespace UnityEngine
 			string file = Directory.Exists(dir)
 				? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path))
 				: null;
+			// Art files: a picture is a texture of its size, a material file a material.
+			if (file != null && file.EndsWith(".png") && type.IsAssignableFrom(typeof(Texture2D)))
+			{
+				byte[] png = File.ReadAllBytes(file);
+				return new Texture2D(BigEndian(png, 16), BigEndian(png, 20)) { name = Path.GetFileName(path) };
+			}
+			if (file != null && file.EndsWith(".mat") && type.IsAssignableFrom(typeof(Material)))
+				return new Material { name = Path.GetFileName(path) };
 			if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
 				return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 			if (type == typeof(Object)) return null;
@@ -137,6 +145,7 @@ namespace UnityEngine
 			return blank;
 		}
 		public static void UnloadUnusedAssets() { }
+		static int BigEndian(byte[] b, int at) { return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3]; }
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }

@@ -1,0 +1,72 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// The people and pets of the houses on the board.
+	public class VillagerTests : GameTest
+	{
+		const string Huts = @"
+			. . . . . .
+			. hut . . . .
+			. . . . . .
+			. . . . . .
+			. . . . hut hut
+			. . . . . .";
+
+		static Villagers[] People()
+		{
+			return Object.FindObjectsOfType<Villagers>().Where(v => !v.IsAnimal).ToArray();
+		}
+
+		[Fact]
+		public void EachHouseHasAVillagerWhoComesOutAndTalks()
+		{
+			// The town's last talk is a static, kept from the level an earlier test played.
+			typeof(Villagers).GetField("lastTalkTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -30f);
+			StartBoard(Huts, "grass");
+			Assert.Equal(3, People().Length);
+			Assert.All(People(), v => Assert.Equal(Villagers.Action.InsideHome, v.currentAction));
+			Engine.RunFor(6f);
+			Assert.All(People(), v => Assert.NotEqual(Villagers.Action.InsideHome, v.currentAction));
+			bool talked = false;
+			for (int i = 0; i < 90 * 30 && !talked; i++) {
+				Engine.RunFrame();
+				talked = Object.FindObjectOfType<VillagerSpeechBubble>() != null;
+			}
+			Assert.True(talked);
+		}
+
+		[Fact]
+		public void ABearNextToAVillagerSendsHimHomeAndAChangedHouseLosesHim()
+		{
+			StartBoard(Huts, "bear", 0, "hut");
+			Engine.RunFor(6f);
+			Villagers first = People().Single(v => v.home.x == 1f);
+			Villagers[] others = People().Where(v => v != first).ToArray();
+			first.current = new Vector2(2f, 2.3f);
+			// The bear walks from its cell, always next to where the villager stands.
+			Program.Tap(2, 2);
+			Engine.RunFor(2f);
+			Assert.Equal(Villagers.Action.GoHome, first.currentAction);
+			// Three huts make a house: its two old villagers leave, and the house gets one.
+			Program.Tap(3, 4);
+			Engine.RunFor(20f);
+			Assert.All(others, v => Assert.False(v));
+			Assert.Single(People(), v => v.home == new Vector2(3f, 4.3f));
+		}
+
+		[Fact]
+		public void APetTheStoreSoldComesWithANewHouse()
+		{
+			StartBoard(Huts, "hut");
+			GameState.Instance.UnlockDecoration(GamePieces.ID.ITEM_DOG);
+			Program.Tap(3, 4);
+			Engine.RunFrame();
+			Villagers pet = Object.FindObjectsOfType<Villagers>().Single(v => v.IsAnimal);
+			Assert.Equal(GamePieces.ID.ITEM_DOG, pet.animalType);
+			Assert.Equal(new Vector2(3f, 4f), pet.home);
+		}
+	}
+}
