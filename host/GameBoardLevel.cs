@@ -29,12 +29,17 @@ public static class GameBoardLevel
 
 		// The persistent services, loaded once through the start-up loader: the A/B tests before the
 		// analytics that read them, Phantasm before Kontagent.
-		PrefabLoader loader = new GameObject("PrefabLoader").AddComponent<PrefabLoader>();
-		loader.prefabs = new[] {
+		// They load before the rest of the level is built, as a loader does from the scene before the
+		// board, so they start first.
+		Engine.Build(() => new GameObject("PrefabLoader").AddComponent<PrefabLoader>().prefabs = new[] {
 			Details(Engine.Prefab("ABTest", go => go.AddComponent<ABTest>()), false),
 			Details(Engine.Prefab("PhantasmBinding", go => go.AddComponent<PhantasmBinding>()), false),
 			Details(Engine.Prefab("Kontagent", go => go.AddComponent<KontagentApi>().appVersion = BuildConfiguration.Instance.VersionString), false),
 			Details(Engine.Prefab("Flurry", go => go.AddComponent<Flurry>()), false),
+			Details(Engine.Prefab("WelcomeBack", go => {
+				go.AddComponent<WelcomeBackApi>();
+				go.AddComponent<WelcomeBackBinding>();
+			}), false),
 			Details(Engine.Prefab("FuelSDK", go => Inspect(go.AddComponent<FuelSDKTripleTownIntegration>(), "m_propellerSDKPrefab",
 				Engine.Prefab("PropellerSDK", sdk => sdk.AddComponent<PropellerSDK>()))), false),
 			Details(Engine.Prefab("TweenController", go => go.AddComponent<TweenController>()), false),
@@ -49,7 +54,7 @@ public static class GameBoardLevel
 			Details(Engine.Prefab("BearAnimations", go => go.AddComponent<BearAnimations>()), false),
 			Details(Engine.Prefab("BearNinjaAnimations", go => go.AddComponent<BearNinjaAnimations>()), false),
 			Details(Engine.Prefab("CUDLR", go => go.AddComponent<CUDLR.Server>()), true),
-		};
+		});
 
 		// The HUD: score, coins, rank progress, the piece in hand, recipes and score pop-ups.
 		GameObject hud = new GameObject("HUD");
@@ -284,6 +289,27 @@ public static class GameBoardLevel
 		});
 		lockedBack.openDialog = grid.chooseMap;
 
+		// The welcome-back news and the newsletter sign-up, which a start may open over the others.
+		new GameObject("DialogStack").AddComponent<DialogStack>();
+		grid.welcomeBack = Engine.Prefab("WelcomeBackDialog", go => {
+			WelcomeBackUI welcome = Panel(go, -6f).AddComponent<WelcomeBackUI>();
+			welcome.hint = WelcomeItem<WelcomeBackUIHints>("Hint", go.transform, 1.3f);
+			welcome.banner = WelcomeItem<WelcomeBackUIItem>("Banner", go.transform, -0.9f);
+			welcome.hintMaterial = new Material { name = "Hint" };
+			welcome.newsMaterial = new Material { name = "News" };
+			Button<ExitStore>("Close", go.transform, new Vector3(0f, -2.6f, -0.1f));
+		});
+		grid.newsletter = Engine.Prefab("NewsletterDialog", go => {
+			Panel(go, -6f).AddComponent<SlideDialog>();
+			GameObject email = Text("EmailField", go.transform, new Vector3(0f, 0.5f, -0.1f));
+			email.GetComponent<TextMesh>().text = "you@example.com";
+			email.AddComponent<BoxCollider>().size = new Vector3(4f, 0.8f, 0.1f);
+			email.AddComponent<DelegateButton>();
+			email.AddComponent<KeyboardInput>();
+			Inspect(Button<NewsletterSignup>("Submit", go.transform, new Vector3(-1.2f, -1.5f, -0.1f)), "m_emailField", email.GetComponent<TextMesh>());
+			Button<ExitStore>("Close", go.transform, new Vector3(1.2f, -1.5f, -0.1f));
+		});
+
 		// The tutorial's marks on the board.
 		grid.cellMarker = Engine.Prefab("CellMarker", go => Quad(null, null, Vector3.zero, go));
 		grid.tutorialDelay = 1f;
@@ -365,6 +391,18 @@ public static class GameBoardLevel
 			Quad("Restore", go.transform, new Vector3(-2.4f, -2.7f, -0.1f)).AddComponent<UIRestoreVisible>();
 			store.exitButton = Button<ExitStore>("Exit", go.transform, new Vector3(2f, -2.7f, -0.1f));
 		});
+	}
+
+	// One view of the welcome-back dialog: a picture, a title, a text and the button to its link.
+	static T WelcomeItem<T>(string name, Transform parent, float y) where T : WelcomeBackUIItem
+	{
+		T item = Place(new GameObject(name), parent, new Vector3(0f, y, -0.1f)).AddComponent<T>();
+		item.imageMesh = Quad(name + "Image", item.transform, new Vector3(-2f, 0f, -0.1f));
+		item.titleMesh = Text(name + "Title", item.transform, new Vector3(0.5f, 0.6f, -0.1f)).GetComponent<TextMesh>();
+		item.textMesh = Text(name + "Text", item.transform, new Vector3(0.5f, 0f, -0.1f)).AddComponent<WrapText>();
+		item.textMesh.width = 4f;
+		item.button = Button<DelegateButton>(name + "Link", item.transform, new Vector3(0.5f, -0.6f, -0.1f)).GetComponent<DelegateButton>();
+		return item;
 	}
 
 	// A dialog's root: a panel in front of the HUD whose collider takes the touches around its buttons.

@@ -43,7 +43,9 @@ public static class Program
 		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#"))
 			return true;
-		switch (words[0]) {
+		// A console command may start with a host word ("show welcome back"): the host's lines are
+		// those words alone or with their arguments.
+		switch (words.Length == 1 || words[0] != "show" ? words[0] : "") {
 		case "quit":
 			return false;
 		case "wait":
@@ -57,6 +59,11 @@ public static class Program
 			return true;
 		case "key":
 			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+			Engine.RunFrame();
+			return true;
+		case "type":
+			if (!TouchScreenKeyboard.Type(line.Substring(line.IndexOf(' ') + 1)))
+				Console.WriteLine("No keyboard open");
 			Engine.RunFrame();
 			return true;
 		case "show":

@@ -54,6 +54,8 @@ public class GameGrid : GuiObject
 	public GameObject store;
 	public GameObject cellMarker;
 	public GameObject villager;
+	public GameObject welcomeBack;
+	public GameObject newsletter;
 	public float tutorialDelay;
 
 	GameItem[] items;
@@ -128,6 +130,12 @@ public class GameGrid : GuiObject
 			PhantasmBinding.SetActiveGameID(state.phantasmGameID);
 			PhantasmBinding.TrackGameLoad(mode, multiplayer, isNewGameId);
 		}
+		// Outside the tutorial, a start may bring the newsletter sign-up when it is due, else the
+		// welcome-back news when they have not been shown for a while.
+		if (!runTutorial && newsletter && VeldeNia.TripleTown.NewsletterSignup.ShouldShowAtStart())
+			Instantiate(newsletter);
+		else if (!runTutorial && welcomeBack && WelcomeBackApi.Instance && WelcomeBackApi.Instance.ShouldShow())
+			Instantiate(welcomeBack);
 		state.SetHasEverPlayedMode(GamePlayStyle, state.IgniteEventId);
 		GridGroundLayer.Instance.DirtyGrid();
 		if (hudController) {

@@ -106,7 +106,7 @@ public class WelcomeBackApi : MonoBehaviour
     {
         public string id;
         public DateTime start;
-        public DateTime end;
+        public DateTime end = DateTime.MaxValue;
         /// <summary>
         /// Zero or negative means no view limit. Only values above zero are checked or counted.
         /// </summary>
@@ -639,7 +639,7 @@ public class WelcomeBackApi : MonoBehaviour
         item.id = GetString(itemDict, "id", ref hasError);
         
         // start, end and maxviews are optional, but a present value that fails to parse drops the
-        // item. Absent values keep their type defaults.
+        // item. Absent values keep their defaults: started, never ending, any number of views.
         if (itemDict.ContainsKey("start"))
         {
             item.start = GetDate(itemDict, "start", ref hasError);

@@ -72,11 +72,11 @@ public class WelcomeBackUIHints : WelcomeBackUIItem
         // Love tips get a platform-specific suffix; other platforms get the base text only.
         if (tips[tipIndex].tip == "TipLove")
         {
-            if (BuildConfiguration.Instance.platform == BuildConfiguration.PlatformType.Android)
+            if (BuildConfiguration.Instance.platform == BuildConfiguration.Platform.Android)
                 tip = tip + "  " + Localize.Instance.GetText("TipLoveAndroid");
-            else if (BuildConfiguration.Instance.platform == BuildConfiguration.PlatformType.KindleFire)
+            else if (BuildConfiguration.Instance.platform == BuildConfiguration.Platform.KindleFire)
                 tip = tip + "  " + Localize.Instance.GetText("TipLoveKindleFire"); 
-            else if (BuildConfiguration.Instance.platform == BuildConfiguration.PlatformType.iPhone)
+            else if (BuildConfiguration.Instance.platform == BuildConfiguration.Platform.iPhone)
                 tip = tip + "  " + Localize.Instance.GetText("TipLoveiOS");
         }
         

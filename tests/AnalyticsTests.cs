@@ -44,15 +44,15 @@ namespace Tests
 		{
 			Start(newPlayer: true);
 			WaitForManifest(() => PlayerPrefs.HasKey("ABTestVersion_doubler"));
-			Assert.Equal(new[] { "game_starts", "app_installs", "phantasm_installs", "proc_starts" }, Sent());
-			Assert.Equal(1, Phantasm.sent[2]["is_also_app_install"]);
+			Assert.Equal(new[] { "app_installs", "phantasm_installs", "proc_starts", "game_starts" }, Sent());
+			Assert.Equal(1, Phantasm.sent[1]["is_also_app_install"]);
 			string doubler = ABTest.instance.GetGroup("doubler");
 			Assert.Contains(doubler, new[] { "enabled", "disabled" });
 
 			Phantasm.sent.Clear();
 			Restart();
 			// The tutorial not yet done starts again.
-			Assert.Equal(new[] { "game_starts", "proc_starts" }, Sent());
+			Assert.Equal(new[] { "proc_starts", "game_starts" }, Sent());
 			Assert.Equal(doubler, ABTest.instance.GetGroup("doubler"));
 			Assert.Contains("doubler:" + doubler + ";", (string)Phantasm.commonFields["split_tests"]);
 		}
@@ -63,8 +63,8 @@ namespace Tests
 			Application.persistentDataPath = dataPath;
 			PlayerPrefs.SetString("Kontagent_AppVersion", "0.9");
 			Start(newPlayer: true);
-			Assert.Equal(new[] { "game_starts", "phantasm_installs", "proc_starts" }, Sent());
-			Assert.Equal(0, Phantasm.sent[1]["is_also_app_install"]);
+			Assert.Equal(new[] { "phantasm_installs", "proc_starts", "game_starts" }, Sent());
+			Assert.Equal(0, Phantasm.sent[0]["is_also_app_install"]);
 		}
 
 		[Fact]

@@ -48,11 +48,16 @@ namespace Tests
 			return null;
 		}
 
-		/// <summary>Starts the program as the host does, for a player who has done the tutorial unless newPlayer.</summary>
+		/// <summary>
+		/// Starts the program as the host does, for a player who has done the tutorial and seen the
+		/// welcome-back news lately, unless newPlayer.
+		/// </summary>
 		protected void Start(bool development = false, bool newPlayer = false)
 		{
-			if (!newPlayer)
+			if (!newPlayer) {
 				GameState.IsTutorialDone = true;
+				PlayerPrefs.SetString("WelcomeBack_ShowExpiry", DateTime.Now.AddHours(18).ToString());
+			}
 			if (development)
 				BuildConfiguration.Instance = BuildConfiguration.FromJson(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Development.json")));
 			Program.Start();

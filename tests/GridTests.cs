@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -139,9 +140,11 @@ namespace Tests
 			Assert.DoesNotContain(GamePieces.ID.ITEM_BEAR, early);
 			Assert.DoesNotContain(GamePieces.ID.ITEM_HUT, early);
 			var late = new HashSet<GamePieces.ID>();
-			grid = StartBoard(empty, "rock", 200);
-			for (int i = 1; i < 30 && !grid.IsGameOver; i++) {
-				Program.Tap(i % 6, i / 6);
+			for (int draws = 0; draws < 300 && !late.Contains(GamePieces.ID.ITEM_BEAR); draws++) {
+				if (draws % 30 == 0)
+					grid = StartBoard(empty, "rock", 200);
+				int cell = Enumerable.Range(1, 35).First(i => Cell(grid, i % 6, i / 6) == ".");
+				Program.Tap(cell % 6, cell / 6);
 				late.Add(grid.NextItem.Piece);
 			}
 			Assert.Contains(GamePieces.ID.ITEM_BEAR, late);

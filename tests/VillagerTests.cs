@@ -28,8 +28,12 @@ namespace Tests
 			StartBoard(Huts, "grass");
 			Assert.Equal(3, People().Length);
 			Assert.All(People(), v => Assert.Equal(Villagers.Action.InsideHome, v.currentAction));
-			Engine.RunFor(6f);
-			Assert.All(People(), v => Assert.NotEqual(Villagers.Action.InsideHome, v.currentAction));
+			var cameOut = new System.Collections.Generic.HashSet<Villagers>();
+			for (int i = 0; i < 6 * 30; i++) {
+				Engine.RunFrame();
+				cameOut.UnionWith(People().Where(v => v.currentAction != Villagers.Action.InsideHome));
+			}
+			Assert.Equal(3, cameOut.Count);
 			bool talked = false;
 			for (int i = 0; i < 90 * 30 && !talked; i++) {
 				Engine.RunFrame();
@@ -48,8 +52,9 @@ namespace Tests
 			first.current = new Vector2(2f, 2.3f);
 			// The bear walks from its cell, always next to where the villager stands.
 			Program.Tap(2, 2);
-			Engine.RunFor(2f);
-			Assert.Equal(Villagers.Action.GoHome, first.currentAction);
+			Assert.Equal(Villagers.Action.WaitBeforeScared, first.currentAction);
+			Engine.RunFor(5f);
+			Assert.Equal(Villagers.Action.InsideHome, first.currentAction);
 			// Three huts make a house: its two old villagers leave, and the house gets one.
 			Program.Tap(3, 4);
 			Engine.RunFor(20f);

@@ -46,7 +46,7 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; }
 		public static bool quitRequested { get; private set; }
 		public static string persistentDataPath = DefaultDataPath();
-		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
+		public static string temporaryCachePath { get { return Directory.CreateDirectory(Path.Combine(persistentDataPath, "cache")).FullName; } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static readonly List<string> openedUrls = new List<string>();
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -129,11 +129,17 @@ namespace UnityEngine
 			string file = Directory.Exists(dir)
 				? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path))
 				: null;
-			// Art files: a picture is a texture of its size, a material file a material.
+			// Art files: a picture is a texture of its size, a sound a clip of its length, a material
+			// file a material.
 			if (file != null && file.EndsWith(".png") && type.IsAssignableFrom(typeof(Texture2D)))
 			{
 				byte[] png = File.ReadAllBytes(file);
 				return new Texture2D(BigEndian(png, 16), BigEndian(png, 20)) { name = Path.GetFileName(path) };
+			}
+			if (file != null && file.EndsWith(".wav") && type.IsAssignableFrom(typeof(AudioClip)))
+			{
+				byte[] wav = File.ReadAllBytes(file);
+				return new AudioClip { name = Path.GetFileName(path), length = (float)BitConverter.ToInt32(wav, 40) / BitConverter.ToInt32(wav, 28) };
 			}
 			if (file != null && file.EndsWith(".mat") && type.IsAssignableFrom(typeof(Material)))
 				return new Material { name = Path.GetFileName(path) };

@@ -11,7 +11,7 @@ namespace VeldeNia.TripleTown
     {
       bool isTestList = BuildConfiguration.Instance.settings.isTestEmailList;
       String inputTest = isTestList ? "\"test\":1," : String.Empty;
-      string JSON = string.Format("{{ {0} \"email\":\"{1}\" }}", inputTest, newEmailAddress);
+      string JSON = string.Format("{{ {0} \"email\":{1} }}", inputTest, Json.Serialize(newEmailAddress));
       DRM.instance.SetValueJSON("newsletter", JSON);
     }
   }
