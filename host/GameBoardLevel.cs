@@ -36,6 +36,14 @@ public static class GameBoardLevel
 			Details(Engine.Prefab("PhantasmBinding", go => go.AddComponent<PhantasmBinding>()), false),
 			Details(Engine.Prefab("Kontagent", go => go.AddComponent<KontagentApi>().appVersion = BuildConfiguration.Instance.VersionString), false),
 			Details(Engine.Prefab("Flurry", go => go.AddComponent<Flurry>()), false),
+			Details(Engine.Prefab("BrandBoost", go => go.AddComponent<BrandBoost>()), false),
+			Details(Engine.Prefab("Vungle", go => go.AddComponent<Vungle>()), false),
+			Details(Engine.Prefab("UnityAds", go => {
+				UnityAdsVideoProvider ads = go.AddComponent<UnityAdsVideoProvider>();
+				Inspect(ads, "androidGameID", "UNITY_ADS_ANDROID_GAME_ID");
+				Inspect(ads, "iOSGameID", "UNITY_ADS_IOS_GAME_ID");
+				Inspect(ads, "isTest", BuildConfiguration.Instance.configuration == BuildConfiguration.Configuration.Debug);
+			}), false),
 			Details(Engine.Prefab("WelcomeBack", go => {
 				go.AddComponent<WelcomeBackApi>();
 				go.AddComponent<WelcomeBackBinding>();
@@ -238,10 +246,15 @@ public static class GameBoardLevel
 
 		// The map chooser: a button a play style, and the dialog of a locked one, whose button leads back.
 		ExitStore lockedBack = null;
+		WatchVideo watchVideo = null;
 		GameObject locked = Engine.Prefab("LockedDialog", go => {
 			Panel(go).AddComponent<SlideDialog>();
 			Label(Text("Text", go.transform, new Vector3(0f, 1f, -0.1f)).transform, "MapSelectUnlock");
 			lockedBack = Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
+			// A video opens the Boom Town trial now; without one the button leaves its place to Back.
+			watchVideo = Button<WatchVideo>("WatchVideo", go.transform, new Vector3(0f, -1.2f, -0.1f));
+			watchVideo.waitButton = lockedBack.gameObject;
+			watchVideo.closeDialog = go.GetComponent<SlideDialog>();
 		});
 		// Boom Town's perks, bought for the game about to start.
 		GameObject perks = Engine.Prefab("PerkDialog", go => {
@@ -288,6 +301,7 @@ public static class GameBoardLevel
 			unlimited.AddComponent<UIUnlimitedTurns>().visibleWhenUnlimitedUnlocked = true;
 		});
 		lockedBack.openDialog = grid.chooseMap;
+		watchVideo.openDialog = grid.chooseMap;
 
 		// The welcome-back news and the newsletter sign-up, which a start may open over the others.
 		new GameObject("DialogStack").AddComponent<DialogStack>();

@@ -54,7 +54,7 @@ internal class UnityAdsVideoProvider : PollingVideoProvider
         // Every platform other than Android, the editor included, uses the iOS id.
         var gameId = Application.platform == RuntimePlatform.Android ? androidGameID : iOSGameID;
 
-        Advertisement.Initialize(gameId, false);
+        Advertisement.Initialize(gameId, isTest);
     }
 
     private static readonly string s_rewardPlacement = "rewardedVideoZone";

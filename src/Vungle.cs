@@ -24,7 +24,7 @@ public class Vungle : MonoBehaviour, IVideoAdProvider {
 		if (GameState.Instance.HasUnlimitedMoves == true) {
 			api = new VungleDummyApi();
 		}
-		else if (BuildConfiguration.Instance.platform == BuildConfiguration.Platform.Standard) {
+		else if (BuildConfiguration.Instance.platform == BuildConfiguration.Platform.Standard && Application.platform == RuntimePlatform.Android) {
 			api = new VungleAndroidApi();
 			api.Init("VUNGLE_ANDROID_APP_ID");
 		} 

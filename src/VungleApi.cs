@@ -25,3 +25,32 @@ public class VungleDummyApi : VungleApi
 	{
 	}
 }
+
+/// <summary>
+/// iOS bridge to functions linked statically into the app binary ("__Internal"), as the Android one
+/// calls its Java activity.
+/// </summary>
+public class VungleiPhoneApi : VungleApi
+{
+	[System.Runtime.InteropServices.DllImport("__Internal")]
+	private static extern void VunglePlugin_Init(string appId);
+	[System.Runtime.InteropServices.DllImport("__Internal")]
+	private static extern bool VunglePlugin_IsVideoAvailable();
+	[System.Runtime.InteropServices.DllImport("__Internal")]
+	private static extern void VunglePlugin_DisplayIncentivizedAdvert(string userId, bool showCloseButton);
+
+	public override void Init(string appId)
+	{
+		VunglePlugin_Init(appId);
+	}
+
+	public override bool IsVideoAvailable()
+	{
+		return VunglePlugin_IsVideoAvailable();
+	}
+
+	public override void DisplayIncentivizedAdvert(string userId, bool showCloseButton)
+	{
+		VunglePlugin_DisplayIncentivizedAdvert(userId, showCloseButton);
+	}
+}

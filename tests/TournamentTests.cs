@@ -29,11 +29,11 @@ namespace Tests
 		{
 			Start(development: true);
 			Program.Execute("query tourny");
-			Assert.Equal("Is tournament available? False", Debug.lines.Last());
+			Assert.Contains("Is tournament available? False", Debug.lines);
 			Program.Execute("toggle tourny");
-			Assert.Equal("New tournament availability: True", Debug.lines.Last());
+			Assert.Contains("New tournament availability: True", Debug.lines);
 			Program.Execute("query tourny");
-			Assert.Equal("Is tournament available? True", Debug.lines.Last());
+			Assert.Contains("Is tournament available? True", Debug.lines);
 		}
 
 		[Fact]

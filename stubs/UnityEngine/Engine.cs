@@ -40,6 +40,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_coroutines.Clear();
 			s_pendingAwake = null;
+			s_nativeMessages.Clear();
 			s_pendingLevel = null;
 			s_inFrame = false;
 			BuildingPrefab = false;
@@ -193,6 +194,10 @@ namespace UnityEngine
 		// ---- frames ----
 
 		/// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, OnGUI, Destroy.</summary>
+		static readonly List<(string, string, string)> s_nativeMessages = new List<(string, string, string)>();
+		/// <summary>A message from the device's code to the object of that name, delivered at the next frame.</summary>
+		public static void UnitySendMessage(string objectName, string methodName, string message) { s_nativeMessages.Add((objectName, methodName, message)); }
+
 		public static void RunFrame()
 		{
 			Time.Advance();
@@ -202,6 +207,14 @@ namespace UnityEngine
 				MonoBehaviour[] live = Live();
 				foreach (MonoBehaviour mb in live)
 					if (!mb.m_started && IsRunning(mb)) { mb.m_started = true; Call(mb, "Start"); }
+				// Messages the device's plugins sent since the last frame reach their objects now.
+				var messages = s_nativeMessages.ToArray();
+				s_nativeMessages.Clear();
+				foreach (var m in messages)
+				{
+					GameObject target = GameObject.Find(m.Item1);
+					if (target != null) target.SendMessage(m.Item2, m.Item3, SendMessageOptions.DontRequireReceiver);
+				}
 				foreach (MonoBehaviour mb in live) if (mb.m_started && IsRunning(mb)) Call(mb, "Update");
 				RunInvokes();
 				RunCoroutines(false);
