@@ -170,17 +170,37 @@ public static class GameBoardLevel
 		grid.darkenBackground = darken.AddComponent<DarkenScreen>();
 		darken.SetActive(false);
 
-		GameObject standardDialog = Engine.Prefab("StandardDialog", go => {
-			DialogBox dialog = Panel(go).AddComponent<DialogBox>();
-			dialog.title = Text("Title", go.transform, new Vector3(0f, 2f, -0.1f)).AddComponent<WrapText>();
-			dialog.text = Text("Text", go.transform, new Vector3(0f, 0.5f, -0.1f)).AddComponent<WrapText>();
-			dialog.text.width = 5f;
-			dialog.image = Quad("Image", go.transform, new Vector3(0f, -1f, -0.1f)).GetComponent<Renderer>();
-			dialog.button = Button<ExitStore>("DialogButton", go.transform, new Vector3(0f, -2.2f, -0.1f)).gameObject;
-			dialog.buttonText = Label(dialog.button.transform, "MapSelectContinue");
+		GameObject standardDialog = Engine.Prefab("StandardDialog", go => StandardDialog(go));
+		UICreator creator = new GameObject("UICreator").AddComponent<UICreator>();
+		creator.dialogPrefab = standardDialog;
+		creator.signInFailure = Engine.Prefab("SignInFailure", go => {
+			Panel(go, -6f);
+			Label(Text("Text", go.transform, new Vector3(0f, 1f, -0.1f)).transform, "SignInFailed");
+			Button<GameCenterFailure>("SignInFailureOK", go.transform, new Vector3(0f, -1.5f, -0.1f)).closeObject = go;
 		});
-		new GameObject("UICreator").AddComponent<UICreator>().dialogPrefab = standardDialog;
-		grid.gameOverDialog = standardDialog;
+
+		// The game-over dialog: the standard one, with the publisher edition's relive and share.
+		ExitWeiboSelection weiboBack = null;
+		grid.gameOverDialog = Engine.Prefab("GameOver", go => {
+			StandardDialog(go);
+			GameObject relive = Place(new GameObject("Relive"), go.transform, new Vector3(0f, -1.3f, -0.1f));
+			relive.AddComponent<DeleteSelf>();
+			string[] reliveNames = { "UseRelive", "BuyRelive", "BuyUnlimited" };
+			BuyUnlimitOrReAlive.BuyType[] types = { BuyUnlimitOrReAlive.BuyType.Use, BuyUnlimitOrReAlive.BuyType.ReAlive, BuyUnlimitOrReAlive.BuyType.Unlimit };
+			for (int i = 0; i < types.Length; i++) {
+				BuyUnlimitOrReAlive buy = Button<BuyUnlimitOrReAlive>(reliveNames[i], relive.transform, new Vector3(-2f + 2f * i, 0f, -0.1f));
+				buy.buyType = types[i];
+				buy.store = go;
+			}
+			GameObject weibo = Engine.Prefab("WeiboSelection", share => {
+				Panel(share, -6f).AddComponent<SlideDialog>();
+				weiboBack = Button<ExitWeiboSelection>("Back", share.transform, new Vector3(0f, -2.2f, -0.1f));
+				weiboBack.closeDialog = share;
+			});
+			OpenHelpDialog openShare = Button<OpenHelpDialog>("Share", go.transform, new Vector3(2f, 2.6f, -0.1f));
+			openShare.closeObject = go;
+			openShare.openObject = weibo;
+		});
 
 		GameObject help = Engine.Prefab("Help", go => {
 			Panel(go).AddComponent<SlideDialog>();
@@ -189,6 +209,10 @@ public static class GameBoardLevel
 		});
 		GameObject leaderboards = Engine.Prefab("LeaderboardsAchievements", go => {
 			Panel(go).AddComponent<SlideDialog>();
+			// The settings' platform keeps one of the two sign-in buttons, or neither.
+			Button<GameCenterSignIn>("GameCenterSignIn", go.transform, new Vector3(0f, 1.5f, -0.1f));
+			Button<GoogleGameServicesSignIn>("GoogleSignIn", go.transform, new Vector3(0f, 0.5f, -0.1f));
+			Quad("AchievementIcons", go.transform, new Vector3(0f, -0.8f, -0.1f)).AddComponent<Achievements>();
 			Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
 		});
 		GameObject languages = Engine.Prefab("Languages", go => {
@@ -228,18 +252,24 @@ public static class GameBoardLevel
 		grid.store = store;
 		GameObject menu = Engine.Prefab("Menu", go => {
 			Panel(go).AddComponent<SlideDialog>();
-			string[] names = { "Store", "Help", "Leaderboards", "Tutorial", "Language", "Rate", "Tips" };
-			GameObject[] opens = { store, help, leaderboards, null, languages, rate, tips };
+			string[] names = { "Store", "Help", "Leaderboards", "Tutorial", "Language", "Rate", "Tips", "MoreGames", "AboutUs" };
+			GameObject[] opens = { store, help, leaderboards, null, languages, rate, tips, null, null };
 			for (int i = 0; i < names.Length; i++) {
-				Vector3 position = new Vector3(0f, 2.55f - 0.73f * i, -0.1f);
-				if (opens[i] == null) {
+				Vector3 position = new Vector3(i % 2 == 0 ? -1.4f : 1.4f, 2.4f - 0.95f * (i / 2), -0.1f);
+				if (names[i] == "Tutorial")
 					Button<ReplayTutorial>(names[i], go.transform, position).gameObject.AddComponent<UIGameStateVisibility>().tutorialDone = UIGameStateVisibility.ShowState.Show;
-					continue;
+				else if (names[i] == "MoreGames")
+					Button<OpenMoreGame>(names[i], go.transform, position).closeGameObject = go;
+				else if (names[i] == "AboutUs")
+					Button<OpenAboutUs>(names[i], go.transform, position).closeObject = go;
+				else {
+					OpenHelpDialog open = Button<OpenHelpDialog>(names[i], go.transform, position);
+					open.closeObject = go;
+					open.openObject = opens[i];
 				}
-				OpenHelpDialog open = Button<OpenHelpDialog>(names[i], go.transform, position);
-				open.closeObject = go;
-				open.openObject = opens[i];
 			}
+			// Art the publisher edition does without.
+			Quad("Promotion", go.transform, new Vector3(2.4f, -2.55f, -0.1f)).AddComponent<HideItSelf>();
 			Inspect(Button<SendMessageToParentButton>("Close", go.transform, new Vector3(0f, -2.55f, -0.1f)), "m_messageName", "CloseDialog");
 		});
 		hud.AddComponent<OpenMenu>().menuObject = menu;
@@ -302,6 +332,7 @@ public static class GameBoardLevel
 		});
 		lockedBack.openDialog = grid.chooseMap;
 		watchVideo.openDialog = grid.chooseMap;
+		weiboBack.openDialog = grid.chooseMap;
 
 		// The welcome-back news and the newsletter sign-up, which a start may open over the others.
 		new GameObject("DialogStack").AddComponent<DialogStack>();
@@ -405,6 +436,19 @@ public static class GameBoardLevel
 			Quad("Restore", go.transform, new Vector3(-2.4f, -2.7f, -0.1f)).AddComponent<UIRestoreVisible>();
 			store.exitButton = Button<ExitStore>("Exit", go.transform, new Vector3(2f, -2.7f, -0.1f));
 		});
+	}
+
+	// The standard dialog's parts: a title, a text, an image and its button.
+	static DialogBox StandardDialog(GameObject go)
+	{
+		DialogBox dialog = Panel(go).AddComponent<DialogBox>();
+		dialog.title = Text("Title", go.transform, new Vector3(0f, 2f, -0.1f)).AddComponent<WrapText>();
+		dialog.text = Text("Text", go.transform, new Vector3(0f, 0.5f, -0.1f)).AddComponent<WrapText>();
+		dialog.text.width = 5f;
+		dialog.image = Quad("Image", go.transform, new Vector3(0f, -0.4f, -0.1f)).GetComponent<Renderer>();
+		dialog.button = Button<ExitStore>("DialogButton", go.transform, new Vector3(0f, -2.4f, -0.1f)).gameObject;
+		dialog.buttonText = Label(dialog.button.transform, "MapSelectContinue");
+		return dialog;
 	}
 
 	// One view of the welcome-back dialog: a picture, a title, a text and the button to its link.

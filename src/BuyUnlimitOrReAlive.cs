@@ -28,7 +28,7 @@ public class BuyUnlimitOrReAlive : PushButton
             GameGrid.Instance.isPurchaseAlive = true;
             UnityEngine.Debug.LogError("To Buy ReLive");
         } else if (buyType.Equals(BuyType.Use)) {
-            int reliveCount = UnityEngine.PlayerPrefs.GetInt("TripleTown_ReLive", 0);
+            int reliveCount = GameState.Instance.aliveCount;
             if (reliveCount > 0) {
                 UnityEngine.Debug.LogError("To Use ReLive");
                 GameGrid.Instance.ReAliveGame();

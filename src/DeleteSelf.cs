@@ -4,12 +4,12 @@ using System;
 public class DeleteSelf : MonoBehaviour
 {
     void Update () {
-        // Hides the object once play has resumed after a revive attempt, and shows it again
-        // whenever the game is over.
+        // Hides what the object holds once play has resumed after a revive attempt, and shows it
+        // again whenever the game is over.
         if (!GameGrid.Instance.IsGameOver && !SkyNet.currentReliveState.Equals(SkyNet.ReliveState.None)) {
-            gameObject.SetActiveRecursively(false);
+            foreach (Transform child in transform) child.gameObject.SetActiveRecursively(false);
         } else if (GameGrid.Instance.IsGameOver) {
-            gameObject.SetActiveRecursively(true);
+            foreach (Transform child in transform) child.gameObject.SetActiveRecursively(true);
         }
     }
 }

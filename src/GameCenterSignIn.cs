@@ -25,7 +25,7 @@ class GameCenterSignIn : PushButton {
     public void OnOnlineStatusChanged() {
 
         // Button removes itself off iPhone, without Game Center, or once already online.
-        if (BuildConfiguration.Instance.platform != BuildConfiguration.PlatformType.iPhone ||
+        if (BuildConfiguration.Instance.platform != BuildConfiguration.Platform.iPhone ||
             !GameCenterBinding.isGameCenterAvailable() ||
             Leaderboards.Instance.EnableOnline) {
 

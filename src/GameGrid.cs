@@ -56,6 +56,8 @@ public class GameGrid : GuiObject
 	public GameObject villager;
 	public GameObject welcomeBack;
 	public GameObject newsletter;
+	// A relive is being bought: it is used as soon as it is paid.
+	public bool isPurchaseAlive;
 	public float tutorialDelay;
 
 	GameItem[] items;
@@ -67,6 +69,7 @@ public class GameGrid : GuiObject
 	Dictionary<GamePieces.ID, int> matched = new Dictionary<GamePieces.ID, int>();
 	int overX = -1, overY = -1;
 	GameObject gameOverShown;
+	int finalCoins;
 
 	public PlayStyle GamePlayStyle { get; private set; }
 	public bool IsGameOver { get; set; }
@@ -149,6 +152,11 @@ public class GameGrid : GuiObject
 	void Update()
 	{
 		GameState state = GameState.Instance;
+		if (isPurchaseAlive && IsGameOver && state.aliveCount > 0) {
+			isPurchaseAlive = false;
+			ReAliveGame();
+			SkyNet.currentReliveState = SkyNet.ReliveState.Alive;
+		}
 		if (GamePlayStyle != PlayStyle.BoomTown || IsGameOver || state.boomTownTimePausedCount > 0)
 			return;
 		state.boomTownTimeRemaining -= Time.deltaTime;
@@ -686,6 +694,7 @@ public class GameGrid : GuiObject
 		foreach (GameItem item in items)
 			coins += PieceInt(item.Piece, "final_coins");
 		state.Gold += coins;
+		finalCoins = coins;
 		GameAudio.PlaySoundFX(AudioMgr.ID.TT_CITY_COMPLETE);
 		Debug.Log("Game over: score " + state.Score + ", final coins " + coins);
 		SaveGame(true);
@@ -702,6 +711,26 @@ public class GameGrid : GuiObject
 				dialog.button.GetComponent<ExitStore>().openDialog = chooseMap;
 			}
 		}, state.Score);
+	}
+
+	/// <summary>
+	/// Continues an ended game with one of the player's relives: the move that ended it is taken
+	/// back, with the coins its end paid, and its dialog closes.
+	/// </summary>
+	public void ReAliveGame()
+	{
+		if (!IsGameOver)
+			return;
+		GameState state = GameState.Instance;
+		if (state.aliveCount > 0)
+			state.aliveCount--;
+		state.Gold -= finalCoins;
+		IsGameOver = false;
+		if (undo.CanUndo)
+			undo.UndoGrid();
+		if (gameOverShown)
+			Destroy(gameOverShown);
+		SaveGame(false);
 	}
 
 	public GameItem NextItem {

@@ -169,6 +169,12 @@ public class GameState : MonoBehaviour
 		}
 	}
 
+	/// <summary>The relives the player has bought and not used.</summary>
+	public int aliveCount {
+		get { return PlayerPrefs.GetInt("TripleTown_ReLive", 0); }
+		set { PlayerPrefs.SetInt("TripleTown_ReLive", value); }
+	}
+
 	public bool HasRatedGame {
 		get { return PlayerPrefs.GetInt("RatedGame", 0) == 1; }
 		set { PlayerPrefs.SetInt("RatedGame", value ? 1 : 0); }

@@ -33,7 +33,7 @@ class GoogleGameServicesSignIn : PushButton {
   }
 
   private static bool IsGGSSignInRequired() {
-    if (BuildConfiguration.Instance.platform != BuildConfiguration.AppPlatform.AndroidGoogle) {
+    if (BuildConfiguration.Instance.platform != BuildConfiguration.Platform.AndroidGoogle) {
       return false;
     }
     // Signed in only counts while online play is enabled, so the button still shows if online is

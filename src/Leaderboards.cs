@@ -1,6 +1,11 @@
+using System;
 using UnityEngine;
 
-/// <summary>The platform's leaderboards and achievements.</summary>
+/// <summary>
+/// The platform's leaderboards and achievements, and signing in to them: Game Center on an iPhone
+/// build, Google's game services otherwise. A failed sign-in shows its notice until the player
+/// has closed it once.
+/// </summary>
 public class Leaderboards
 {
 	static Leaderboards s_instance;
@@ -12,9 +17,36 @@ public class Leaderboards
 		}
 	}
 
+	public event Action OnlineStatusChanged;
+	public bool EnableOnline { get; private set; }
+	public bool IsGameCenterInitialized { get; set; }
+
+	Leaderboards()
+	{
+		GameCenterBinding.playerAuthenticated += SignedIn;
+		AndroidGoogleGameServices.signInFinished += SignedIn;
+	}
+
+	public void SignInGameCenter(bool showUI)
+	{
+		GameCenterBinding.authenticateLocalPlayer();
+	}
+
+	void SignedIn(bool success)
+	{
+		EnableOnline = success;
+		if (!success && !IsGameCenterInitialized && UICreator.Instance && UICreator.Instance.signInFailure)
+			UnityEngine.Object.Instantiate(UICreator.Instance.signInFailure);
+		if (OnlineStatusChanged != null)
+			OnlineStatusChanged();
+	}
+
 	/// <summary>Reports a rank as an achievement, percent of the way to it.</summary>
 	public void ReportAchievement(Ranking.ID rank, int percent)
 	{
-		AndroidGoogleGameServices.ReportAchievement(rank.ToString(), percent);
+		if (BuildConfiguration.Instance.platform == BuildConfiguration.Platform.iPhone)
+			GameCenterBinding.reportAchievement(rank.ToString(), percent);
+		else
+			AndroidGoogleGameServices.ReportAchievement(rank.ToString(), percent);
 	}
 }

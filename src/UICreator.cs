@@ -6,6 +6,7 @@ public class UICreator : MonoBehaviour
 	public static UICreator Instance { get; private set; }
 
 	public GameObject dialogPrefab;
+	public GameObject signInFailure;
 
 	void Awake()
 	{

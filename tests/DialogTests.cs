@@ -23,7 +23,7 @@ namespace Tests
 			Start();
 			Program.Execute("key Menu");
 			Engine.RunFor(1f);
-			Assert.Contains("Store, Help, Leaderboards, Tutorial, Language, Rate, Tips, Close\n", Program.Show());
+			Assert.Contains("Store, Help, Leaderboards, Tutorial, Language, Rate, Tips, MoreGames, AboutUs, Close\n", Program.Show());
 			Program.Press("Help");
 			// The menu slides out before help opens.
 			Assert.True(Shown("Menu(Clone)"));
