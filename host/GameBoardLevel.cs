@@ -26,6 +26,18 @@ public static class GameBoardLevel
 		// The main camera sees every layer but the scroll areas' (8), which their own cameras show.
 		camera.cullingMask = ~(1 << 8);
 		cameraObject.AddComponent<InputDispatcher>();
+		// Its size follows the screen's orientation: the whole board upright, a closer view turned.
+		CameraOrtho ortho = cameraObject.AddComponent<CameraOrtho>();
+		ortho.portraitHD = ortho.portraitSD = ortho.portraitHDAndroid = ortho.portraitSDAndroid = 5f;
+		ortho.landscapeHD = ortho.landscapeSD = ortho.landscapeHDAndroid = ortho.landscapeSDAndroid = 4f;
+		CameraAspect aspect = cameraObject.AddComponent<CameraAspect>();
+		aspect.autoCalculate = false;
+		aspect.portraitHD = aspect.portraitSD = aspect.portraitHDAndroid = aspect.portraitSDAndroid = 640f / 960f;
+		aspect.landscapeHD = aspect.landscapeSD = aspect.landscapeHDAndroid = aspect.landscapeSDAndroid = 960f / 640f;
+		cameraObject.AddComponent<CameraSimpleControl>();
+		AutoOrientViewport viewport = cameraObject.AddComponent<AutoOrientViewport>();
+		viewport.portraitHD = viewport.portraitIPhone = new Rect(0, 0, 1, 1);
+		viewport.landscapeHD = viewport.landscapeIPhone = new Rect(0, 0, 1, 1);
 
 		// The persistent services, loaded once through the start-up loader: the A/B tests before the
 		// analytics that read them, Phantasm before Kontagent.
@@ -61,7 +73,9 @@ public static class GameBoardLevel
 			Details(Engine.Prefab("Audio", go => go.AddComponent<AudioMgr>()), false),
 			Details(Engine.Prefab("BearAnimations", go => go.AddComponent<BearAnimations>()), false),
 			Details(Engine.Prefab("BearNinjaAnimations", go => go.AddComponent<BearNinjaAnimations>()), false),
+			Details(Engine.Prefab("OrientationController", go => go.AddComponent<OrientationController>()), false),
 			Details(Engine.Prefab("CUDLR", go => go.AddComponent<CUDLR.Server>()), true),
+			Details(Engine.Prefab("DebugMenu", go => go.AddComponent<DebugMenu>()), true),
 		});
 
 		// The HUD: score, coins, rank progress, the piece in hand, recipes and score pop-ups.
@@ -150,23 +164,67 @@ public static class GameBoardLevel
 			ching.doublerObject.AddComponent<IconAnimation>();
 		});
 
+		// The HUD's top and bottom hold to the screen's edges; the rank bar spans half the screen, and the
+		// challenge badge sits at its end.
+		Transform top = Place(new GameObject("HUDTop"), hud.transform, new Vector3(0f, 5f, -1f)).transform;
+		Transform bottom = Place(new GameObject("HUDBottom"), hud.transform, new Vector3(0f, -5f, -1f)).transform;
+		foreach (Transform part in hud.transform.Cast<Transform>().ToArray())
+			if (part != top && part != bottom)
+				part.parent = part.position.y > 0f ? top : bottom;
+		foreach (Transform part in rank.transform.Cast<Transform>().Concat(tournament.transform.Cast<Transform>()).ToArray())
+			part.parent = top;
+		foreach (Transform edge in new[] { top, bottom }) {
+			Anchor anchor = edge.gameObject.AddComponent<Anchor>();
+			anchor.horizontal = Anchor.HAnchor.Center;
+			anchor.vertical = edge == top ? Anchor.VAnchor.Top : Anchor.VAnchor.Bottom;
+		}
+		AnchorBox rankWidth = rank.progressBar.gameObject.AddComponent<AnchorBox>();
+		rankWidth.stretchHorizontal = true;
+		rankWidth.stretchHorizontalFactor = 0.5f;
+		AnchorToBounds badge = challenges.AddComponent<AnchorToBounds>();
+		badge.anchor = rank.progressBar.GetComponent<Renderer>();
+		badge.horizontal = AnchorToBounds.HAnchor.Right;
+		badge.vertical = AnchorToBounds.VAnchor.None;
+		// Parts that change with the screen's orientation: the recipes move and shrink beside the
+		// board, the next piece moves to the board's side, a side panel shows only turned.
+		AutoOrient recipesPlace = recipes.gameObject.AddComponent<AutoOrient>();
+		recipesPlace.portraitPosition = recipesPlace.portraitPositioniPhone = recipes.transform.position;
+		recipesPlace.landscapePosition = recipesPlace.landscapePositioniPhone = new Vector3(-5f, -1f, -3f);
+		AutoScalar recipesSize = recipes.gameObject.AddComponent<AutoScalar>();
+		recipesSize.enableAutoScalar = true;
+		recipesSize.landscapeHD = recipesSize.landscapeSD = new Vector3(0.8f, 0.8f, 1f);
+		AutoPosition nextPlace = move.image.AddComponent<AutoPosition>();
+		nextPlace.gridRelative = true;
+		nextPlace.portraitHD = nextPlace.portraitSD = new Vector3(-2.5f, 7f, 0f);
+		nextPlace.landscapeHD = nextPlace.landscapeSD = new Vector3(7f, 0f, 0f);
+		UIOrientationVisibility sidePanel = Quad("SidePanel", hud.transform, new Vector3(5f, 0f, 0f)).AddComponent<UIOrientationVisibility>();
+		sidePanel.showInPortraitHD = sidePanel.showInPortraitSD = false;
+
 		GameObject spinner = Quad("LoadingSpinner", hud.transform, new Vector3(0f, 0f, -5f));
 		spinner.AddComponent<UILoadingSpinner>();
+		spinner.AddComponent<AspectRatio>();
 		spinner.SetActive(false);
 
 		// The board: six by six cells of one unit, touched through its collider.
 		GameObject gridObject = new GameObject("GameGrid");
 		gridObject.AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 0.1f);
 		gridObject.AddComponent<GridGroundLayer>();
+		gridObject.AddComponent<AnchorPlug>();
 		GameGrid grid = gridObject.AddComponent<GameGrid>();
 		grid.hudController = hudController;
 		grid.recipes = recipes;
+		grid.selection = Quad("Selection", gridObject.transform, new Vector3(0f, 0f, -0.05f)).AddComponent<GridSelection>();
+		grid.selection.shadows = Quad("Shadows", grid.selection.transform, new Vector3(0.1f, -0.1f, 0.01f));
 		grid.villager = Engine.Prefab("Villager", go => Quad(null, null, Vector3.zero, go).AddComponent<Villagers>());
 
 		// Dialogs: the darkened board behind them, the standard dialog (also the game-over dialog),
 		// and the in-game menu that the menu key opens, with its help and leaderboards dialogs.
 		GameObject darken = Quad("DarkenScreen", null, new Vector3(0f, 0f, -4.5f));
 		darken.AddComponent<BoxCollider>().size = new Vector3(20f, 20f, 0.1f);
+		// It covers the whole screen, whatever its size, and fades.
+		darken.AddComponent<NineGridBox>();
+		darken.AddComponent<LoadingScreenImageScale>();
+		darken.AddComponent<FadeInOut>();
 		grid.darkenBackground = darken.AddComponent<DarkenScreen>();
 		darken.SetActive(false);
 
@@ -211,7 +269,8 @@ public static class GameBoardLevel
 			Panel(go).AddComponent<SlideDialog>();
 			// The settings' platform keeps one of the two sign-in buttons, or neither.
 			Button<GameCenterSignIn>("GameCenterSignIn", go.transform, new Vector3(0f, 1.5f, -0.1f));
-			Button<GoogleGameServicesSignIn>("GoogleSignIn", go.transform, new Vector3(0f, 0.5f, -0.1f));
+			Inspect(Button<GoogleGameServicesSignIn>("GoogleSignIn", go.transform, new Vector3(0f, 0.5f, -0.1f)).gameObject.AddComponent<ShowsIconWhenDisabled>(),
+				"m_disabledIcon", new Texture2D(2, 2) { name = "SignedIn" });
 			Quad("AchievementIcons", go.transform, new Vector3(0f, -0.8f, -0.1f)).AddComponent<Achievements>();
 			Button<ExitStore>("Back", go.transform, new Vector3(0f, -2.2f, -0.1f));
 		});

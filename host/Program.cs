@@ -66,6 +66,15 @@ public static class Program
 				Console.WriteLine("No keyboard open");
 			Engine.RunFrame();
 			return true;
+		case "rotate":
+			// The device turns between upright and on its side.
+			Input.deviceOrientation = Input.deviceOrientation == DeviceOrientation.Portrait ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait;
+			Engine.RunFrame();
+			return true;
+		case "gui":
+			GUI.Click(line.Substring(line.IndexOf(' ') + 1));
+			Engine.RunFrame();
+			return true;
 		case "show":
 			Console.WriteLine(Show());
 			return true;
@@ -132,6 +141,14 @@ public static class Program
 	{
 		var roots = Engine.SceneObjects().Where(go => go.activeInHierarchy && go.transform.parent == null);
 		string shown = "Level " + Application.loadedLevelName + ": " + string.Join(", ", roots.Select(go => go.name)) + "\n";
+		Camera camera = Camera.main;
+		shown += "Screen " + Screen.width + "x" + Screen.height + ", camera size " + camera.orthographicSize + ", aspect " + camera.aspect.ToString("0.00") + "\n";
+		var anchored = UnityEngine.Object.FindObjectsOfType<Anchor>().Select(a => a.name + " at " + a.transform.position.y.ToString("0.0"))
+			.Concat(UnityEngine.Object.FindObjectsOfType<UIOrientationVisibility>().Select(o => o.name + (o.transform.position.z <= -1000f ? " shown" : " hidden")));
+		if (anchored.Any())
+			shown += "Layout: " + string.Join(", ", anchored) + "\n";
+		if (GUI.drawn.Count > 0)
+			shown += "GUI: " + string.Join(", ", GUI.drawn) + "\n";
 		GameGrid grid = GameGrid.Instance;
 		if (grid && grid.gameObject.activeInHierarchy) {
 			GameState state = GameState.Instance;

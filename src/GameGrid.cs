@@ -49,6 +49,7 @@ public class GameGrid : GuiObject
 	public HUDController hudController;
 	public Recipes recipes;
 	public DarkenScreen darkenBackground;
+	public GridSelection selection;
 	public GameObject gameOverDialog;
 	public GameObject chooseMap;
 	public GameObject store;
@@ -236,6 +237,8 @@ public class GameGrid : GuiObject
 	{
 		if (!CellAt(hit.point, out overX, out overY))
 			overX = overY = -1;
+		else if (selection)
+			selection.transform.localPosition = GetGridPos(overX, overY) + Vector3.back * 0.05f;
 		ShowRecipe();
 	}
 
@@ -689,6 +692,10 @@ public class GameGrid : GuiObject
 		if (IsGameOver)
 			return;
 		IsGameOver = true;
+		if (selection) {
+			selection.active = false;
+			selection.shadows.active = false;
+		}
 		GameState state = GameState.Instance;
 		int coins = 0;
 		foreach (GameItem item in items)
@@ -726,6 +733,10 @@ public class GameGrid : GuiObject
 			state.aliveCount--;
 		state.Gold -= finalCoins;
 		IsGameOver = false;
+		if (selection) {
+			selection.active = true;
+			selection.shadows.active = true;
+		}
 		if (undo.CanUndo)
 			undo.UndoGrid();
 		if (gameOverShown)

@@ -53,6 +53,20 @@ public class GameState : MonoBehaviour
 		StoreManager.Instance.successEvent -= PurchaseSucceeded;
 	}
 
+	// The screen's size when last seen: a change, as when the device turns, is told to every
+	// object as OnScreenResized, once this frame's updates have fitted the camera to it.
+	int screenWidth = Screen.width, screenHeight = Screen.height;
+
+	void LateUpdate()
+	{
+		if (Screen.width == screenWidth && Screen.height == screenHeight)
+			return;
+		screenWidth = Screen.width;
+		screenHeight = Screen.height;
+		foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
+			go.SendMessage("OnScreenResized", SendMessageOptions.DontRequireReceiver);
+	}
+
 	/// <summary>What a paid product grants: turns, skins, animals, the coin doubler or its coins.</summary>
 	void PurchaseSucceeded(BillingItem item)
 	{

@@ -46,8 +46,10 @@ namespace Tests
 		public void ABearNextToAVillagerSendsHimHomeAndAChangedHouseLosesHim()
 		{
 			StartBoard(Huts, "bear", 0, "hut");
-			Engine.RunFor(6f);
 			Villagers first = People().Single(v => v.home.x == 1f);
+			// Out of his house, not on his way back in.
+			for (int i = 0; i < 30 * 30 && (first.currentAction == Villagers.Action.InsideHome || first.currentAction == Villagers.Action.GoHome); i++)
+				Engine.RunFrame();
 			Villagers[] others = People().Where(v => v != first).ToArray();
 			first.current = new Vector2(2f, 2.3f);
 			// The bear walks from its cell, always next to where the villager stands.
@@ -57,7 +59,8 @@ namespace Tests
 			Assert.Equal(Villagers.Action.InsideHome, first.currentAction);
 			// Three huts make a house: its two old villagers leave, and the house gets one.
 			Program.Tap(3, 4);
-			Engine.RunFor(20f);
+			for (int i = 0; i < 60 * 30 && others.Any(v => v); i++)
+				Engine.RunFrame();
 			Assert.All(others, v => Assert.False(v));
 			Assert.Single(People(), v => v.home == new Vector2(3f, 4.3f));
 		}

@@ -1,6 +1,7 @@
 // Stand-in for the engine's assets, render components and attributes (UnityEngine). Nothing is
 // drawn: these hold the values the scripts set and read back.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -222,7 +223,9 @@ namespace UnityEngine
 		}
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float aspect { get { return pixelWidth / pixelHeight; } }
+		float? m_aspect;
+		/// <summary>The screen's width over height, unless set.</summary>
+		public float aspect { get { return m_aspect ?? pixelWidth / pixelHeight; } set { m_aspect = value; } }
 		public float depth;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public int cullingMask = -1;
@@ -307,11 +310,45 @@ namespace UnityEngine
 	}
 
 	/// <summary>The debug menu's immediate-mode GUI: a Button or Toggle answers the host's pending click for its label.</summary>
+	/// <summary>The immediate-mode controls drawn in OnGUI: a control is clicked by its label, for one frame.</summary>
 	public static class GUI
 	{
 		internal static string s_pendingClick;
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+		/// <summary>The controls drawn in the last frame, as "label" or "label: on/off".</summary>
+		public static readonly List<string> drawn = new List<string>();
+		static readonly List<string> s_drawing = new List<string>();
 		public static void Click(string label) { s_pendingClick = label; }
-		internal static void Reset() { s_pendingClick = null; }
-		internal static void EndFrame() { s_pendingClick = null; }
+		internal static void Reset() { s_pendingClick = null; drawn.Clear(); s_drawing.Clear(); matrix = Matrix4x4.identity; }
+		internal static void EndFrame() { s_pendingClick = null; drawn.Clear(); drawn.AddRange(s_drawing); s_drawing.Clear(); matrix = Matrix4x4.identity; }
+		internal static bool Draw(string control, string label)
+		{
+			s_drawing.Add(control);
+			if (s_pendingClick != label) return false;
+			s_pendingClick = null;
+			return true;
+		}
+	}
+
+	public static class GUILayout
+	{
+		public static bool Button(string text) { return GUI.Draw(text, text); }
+		public static bool Toggle(bool value, string text) { return GUI.Draw(text + ": " + (value ? "on" : "off"), text) ? !value : value; }
+	}
+
+	/// <summary>The editor's scene drawing aids; nothing is drawn.</summary>
+	public static class Gizmos
+	{
+		public static Color color;
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+	}
+
+	/// <summary>A scale, the only transform the game's GUI uses.</summary>
+	public struct Matrix4x4
+	{
+		public Vector3 scale;
+		public static Matrix4x4 identity { get { return new Matrix4x4 { scale = Vector3.one }; } }
+		public static Matrix4x4 Scale(Vector3 v) { return new Matrix4x4 { scale = v }; }
+		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) { return new Matrix4x4 { scale = Vector3.Scale(a.scale, b.scale) }; }
 	}
 }

@@ -157,13 +157,40 @@ namespace UnityEngine
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
+	/// <summary>
+	/// The device's screen, 640x960 when upright. It turns with the device while it may rotate
+	/// (orientation AutoRotation and autorotateTo... set for that way), or to the orientation it is
+	/// given; its width and height swap as it turns.
+	/// </summary>
 	public static class Screen
 	{
 		public static int width = 640, height = 960;
-		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+		static ScreenOrientation s_orientation = ScreenOrientation.Portrait;
+		public static ScreenOrientation orientation { get { return s_orientation; } set { s_orientation = value; Turn(); } }
 		public static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
 		public static float dpi = 326f;
-		internal static void Reset() { width = 640; height = 960; orientation = ScreenOrientation.Portrait; }
+		internal static void Reset() { width = 640; height = 960; s_orientation = ScreenOrientation.Portrait; }
+
+		internal static void Turn()
+		{
+			bool landscape;
+			if (s_orientation == ScreenOrientation.AutoRotation)
+			{
+				switch (Input.deviceOrientation)
+				{
+				case DeviceOrientation.LandscapeLeft: if (!autorotateToLandscapeLeft) return; landscape = true; break;
+				case DeviceOrientation.LandscapeRight: if (!autorotateToLandscapeRight) return; landscape = true; break;
+				case DeviceOrientation.Portrait: if (!autorotateToPortrait) return; landscape = false; break;
+				case DeviceOrientation.PortraitUpsideDown: if (!autorotateToPortraitUpsideDown) return; landscape = false; break;
+				default: return;
+				}
+			}
+			else
+				landscape = s_orientation == ScreenOrientation.LandscapeLeft || s_orientation == ScreenOrientation.LandscapeRight;
+			int longSide = Mathf.Max(width, height), shortSide = Mathf.Min(width, height);
+			width = landscape ? longSide : shortSide;
+			height = landscape ? shortSide : longSide;
+		}
 	}
 
 	public static class SystemInfo
@@ -181,13 +208,15 @@ namespace UnityEngine
 		static bool s_down, s_wasDown;
 		static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; private set; }
-		public static DeviceOrientation deviceOrientation = DeviceOrientation.Portrait;
+		static DeviceOrientation s_deviceOrientation = DeviceOrientation.Portrait;
+		/// <summary>How the device is held; the host turns it, and the screen follows as it may.</summary>
+		public static DeviceOrientation deviceOrientation { get { return s_deviceOrientation; } set { s_deviceOrientation = value; Screen.Turn(); } }
 		public static bool multiTouchEnabled;
 		public static int touchCount { get { return 0; } }
 
 		public static void SetMouse(Vector3 position, bool down) { mousePosition = position; s_down = down; }
 		public static void PressKey(KeyCode key) { s_keys.Add(key); }
-		internal static void Reset() { s_down = s_wasDown = false; s_keys.Clear(); mousePosition = Vector3.zero; deviceOrientation = DeviceOrientation.Portrait; }
+		internal static void Reset() { s_down = s_wasDown = false; s_keys.Clear(); mousePosition = Vector3.zero; s_deviceOrientation = DeviceOrientation.Portrait; }
 		internal static void EndFrame() { s_wasDown = s_down; s_keys.Clear(); }
 
 		public static bool GetMouseButton(int button) { return button == 0 && s_down; }
