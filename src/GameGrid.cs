@@ -24,8 +24,8 @@ using VeldeNia.Tiles;
 ///   empty cell there is nothing to blow up, and the bomb is left as a rock.
 /// - A touched treasure pays its clickcoins as coins and leaves the cell.
 /// Boom Town is timed: BoomTownSeconds count down while no overlay pauses them, and the game ends at
-/// zero. Each built piece with a bonus_combo raises the combo by it, and every score is multiplied
-/// by the combo. The perks bought for a game add BoomTownExtraSeconds, deal BoomTownExtraCrystals
+/// zero. Each built piece with a bonus_combo raises the combo by it, and every score won is
+/// multiplied by the combo. The perks bought for a game add BoomTownExtraSeconds, deal BoomTownExtraCrystals
 /// crystals first, halve the bears' spawn weight, or keep bushes from spawning.
 /// The tutorial (Tutorial.cs) plays on its own board, a step at a time: after the step's delay its
 /// piece is dealt, its cells are marked and its dialog opens. A step with a forced cell takes only
@@ -57,7 +57,7 @@ public class GameGrid : GuiObject
 	public GameObject villager;
 	public GameObject welcomeBack;
 	public GameObject newsletter;
-	// A relive is being bought: it is used as soon as it is paid.
+	// A relive is being bought for the ended game: one is used as soon as the player has it.
 	public bool isPurchaseAlive;
 	public float tutorialDelay;
 
@@ -485,7 +485,7 @@ public class GameGrid : GuiObject
 	/// <summary>Adds the points to the score; the HUD shows them rising from the cell.</summary>
 	void AddScore(GamePieces.ID piece, int points, int x, int y)
 	{
-		if (GamePlayStyle == PlayStyle.BoomTown)
+		if (GamePlayStyle == PlayStyle.BoomTown && points > 0)
 			points = Mathf.RoundToInt(points * GameState.Instance.boomTownCombo);
 		GameState.Instance.Score += points;
 		if (ScoreList.Instance && points != 0)
@@ -721,16 +721,16 @@ public class GameGrid : GuiObject
 	}
 
 	/// <summary>
-	/// Continues an ended game with one of the player's relives: the move that ended it is taken
-	/// back, with the coins its end paid, and its dialog closes.
+	/// Continues an ended game with one of the player's relives, if there is one: the move that
+	/// ended it is taken back, with the coins its end paid, and its dialog closes.
 	/// </summary>
 	public void ReAliveGame()
 	{
-		if (!IsGameOver)
-			return;
 		GameState state = GameState.Instance;
-		if (state.aliveCount > 0)
-			state.aliveCount--;
+		// A Boom Town game whose time ran out has nothing to continue.
+		if (!IsGameOver || state.aliveCount <= 0 || (GamePlayStyle == PlayStyle.BoomTown && state.boomTownTimeRemaining <= 0f))
+			return;
+		state.aliveCount--;
 		state.Gold -= finalCoins;
 		IsGameOver = false;
 		if (selection) {

@@ -199,10 +199,10 @@ public class GameState : MonoBehaviour
 		get { return new DateTime(long.Parse(PlayerPrefs.GetString("BoomTownTrialUnlockTime", "0"))); }
 	}
 
-	/// <summary>A trial game has started: the next one waits BoomTownTrialHours. An event's games have their own wait.</summary>
+	/// <summary>A trial game has started, an event's too: the next one waits BoomTownTrialHours.</summary>
 	public void ResetBoomTownTrialUnlockTime(string igniteEventId)
 	{
-		PlayerPrefs.SetString("BoomTownTrialUnlockTime" + igniteEventId, DateTime.Now.AddHours(BoomTownTrialHours).Ticks.ToString());
+		PlayerPrefs.SetString("BoomTownTrialUnlockTime", DateTime.Now.AddHours(BoomTownTrialHours).Ticks.ToString());
 	}
 
 	/// <summary>A watched video opens the next trial game now.</summary>

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Turns the touch into GuiObject calls: each frame the finger's ray from the main camera picks the
 /// nearest collider on a layer the camera sees, and the GuiObject on it is told of the press, the
-/// moves over it, the leave and the release; while pressed it is first re-cast the hit, so that it
-/// can pass the touch on (a scroll area to its content). The menu key, and the back key (Escape), send OnMenuKeyPressed to every
+/// moves over it, the leave and the release. While it is pressed, the hit is re-cast on it first,
+/// so that it can pass the touch on (a scroll area to its content). The menu key, and the back key (Escape), send OnMenuKeyPressed to every
 /// active object.
 /// </summary>
 public class InputDispatcher : MonoBehaviour

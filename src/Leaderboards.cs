@@ -20,6 +20,8 @@ public class Leaderboards
 	public event Action OnlineStatusChanged;
 	public bool EnableOnline { get; private set; }
 	public bool IsGameCenterInitialized { get; set; }
+	// A sign-in the player asked for tells of its failure.
+	bool noticeOnFailure = true;
 
 	Leaderboards()
 	{
@@ -29,13 +31,15 @@ public class Leaderboards
 
 	public void SignInGameCenter(bool showUI)
 	{
+		noticeOnFailure = showUI;
 		GameCenterBinding.authenticateLocalPlayer();
+		noticeOnFailure = true;
 	}
 
 	void SignedIn(bool success)
 	{
 		EnableOnline = success;
-		if (!success && !IsGameCenterInitialized && UICreator.Instance && UICreator.Instance.signInFailure)
+		if (!success && noticeOnFailure && !IsGameCenterInitialized && UICreator.Instance && UICreator.Instance.signInFailure)
 			UnityEngine.Object.Instantiate(UICreator.Instance.signInFailure);
 		if (OnlineStatusChanged != null)
 			OnlineStatusChanged();

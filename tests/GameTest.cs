@@ -37,6 +37,8 @@ namespace Tests
 			Application.persistentDataPath = dataPath;
 			BuildConfiguration.Instance = null;
 			Localize.Instance.CurrentLanguage = Localize.DefaultLanguage;
+			StoreManager.Instance.paysNextPurchase = false;
+			SkyNet.paysNextPurchase = false;
 		}
 
 		/// <summary>The text shown by the active object of that name, null when there is none.</summary>

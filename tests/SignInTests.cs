@@ -33,20 +33,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void OnGooglesPlatformTheSignInButtonSignsInAndGoes()
+		public void TheSettingsPlatformsSignInButtonSignsInAndGoes()
 		{
+			OpenLeaderboards(BuildConfiguration.Platform.Standard);
+			Assert.Contains("Buttons: Back\n", Program.Show());
+			Engine.Reset();
+			Application.persistentDataPath = dataPath;
+			BuildConfiguration.Instance = null;
 			OpenLeaderboards(BuildConfiguration.Platform.AndroidGoogle);
 			Assert.Contains("Buttons: GoogleSignIn, Back\n", Program.Show());
 			Program.Press("GoogleSignIn");
 			Engine.RunFrame();
 			Assert.True(Leaderboards.Instance.EnableOnline);
-			Assert.Contains("Buttons: Back\n", Program.Show());
-		}
-
-		[Fact]
-		public void OnAnotherPlatformNoSignInButtonStays()
-		{
-			OpenLeaderboards(BuildConfiguration.Platform.Standard);
 			Assert.Contains("Buttons: Back\n", Program.Show());
 		}
 
@@ -99,7 +97,6 @@ namespace Tests
 			Engine.RunFrame();
 			Assert.True(GameGrid.Instance.IsGameOver);
 
-			GameGrid.Instance.ReAliveGame();
 			EndTheGame();
 			Program.Press("BuyRelive");
 			Engine.RunFrame();

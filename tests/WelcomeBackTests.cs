@@ -41,7 +41,7 @@ namespace Tests
 			Assert.Equal("Spring festival", TextOf("HintTitle"));
 			Assert.Equal("Spring festival", TextOf("BannerTitle"));
 			Program.Press("HintLink");
-			Assert.Equal("http://localhost:8080/welcomeback/festival.html", Application.openedUrls.Single());
+			Assert.EndsWith("/welcomeback/festival.html", Application.openedUrls.Single());
 			Program.Press("Close");
 			Reload();
 			Assert.False(Shown("WelcomeBackDialog(Clone)"));
@@ -51,7 +51,7 @@ namespace Tests
 		public void WithNoNewsYetATipShowsInstead()
 		{
 			// The server has no manifest.
-			BuildConfiguration.Instance.settings.welcomeBackManifestUrl = "http://localhost:8080/welcomeback/none_en.json";
+			BuildConfiguration.Instance.settings.welcomeBackManifestUrl = BuildConfiguration.Instance.settings.welcomeBackManifestUrl.Replace("manifest", "none");
 			StartBoard(Board, "grass");
 			WelcomeBackApi.Instance.ShowExpiryDate = DateTime.Now.AddHours(-1);
 			PlayerPrefs.SetInt("tip", 0);

@@ -1,5 +1,6 @@
 // Stand-in for the game's content server: serves the files under ContentServer/files (the A/B test
-// manifest) over http on this machine, at the address the build settings name.
+// manifest, the welcome-back manifests and their banner image) over http on this machine, at the
+// address the build settings name.
 using System;
 using System.IO;
 using System.Net;

@@ -309,7 +309,6 @@ namespace UnityEngine
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	/// <summary>The debug menu's immediate-mode GUI: a Button or Toggle answers the host's pending click for its label.</summary>
 	/// <summary>The immediate-mode controls drawn in OnGUI: a control is clicked by its label, for one frame.</summary>
 	public static class GUI
 	{

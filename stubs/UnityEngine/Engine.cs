@@ -193,10 +193,11 @@ namespace UnityEngine
 
 		// ---- frames ----
 
-		/// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, OnGUI, Destroy.</summary>
 		static readonly List<(string, string, string)> s_nativeMessages = new List<(string, string, string)>();
 		/// <summary>A message from the device's code to the object of that name, delivered at the next frame.</summary>
 		public static void UnitySendMessage(string objectName, string methodName, string message) { s_nativeMessages.Add((objectName, methodName, message)); }
+
+		/// <summary>Runs one frame: Start, the devices' messages, Update, Invoke, coroutines, LateUpdate, OnGUI, Destroy.</summary>
 
 		public static void RunFrame()
 		{
