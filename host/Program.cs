@@ -93,7 +93,13 @@ public static class Program
 	/// <summary>Touches grid cell X,Y: the finger goes down on the cell's place on the screen, then up.</summary>
 	public static void Tap(int x, int y)
 	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(GameGrid.Instance.GetGridPosWorld(x, y));
+		Touch(GameGrid.Instance.GetGridPosWorld(x, y));
+	}
+
+	// The finger goes down on the world point's place on the screen for a frame, then up.
+	static void Touch(Vector3 world)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(world);
 		Input.SetMouse(screen, true);
 		Engine.RunFrame();
 		Input.SetMouse(screen, false);
@@ -108,11 +114,7 @@ public static class Program
 			Console.WriteLine("No button " + name);
 			return;
 		}
-		Vector3 screen = Camera.main.WorldToScreenPoint(button.transform.position);
-		Input.SetMouse(screen, true);
-		Engine.RunFrame();
-		Input.SetMouse(screen, false);
-		Engine.RunFrame();
+		Touch(button.transform.position);
 	}
 
 	static PushButton[] VisibleButtons()

@@ -27,7 +27,7 @@ public class BuyItem : PushButton
 		}
 		else if (state.IsDecoration(createPiece) && state.IsDecorationUnlocked(createPiece)) {
 			state.SetDecorationEnabled(createPiece, !state.IsDecorationEnabled(createPiece));
-			CloseStore();
+			SlideDialog.Close(store, null);
 		}
 		else if (state.Gold < cost || (!state.IsDecoration(createPiece) && state.GetNumStoreItemsRemainingID(createPiece) <= 0)) {
 			GameAudio.PlaySoundFX(AudioMgr.ID.TT_UI_CLICK_ILLEGAL);
@@ -38,7 +38,7 @@ public class BuyItem : PushButton
 			if (PhantasmBinding.IsAvailable)
 				PhantasmBinding.TrackEconomyTransaction(createPiece.ToString(), cost);
 			Grant(state);
-			CloseStore();
+			SlideDialog.Close(store, null);
 		}
 		base.DoButtonAction();
 	}
@@ -61,14 +61,5 @@ public class BuyItem : PushButton
 			grid.RecordPurchase(item);
 			grid.SaveGame(false);
 		}
-	}
-
-	void CloseStore()
-	{
-		SlideDialog dialog = store.GetComponent<SlideDialog>();
-		if (dialog != null)
-			dialog.CloseDialog();
-		else
-			Destroy(store);
 	}
 }

@@ -12,13 +12,7 @@ public class ExitStore : PushButton
 	{
 		GameAudio.PlaySoundFX(AudioMgr.ID.TT_UI_BASIC_CLICK_01);
 		SlideDialog slide = GetComponentInParent<SlideDialog>();
-		if (slide != null)
-			slide.CloseDialog(openDialog);
-		else {
-			Destroy(transform.root.gameObject);
-			if (openDialog != null)
-				Instantiate(openDialog);
-		}
+		SlideDialog.Close(slide != null ? slide.gameObject : transform.root.gameObject, openDialog);
 		base.DoButtonAction();
 	}
 }

@@ -692,10 +692,7 @@ public class GameGrid : GuiObject
 		if (IsGameOver)
 			return;
 		IsGameOver = true;
-		if (selection) {
-			selection.active = false;
-			selection.shadows.active = false;
-		}
+		ShowSelection(false);
 		GameState state = GameState.Instance;
 		int coins = 0;
 		foreach (GameItem item in items)
@@ -733,10 +730,7 @@ public class GameGrid : GuiObject
 		state.aliveCount--;
 		state.Gold -= finalCoins;
 		IsGameOver = false;
-		if (selection) {
-			selection.active = true;
-			selection.shadows.active = true;
-		}
+		ShowSelection(true);
 		if (undo.CanUndo)
 			undo.UndoGrid();
 		if (gameOverShown)
@@ -772,6 +766,15 @@ public class GameGrid : GuiObject
 	public void SetPieceStackItem(int index, GamePieces.ID piece)
 	{
 		pieceStack[index] = piece;
+	}
+
+	// The selection and its shadows show while a game is played.
+	void ShowSelection(bool shown)
+	{
+		if (selection) {
+			selection.active = shown;
+			selection.shadows.active = shown;
+		}
 	}
 
 	/// <summary>A piece bought in the store, which the undo of the move takes back.</summary>

@@ -18,6 +18,19 @@ public class SlideDialog : MonoBehaviour
 		GameAudio.PlaySoundFX(AudioMgr.ID.TT_UI_DIALOG_APPEARS);
 	}
 
+	/// <summary>Closes the dialog, sliding out if it slides, else at once; then next, if any, opens.</summary>
+	public static void Close(GameObject dialog, GameObject next)
+	{
+		SlideDialog slide = dialog.GetComponent<SlideDialog>();
+		if (slide != null)
+			slide.CloseDialog(next);
+		else {
+			Destroy(dialog);
+			if (next != null)
+				Instantiate(next);
+		}
+	}
+
 	public void CloseDialog()
 	{
 		CloseDialog(null);
