@@ -51,6 +51,9 @@ namespace Tests
 			for (int i = 0; i < 30 * 30 && (first.currentAction == Villagers.Action.InsideHome || first.currentAction == Villagers.Action.GoHome); i++)
 				Engine.RunFrame();
 			Villagers[] others = People().Where(v => v != first).ToArray();
+			// He stands still a while at a place next to the bear's cell.
+			first.currentAction = Villagers.Action.Idle;
+			first.timer = 1000f;
 			first.current = new Vector2(2f, 2.3f);
 			// The bear walks from its cell, always next to where the villager stands.
 			Program.Tap(2, 2);
