@@ -120,11 +120,12 @@ public class GameGrid : GuiObject
 			PhantasmBinding.SetActiveGameID();
 			PhantasmBinding.TrackGameStart(mode, multiplayer);
 		}
+		else if (save == null && chooseMap)
+			// With no game saved the player picks a mode over the empty board; nothing is dealt,
+			// saved or played until the picked mode comes back as "init".
+			Instantiate(chooseMap);
 		else if (save == null || save == "init") {
 			NewGame();
-			// With no game saved the player picks a mode; "init" is a mode just picked.
-			if (save == null && chooseMap)
-				Instantiate(chooseMap);
 			PhantasmBinding.SetActiveGameID();
 			PhantasmBinding.TrackGameStart(mode, multiplayer);
 		}
@@ -140,7 +141,8 @@ public class GameGrid : GuiObject
 			Instantiate(newsletter);
 		else if (!runTutorial && welcomeBack && WelcomeBackApi.Instance && WelcomeBackApi.Instance.ShouldShow())
 			Instantiate(welcomeBack);
-		state.SetHasEverPlayedMode(GamePlayStyle, state.IgniteEventId);
+		if (save != null || runTutorial || !chooseMap)
+			state.SetHasEverPlayedMode(GamePlayStyle, state.IgniteEventId);
 		GridGroundLayer.Instance.DirtyGrid();
 		if (hudController) {
 			hudController.score.Reset();

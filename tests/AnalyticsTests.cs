@@ -76,7 +76,7 @@ namespace Tests
 			Assert.Equal("game_ends", end.name);
 			Assert.Equal("board_full", end["cause"]);
 			Assert.Equal(GameState.Instance.Score, end["score"]);
-			Application.LoadLevel("GameBoard");
+			SelectMap.StartGameMode(GameGrid.PlayStyle.Tiny, Multiplayer.Disabled);
 			Engine.RunFrame();
 			Assert.Equal("game_starts", Phantasm.sent.Last().name);
 			Assert.NotEqual(end["game_id"], Phantasm.sent.Last()["game_id"]);

@@ -25,7 +25,11 @@ namespace Tests
 			Assert.Equal("Turns left: 500", Label("Tiny"));
 			Assert.Equal("Unlock in the store", Label("Lakes"));
 			Assert.Equal("Free trial", Label("BoomTown"));
+			// Nothing is dealt under the chooser, so Tiny is a first play and shows its instructions.
 			Program.Press("Tiny");
+			Engine.RunFor(1f);
+			Assert.StartsWith("Match 3 or more like", TextOf("Text"));
+			Program.Press("DialogButton");
 			Engine.RunFrame();
 			Assert.False(Shown("ChooseMap(Clone)"));
 			Assert.Equal(GameGrid.PlayStyle.Tiny, GameGrid.Instance.GamePlayStyle);
@@ -44,15 +48,18 @@ namespace Tests
 
 			GameState.Instance.HasUnlimitedMoves = true;
 			Assert.Equal("Lakes never merge.\nPlan around them!", Label("Lakes"));
-			Assert.Equal("Continue", Label("Tiny"));
 			GameState.Instance.HasUnlimitedMoves = false;
 
-			// A trial game starts the wait for the next one.
+			// A trial game played to its end starts the wait for the next one, and a restart keeps it.
 			StartBoomTownButton.StartBoomTown(Multiplayer.Disabled, false, "");
 			Engine.RunFrame();
 			Assert.Equal(GameGrid.PlayStyle.BoomTown, GameGrid.Instance.GamePlayStyle);
-			GameState.Instance.DeleteSaveGame(GameGrid.PlayStyle.BoomTown, Multiplayer.Disabled, false, "");
-			Object.Instantiate(GameGrid.Instance.chooseMap);
+			GameState.Instance.boomTownTimeRemaining = 0.1f;
+			Engine.RunFor(1f);
+			Assert.True(GameGrid.Instance.IsGameOver);
+			Engine.Reset();
+			Application.persistentDataPath = dataPath;
+			Start();
 			Engine.RunFor(1f);
 			Assert.Equal("Unlock Boom Town", Label("BoomTown"));
 			Assert.StartsWith("Free trial in 23:59:", TextOf("TrialTime"));

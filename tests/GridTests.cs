@@ -119,8 +119,8 @@ namespace Tests
 			Assert.Equal(gold + 100 + 200, GameState.Instance.Gold);
 			Program.Tap(0, 0);
 			Assert.Null(grid.Storage);
-			// The next start deals a new game.
-			Application.LoadLevel("GameBoard");
+			// The mode picked next deals a new game.
+			SelectMap.StartGameMode(GameGrid.PlayStyle.Tiny, Multiplayer.Disabled);
 			Engine.RunFrame();
 			Assert.False(GameGrid.Instance.IsGameOver);
 			Assert.Equal(0, GameState.Instance.Score);

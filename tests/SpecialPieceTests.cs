@@ -113,8 +113,7 @@ namespace Tests
 		public void EachPlayStyleStartsOnItsOwnTable()
 		{
 			Start();
-			GameState.Instance.SavedPlayStyle = GameGrid.PlayStyle.BoomTown;
-			Application.LoadLevel("GameBoard");
+			SelectMap.StartGameMode(GameGrid.PlayStyle.BoomTown, Multiplayer.Disabled);
 			Engine.RunFrame();
 			GameGrid grid = GameGrid.Instance;
 			Assert.Equal(GameGrid.PlayStyle.BoomTown, grid.GamePlayStyle);
@@ -122,8 +121,7 @@ namespace Tests
 			Assert.Equal(5, cells.Count(c => c == "crate"));
 			Assert.DoesNotContain("grass", cells);
 
-			GameState.Instance.SavedPlayStyle = GameGrid.PlayStyle.AnimalKingdom;
-			Application.LoadLevel("GameBoard");
+			SelectMap.StartGameMode(GameGrid.PlayStyle.AnimalKingdom, Multiplayer.Disabled);
 			Engine.RunFrame();
 			cells = Enumerable.Range(0, 36).Select(i => Cell(GameGrid.Instance, i % 6, i / 6)).ToArray();
 			Assert.Contains("robinbear", cells);
