@@ -136,12 +136,10 @@ public static class GameBoardLevel
 		rank.progressBar = Quad("RankBar", rank.transform, new Vector3(0f, 3.9f, -1f)).AddComponent<ProgressBarNineGridBox>();
 		rank.progressBar.maxWidth = 3f;
 
-		UICurrentMove move = new GameObject("CurrentMove").AddComponent<UICurrentMove>();
-		move.transform.parent = hud.transform;
-		move.placementText = Text("Placement", move.transform, new Vector3(0f, -3.6f, -1f)).AddComponent<WrapText>();
-		move.placementText.width = 5f;
-		move.movesRemainingText = Text("Moves", move.transform, new Vector3(0f, -4.2f, -1f)).AddComponent<WrapText>();
-		move.image = Quad("NextPiece", move.transform, new Vector3(-2.5f, -4f, -1f));
+		// The next move, and its counterpart shown instead with unlimited turns.
+		UICurrentMove move = CurrentMove(hud, false);
+		move.counterpart = CurrentMove(hud, true);
+		move.counterpart.counterpart = move;
 
 		Recipes recipes = new GameObject("Recipes").AddComponent<Recipes>();
 		recipes.transform.parent = hud.transform;
@@ -186,17 +184,13 @@ public static class GameBoardLevel
 		badge.horizontal = AnchorToBounds.HAnchor.Right;
 		badge.vertical = AnchorToBounds.VAnchor.None;
 		// Parts that change with the screen's orientation: the recipes move and shrink beside the
-		// board, the next piece moves to the board's side, a side panel shows only turned.
+		// board, a side panel shows only turned.
 		AutoOrient recipesPlace = recipes.gameObject.AddComponent<AutoOrient>();
 		recipesPlace.portraitPosition = recipesPlace.portraitPositioniPhone = recipes.transform.position;
 		recipesPlace.landscapePosition = recipesPlace.landscapePositioniPhone = new Vector3(-5f, -1f, -3f);
 		AutoScalar recipesSize = recipes.gameObject.AddComponent<AutoScalar>();
 		recipesSize.enableAutoScalar = true;
 		recipesSize.landscapeHD = recipesSize.landscapeSD = new Vector3(0.8f, 0.8f, 1f);
-		AutoPosition nextPlace = move.image.AddComponent<AutoPosition>();
-		nextPlace.gridRelative = true;
-		nextPlace.portraitHD = nextPlace.portraitSD = new Vector3(-2.5f, 7f, 0f);
-		nextPlace.landscapeHD = nextPlace.landscapeSD = new Vector3(7f, 0f, 0f);
 		UIOrientationVisibility sidePanel = Quad("SidePanel", hud.transform, new Vector3(5f, 0f, 0f)).AddComponent<UIOrientationVisibility>();
 		sidePanel.showInPortraitHD = sidePanel.showInPortraitSD = false;
 
@@ -219,7 +213,7 @@ public static class GameBoardLevel
 
 		// Dialogs: the darkened board behind them, the standard dialog (also the game-over dialog),
 		// and the in-game menu that the menu key opens, with its help and leaderboards dialogs.
-		GameObject darken = Quad("DarkenScreen", null, new Vector3(0f, 0f, -4.5f));
+		GameObject darken = Quad("DarkenScreen", hud.transform, new Vector3(0f, 0f, -4.5f));
 		darken.AddComponent<BoxCollider>().size = new Vector3(20f, 20f, 0.1f);
 		// It covers the whole screen, whatever its size, and fades.
 		darken.AddComponent<NineGridBox>();
@@ -248,7 +242,7 @@ public static class GameBoardLevel
 			for (int i = 0; i < types.Length; i++) {
 				BuyUnlimitOrReAlive buy = Button<BuyUnlimitOrReAlive>(reliveNames[i], relive.transform, new Vector3(-2f + 2f * i, 0f, -0.1f));
 				buy.buyType = types[i];
-				buy.store = go;
+				buy.store = relive;
 			}
 			GameObject weibo = Engine.Prefab("WeiboSelection", share => {
 				Panel(share, -6f).AddComponent<SlideDialog>();
@@ -256,7 +250,9 @@ public static class GameBoardLevel
 				weiboBack.closeDialog = share;
 			});
 			OpenHelpDialog openShare = Button<OpenHelpDialog>("Share", go.transform, new Vector3(2f, 2.6f, -0.1f));
-			openShare.closeObject = go;
+			// The share offer slides away for the share dialog, which opens over the game-over dialog.
+			openShare.closeObject = openShare.gameObject;
+			openShare.gameObject.AddComponent<SlideDialog>();
 			openShare.openObject = weibo;
 		});
 
@@ -330,6 +326,8 @@ public static class GameBoardLevel
 			// Art the publisher edition does without.
 			Quad("Promotion", go.transform, new Vector3(2.4f, -2.55f, -0.1f)).AddComponent<HideItSelf>();
 			Inspect(Button<SendMessageToParentButton>("Close", go.transform, new Vector3(0f, -2.55f, -0.1f)), "m_messageName", "CloseDialog");
+			// The menu key closes an open menu as the HUD's opens the next.
+			go.AddComponent<OpenMenu>().closeObject = go;
 		});
 		hud.AddComponent<OpenMenu>().menuObject = menu;
 
@@ -406,7 +404,7 @@ public static class GameBoardLevel
 		grid.newsletter = Engine.Prefab("NewsletterDialog", go => {
 			Panel(go, -6f).AddComponent<SlideDialog>();
 			GameObject email = Text("EmailField", go.transform, new Vector3(0f, 0.5f, -0.1f));
-			email.GetComponent<TextMesh>().text = "you@example.com";
+			email.GetComponent<TextMesh>().text = "Your e-mail";
 			email.AddComponent<BoxCollider>().size = new Vector3(4f, 0.8f, 0.1f);
 			email.AddComponent<DelegateButton>();
 			email.AddComponent<KeyboardInput>();
@@ -510,11 +508,29 @@ public static class GameBoardLevel
 		return dialog;
 	}
 
+	// The piece in hand, where it goes and the turns left, or unlimited turns; the piece moves to the board's side when turned.
+	static UICurrentMove CurrentMove(GameObject hud, bool unlimited)
+	{
+		UICurrentMove move = Place(new GameObject(unlimited ? "CurrentMoveUnlimited" : "CurrentMove"), hud.transform, Vector3.zero).AddComponent<UICurrentMove>();
+		move.unlimited = unlimited;
+		move.gameObject.AddComponent<UIGameStateVisibility>().unlimitedTurns = unlimited ? UIGameStateVisibility.ShowState.Show : UIGameStateVisibility.ShowState.Hide;
+		move.placementText = Text("Placement", move.transform, new Vector3(0f, -3.6f, -1f)).AddComponent<WrapText>();
+		move.placementText.width = 5f;
+		move.movesRemainingText = Text("Moves", move.transform, new Vector3(0f, -4.2f, -1f)).AddComponent<WrapText>();
+		move.image = Quad("NextPiece", move.transform, new Vector3(-2.5f, -4f, -1f));
+		AutoPosition nextPlace = move.image.AddComponent<AutoPosition>();
+		nextPlace.gridRelative = true;
+		nextPlace.portraitHD = nextPlace.portraitSD = new Vector3(-2.5f, 7f, 0f);
+		nextPlace.landscapeHD = nextPlace.landscapeSD = new Vector3(7f, 0f, 0f);
+		return move;
+	}
+
 	// One view of the welcome-back dialog: a picture, a title, a text and the button to its link.
 	static T WelcomeItem<T>(string name, Transform parent, float y) where T : WelcomeBackUIItem
 	{
 		T item = Place(new GameObject(name), parent, new Vector3(0f, y, -0.1f)).AddComponent<T>();
 		item.imageMesh = Quad(name + "Image", item.transform, new Vector3(-2f, 0f, -0.1f));
+		item.imageMesh.GetComponent<Renderer>().sharedMaterial = new Material { name = name + "Image" };
 		item.titleMesh = Text(name + "Title", item.transform, new Vector3(0.5f, 0.6f, -0.1f)).GetComponent<TextMesh>();
 		item.textMesh = Text(name + "Text", item.transform, new Vector3(0.5f, 0f, -0.1f)).AddComponent<WrapText>();
 		item.textMesh.width = 4f;

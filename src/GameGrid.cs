@@ -57,8 +57,9 @@ public class GameGrid : GuiObject
 	public GameObject villager;
 	public GameObject welcomeBack;
 	public GameObject newsletter;
-	// A relive is being bought for the ended game: one is used as soon as the player has it.
+	// A relive is being bought for the ended game: it is used once the purchase has paid for one.
 	public bool isPurchaseAlive;
+	int aliveCountSeen;
 	public float tutorialDelay;
 
 	GameItem[] items;
@@ -155,11 +156,12 @@ public class GameGrid : GuiObject
 	void Update()
 	{
 		GameState state = GameState.Instance;
-		if (isPurchaseAlive && IsGameOver && state.aliveCount > 0) {
+		if (isPurchaseAlive && IsGameOver && state.aliveCount > aliveCountSeen) {
 			isPurchaseAlive = false;
 			ReAliveGame();
 			SkyNet.currentReliveState = SkyNet.ReliveState.Alive;
 		}
+		aliveCountSeen = state.aliveCount;
 		if (GamePlayStyle != PlayStyle.BoomTown || IsGameOver || state.boomTownTimePausedCount > 0)
 			return;
 		state.boomTownTimeRemaining -= Time.deltaTime;

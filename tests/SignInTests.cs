@@ -96,12 +96,15 @@ namespace Tests
 			Program.Press("UseRelive");
 			Engine.RunFrame();
 			Assert.True(GameGrid.Instance.IsGameOver);
+			Assert.True(Shown("GameOver(Clone)"));
 
+			// An unpaid buy spends none of the relives held.
 			EndTheGame();
+			GameState.Instance.aliveCount = 2;
 			Program.Press("BuyRelive");
 			Engine.RunFrame();
 			Assert.True(GameGrid.Instance.IsGameOver);
-			Assert.Equal(0, GameState.Instance.aliveCount);
+			Assert.Equal(2, GameState.Instance.aliveCount);
 
 			EndTheGame();
 			SkyNet.paysNextPurchase = true;
