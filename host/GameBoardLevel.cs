@@ -383,6 +383,22 @@ public static class GameBoardLevel
 					trial.AddComponent<SelectMapUnlockTime>();
 				}
 			}
+			// The tournament's button, shown while one runs: the service's match plays Boom Town.
+			SelectMap tournament = Button<SelectMap>("Tournament", go.transform, new Vector3(0f, -2.2f, -0.2f));
+			tournament.style = GameGrid.PlayStyle.BoomTown;
+			tournament.bootIntoPropeller = true;
+			tournament.icon = Quad("Icon", tournament.transform, new Vector3(0f, 0.3f, -0.1f));
+			tournament.icon.GetComponent<Renderer>().sharedMaterial = new Material { name = "Tournament" };
+			tournament.locked = new Material { name = "Locked" };
+			TournamentCountdownLocalizer ends = Text("TournamentEnds", tournament.transform, new Vector3(0f, -0.4f, -0.1f)).AddComponent<TournamentCountdownLocalizer>();
+			Inspect(ends, "textID", "TournamentEndsIn");
+			tournament.description = ends;
+			tournament.closeDialog = chooser;
+			tournament.openDialog = perks;
+			tournament.openDialogLocked = locked;
+			StateDependsOnTournament whileTournament = tournament.gameObject.AddComponent<StateDependsOnTournament>();
+			Inspect(whileTournament, "m_enabledDuringTournaments", new Component[] { tournament, tournament.GetComponent<BoxCollider>(), tournament.gameObject.AddComponent<ShownWhileEnabled>() });
+			Inspect(whileTournament, "m_disabledDuringTournaments", new Component[0]);
 			GameObject unlimited = Text("UnlimitedTurns", go.transform, new Vector3(0f, -2.7f, -0.1f));
 			Label(unlimited.transform, "MovesRemainingUnlimited");
 			unlimited.AddComponent<UIUnlimitedTurns>().visibleWhenUnlimitedUnlocked = true;
@@ -635,4 +651,12 @@ public static class GameBoardLevel
 		details.IsDevelopmentOnly = developmentOnly;
 		return details;
 	}
+}
+
+/// <summary>Shows the object's pictures and texts while it is enabled, for the level's parts that a behaviour's state shows.</summary>
+public class ShownWhileEnabled : MonoBehaviour
+{
+	void Awake() { Utils.SetObjectVisible(gameObject, enabled); }
+	void OnEnable() { Utils.SetObjectVisible(gameObject, true); }
+	void OnDisable() { Utils.SetObjectVisible(gameObject, false); }
 }

@@ -125,6 +125,9 @@ public static class Program
 	// A store item's buy button is known by its item: "Crystal/Buy".
 	static string ButtonName(PushButton button)
 	{
+		// The tournament's map button is renamed to its style like the others.
+		if (button is SelectMap map && map.bootIntoPropeller)
+			return "Tournament";
 		return button.name == "Buy" ? button.transform.parent.name + "/Buy" : button.name;
 	}
 

@@ -116,14 +116,15 @@ public class GameGrid : GuiObject
 		string save = state.LoadSaveGame(GamePlayStyle, state.SavedMultiplayerFlag, state.IsIgniteEvent, state.IgniteEventId);
 		string mode = GamePlayStyle.ToString();
 		bool multiplayer = state.SavedMultiplayerFlag == Multiplayer.Enabled;
+		bool choosing = !runTutorial && save == null && chooseMap && !state.IsIgniteEvent;
 		if (runTutorial) {
 			StartTutorial();
 			PhantasmBinding.SetActiveGameID();
 			PhantasmBinding.TrackGameStart(mode, multiplayer);
 		}
-		else if (save == null && chooseMap)
+		else if (choosing)
 			// With no game saved the player picks a mode over the empty board; nothing is dealt,
-			// saved or played until the picked mode comes back as "init".
+			// saved or played until the picked mode comes back as "init". An event is its own mode.
 			Instantiate(chooseMap);
 		else if (save == null || save == "init") {
 			NewGame();
@@ -142,7 +143,7 @@ public class GameGrid : GuiObject
 			Instantiate(newsletter);
 		else if (!runTutorial && welcomeBack && WelcomeBackApi.Instance && WelcomeBackApi.Instance.ShouldShow())
 			Instantiate(welcomeBack);
-		if (save != null || runTutorial || !chooseMap)
+		if (!choosing)
 			state.SetHasEverPlayedMode(GamePlayStyle, state.IgniteEventId);
 		GridGroundLayer.Instance.DirtyGrid();
 		if (hudController) {
@@ -291,10 +292,10 @@ public class GameGrid : GuiObject
 		recipes.ShowRecipes(shown.ToArray());
 	}
 
-	/// <summary>A touch of a cell: the stash swaps, an empty cell takes the piece in hand.</summary>
+	/// <summary>A touch of a cell: the stash swaps, an empty cell takes the piece in hand. With no game dealt there is none.</summary>
 	public void TouchCell(int x, int y)
 	{
-		if (IsGameOver)
+		if (IsGameOver || nextItem == null)
 			return;
 		if (runTutorial && !TutorialAllows(x, y)) {
 			GameAudio.PlaySoundFX(AudioMgr.ID.TT_UI_CLICK_ILLEGAL);

@@ -355,6 +355,8 @@ public class FuelSDKTripleTownIntegration : MonoBehaviour
             // DateTime.Now.
             m_tournamentEndTime = start.AddSeconds(millis).ToLocalTime();
 		}
+		foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
+			go.SendMessage("OnTournamentAvailabilityChanged", m_isTournamentAvailable, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>The event of that id as the SDK has it; null when there is none.</summary>

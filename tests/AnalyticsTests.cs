@@ -113,6 +113,8 @@ namespace Tests
 		public void TheDevelopmentConsoleSetsAGroupAndThePhantasmLogging()
 		{
 			Start(development: true);
+			// The group is set over the one the manifest draws.
+			WaitForManifest(() => PlayerPrefs.HasKey("ABTestVersion_doubler"));
 			Program.Execute("set abtest doubler disabled");
 			Assert.Equal("disabled", ABTest.instance.GetGroup("doubler"));
 			Assert.Contains("doubler:disabled;", (string)Phantasm.commonFields["split_tests"]);

@@ -25,6 +25,7 @@ namespace Tests
 			Assert.Equal("Turns left: 500", Label("Tiny"));
 			Assert.Equal("Unlock in the store", Label("Lakes"));
 			Assert.Equal("Free trial", Label("BoomTown"));
+			Assert.DoesNotContain("Tournament", Program.Show());
 			// Nothing is dealt under the chooser, so Tiny is a first play and shows its instructions.
 			Program.Press("Tiny");
 			Engine.RunFor(1f);

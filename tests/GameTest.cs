@@ -39,6 +39,8 @@ namespace Tests
 			Localize.Instance.CurrentLanguage = Localize.DefaultLanguage;
 			StoreManager.Instance.paysNextPurchase = false;
 			SkyNet.paysNextPurchase = false;
+			PropellerSDK.Reset();
+			IgniteEvent.Reset();
 		}
 
 		/// <summary>The text shown by the active object of that name, null when there is none.</summary>

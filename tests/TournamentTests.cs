@@ -9,15 +9,6 @@ namespace Tests
 	// Tournaments, matches and events through the tournament service's stand-in.
 	public class TournamentTests : GameTest
 	{
-		public TournamentTests()
-		{
-			PropellerSDK.challengeCount = 0;
-			PropellerSDK.tournamentInfo = null;
-			PropellerSDK.nextMatch = null;
-			PropellerSDK.submittedResults.Clear();
-			IgniteEvent.events.Clear();
-		}
-
 		static void Reload()
 		{
 			Application.LoadLevel("GameBoard");
@@ -41,11 +32,8 @@ namespace Tests
 		{
 			long end = (long)(DateTime.UtcNow.AddHours(2) - new DateTime(1970, 1, 1)).TotalSeconds;
 			PropellerSDK.tournamentInfo = new Dictionary<string, string> { { "name", "cup" }, { "endDate", end.ToString() } };
+			// A game start asks the service, and what shows while a tournament runs hears its answer.
 			Start();
-			Assert.Equal("", TextOf("Countdown"));
-			// A game start asks the service; the panel reads the answer when the board is next loaded.
-			Reload();
-			Reload();
 			Assert.StartsWith("Tournament ends in 1:59:", TextOf("Countdown"));
 		}
 
@@ -62,17 +50,26 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AFairPlayMatchHidesTheBankAndItsScoreIsSubmittedAtTheEnd()
+		public void TheChoosersTournamentButtonPlaysAFairPlayMatchWhoseScoreIsSubmittedAtTheEnd()
 		{
-			Start();
+			long end = (long)(DateTime.UtcNow.AddHours(2) - new DateTime(1970, 1, 1)).TotalSeconds;
+			PropellerSDK.tournamentInfo = new Dictionary<string, string> { { "name", "cup" }, { "endDate", end.ToString() } };
 			PropellerSDK.nextMatch = new Dictionary<string, string> {
-				{ "paramsJSON", "{\"adsAllowed\": true, \"fairPlay\": true}" }, { "tournamentID", "7" }, { "matchID", "8" } };
-			FuelSDKTripleTownIntegration.LaunchThen(() => SelectMap.StartGameMode(GameGrid.PlayStyle.Tiny, Multiplayer.Enabled));
+				{ "paramsJSON", "{\"adsAllowed\": false, \"fairPlay\": true}" }, { "tournamentID", "7" }, { "matchID", "8" } };
+			Start();
+			Engine.RunFor(1f);
+			Program.Press("Tournament");
+			Engine.RunFor(1f);
+			Program.Press("DialogButton");
+			Engine.RunFor(1f);
+			Program.Press("Start");
 			Engine.RunFrame();
+			Assert.Equal(GameGrid.PlayStyle.BoomTown, GameGrid.Instance.GamePlayStyle);
 			Assert.True(FuelSDKTripleTownIntegration.IsFairPlayEnforced);
 			Assert.False(UnityEngine.Object.FindObjectOfType<UIBank>().enabled);
 
-			GameGrid.Instance.EndTheGame(true);
+			GameState.Instance.boomTownTimeRemaining = 0.1f;
+			Engine.RunFor(1f);
 			Assert.Equal("8", PropellerSDK.submittedResults.Single()["matchID"]);
 			Assert.Equal(GameState.Instance.Score.ToString(), PropellerSDK.submittedResults.Single()["score"]);
 			// Outside a match, and in a game of one's own, there is no fair play to enforce.

@@ -1,9 +1,12 @@
 // Stand-in for the Fuel SDK's "Ignite" events: an event runs from its start to its end time and
-// holds one mission, whose rules report their progress. The SDK has no event unless a test puts
-// one in IgniteEvent.events.
+// holds one mission, whose rules report their progress. The events come from Events.json in the
+// data folder (see the README), else from a test that puts them in IgniteEvent.events; with
+// neither there is none.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -33,7 +36,48 @@ public class IgniteEvent
 	public class EventMetadata { public string ImageUrl; }
 	public class EventVisualData { public int Score; }
 
-	public static readonly Dictionary<string, IgniteEvent> events = new Dictionary<string, IgniteEvent>();
+	static readonly Dictionary<string, IgniteEvent> loaded = new Dictionary<string, IgniteEvent>();
+	static string loadedFrom;
+
+	public static Dictionary<string, IgniteEvent> events {
+		get { Load(); return loaded; }
+	}
+
+	internal static void Reset()
+	{
+		loadedFrom = null;
+		loaded.Clear();
+	}
+
+	// Reads the data folder's file once: a list of {"id", "start", "end", "imageUrl", "rules": {id:
+	// {"kind", "variable", "target", "score", "progress"}}}, the times as local dates.
+	static void Load()
+	{
+		if (loadedFrom == Application.persistentDataPath)
+			return;
+		loadedFrom = Application.persistentDataPath;
+		string path = Path.Combine(loadedFrom, "Events.json");
+		if (!File.Exists(path))
+			return;
+		foreach (Dictionary<string, object> item in (List<object>)Json.Deserialize(File.ReadAllText(path))) {
+			IgniteMission mission = new IgniteMission { Rules = new Dictionary<string, MissionRuleData>() };
+			foreach (KeyValuePair<string, object> rule in (Dictionary<string, object>)item["rules"]) {
+				Dictionary<string, object> data = (Dictionary<string, object>)rule.Value;
+				mission.Rules[rule.Key] = new MissionRuleData {
+					Kind = (MissionRuleType)Enum.Parse(typeof(MissionRuleType), (string)data["kind"]),
+					Variable = data.ContainsKey("variable") ? (string)data["variable"] : "",
+					Target = Convert.ToInt32(data.ContainsKey("target") ? data["target"] : 0),
+					Score = Convert.ToInt32(data.ContainsKey("score") ? data["score"] : 0),
+					Progress = Convert.ToSingle(data.ContainsKey("progress") ? data["progress"] : 0) };
+			}
+			IgniteEvent igniteEvent = new IgniteEvent {
+				StartTime = DateTime.Parse((string)item["start"], CultureInfo.InvariantCulture),
+				EndTime = DateTime.Parse((string)item["end"], CultureInfo.InvariantCulture),
+				activity = mission };
+			igniteEvent.Metadata.ImageUrl = item.ContainsKey("imageUrl") ? (string)item["imageUrl"] : null;
+			loaded[(string)item["id"]] = igniteEvent;
+		}
+	}
 
 	public DateTime StartTime;
 	public DateTime EndTime;

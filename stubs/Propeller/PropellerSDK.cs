@@ -1,8 +1,11 @@
 // Stand-in for the Propeller tournament SDK; its server is not rebuilt. Launching it returns to the
-// listener at once: with the match a test has set up, else as the player leaving it. A submitted
-// match result is kept. Syncing answers with the tournament and the challenge count it holds (none
-// unless a test sets them), sent by name to the game's objects as the device's SDK sends them.
+// listener at once: with the match it holds, else as the player leaving it. A submitted match
+// result is kept and printed. Syncing answers with the tournament and the challenge count it holds,
+// sent by name to the game's objects as the device's SDK sends them. What it holds comes from
+// Tournament.json in the data folder, in the service's form (see the README), else from a test;
+// with neither it holds nothing.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public abstract class PropellerSDKListener
@@ -18,9 +21,47 @@ public class PropellerSDK : MonoBehaviour
 	public static Dictionary<string, string> tournamentInfo;
 	public static int challengeCount;
 	public static readonly List<Dictionary<string, object>> submittedResults = new List<Dictionary<string, object>>();
+	static string loadedFrom;
+
+	internal static void Reset()
+	{
+		loadedFrom = null;
+		nextMatch = tournamentInfo = null;
+		challengeCount = 0;
+		submittedResults.Clear();
+	}
+
+	// Reads the data folder's file once: {"tournament": {"name", "endDate"}, "challengeCount",
+	// "match": {"tournamentID", "matchID", "paramsJSON"}}, each value handed on as a string.
+	static void Load()
+	{
+		if (loadedFrom == Application.persistentDataPath)
+			return;
+		loadedFrom = Application.persistentDataPath;
+		string path = Path.Combine(loadedFrom, "Tournament.json");
+		if (!File.Exists(path))
+			return;
+		Dictionary<string, object> file = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(path));
+		object value;
+		if (file.TryGetValue("tournament", out value))
+			tournamentInfo = Strings(value);
+		if (file.TryGetValue("challengeCount", out value))
+			challengeCount = System.Convert.ToInt32(value);
+		if (file.TryGetValue("match", out value))
+			nextMatch = Strings(value);
+	}
+
+	static Dictionary<string, string> Strings(object values)
+	{
+		Dictionary<string, string> strings = new Dictionary<string, string>();
+		foreach (KeyValuePair<string, object> pair in (Dictionary<string, object>)values)
+			strings[pair.Key] = pair.Value as string ?? Json.Serialize(pair.Value);
+		return strings;
+	}
 
 	public static void Launch(PropellerSDKListener listener)
 	{
+		Load();
 		Debug.Log("Propeller SDK opened");
 		if (nextMatch != null) {
 			Dictionary<string, string> match = nextMatch;
@@ -34,16 +75,19 @@ public class PropellerSDK : MonoBehaviour
 	public static void LaunchWithMatchResult(Dictionary<string, object> matchResult, PropellerSDKListener listener)
 	{
 		submittedResults.Add(matchResult);
+		Debug.Log("Propeller match result: " + Json.Serialize(matchResult));
 		Launch(listener);
 	}
 
 	public static void SyncTournamentInfo()
 	{
+		Load();
 		Send("OnPropellerSDKTournamentInfo", tournamentInfo);
 	}
 
 	public static void SyncChallengeCounts()
 	{
+		Load();
 		Send("OnPropellerSDKChallengeCountUpdated", challengeCount.ToString());
 	}
 
