@@ -355,6 +355,7 @@ public class FuelSDKTripleTownIntegration : MonoBehaviour
             // DateTime.Now.
             m_tournamentEndTime = start.AddSeconds(millis).ToLocalTime();
 		}
+		// What shows only while a tournament runs hears of the answer.
 		foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
 			go.SendMessage("OnTournamentAvailabilityChanged", m_isTournamentAvailable, SendMessageOptions.DontRequireReceiver);
 	}
