@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -53,13 +52,10 @@ public class IgniteEvent
 	// {"kind", "variable", "target", "score", "progress"}}}, the times as local dates.
 	static void Load()
 	{
-		if (loadedFrom == Application.persistentDataPath)
+		List<object> file = (List<object>)Json.ReadDataFile("Events.json", ref loadedFrom);
+		if (file == null)
 			return;
-		loadedFrom = Application.persistentDataPath;
-		string path = Path.Combine(loadedFrom, "Events.json");
-		if (!File.Exists(path))
-			return;
-		foreach (Dictionary<string, object> item in (List<object>)Json.Deserialize(File.ReadAllText(path))) {
+		foreach (Dictionary<string, object> item in file) {
 			IgniteMission mission = new IgniteMission { Rules = new Dictionary<string, MissionRuleData>() };
 			foreach (KeyValuePair<string, object> rule in (Dictionary<string, object>)item["rules"]) {
 				Dictionary<string, object> data = (Dictionary<string, object>)rule.Value;

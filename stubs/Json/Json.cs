@@ -40,6 +40,19 @@ public static class Json
 		}
 	}
 
+	/// <summary>
+	/// For the services' stand-ins: the value a file in the data folder holds, read once for each
+	/// data folder (readFrom keeps the folder last read); null when it is read already or missing.
+	/// </summary>
+	internal static object ReadDataFile(string name, ref string readFrom)
+	{
+		if (readFrom == UnityEngine.Application.persistentDataPath)
+			return null;
+		readFrom = UnityEngine.Application.persistentDataPath;
+		string path = System.IO.Path.Combine(readFrom, name);
+		return System.IO.File.Exists(path) ? Deserialize(System.IO.File.ReadAllText(path)) : null;
+	}
+
 	public static string Serialize(object value)
 	{
 		return JsonSerializer.Serialize(value);

@@ -5,7 +5,6 @@
 // Tournament.json in the data folder, in the service's form (see the README), else from a test;
 // with neither it holds nothing.
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 public abstract class PropellerSDKListener
@@ -35,13 +34,9 @@ public class PropellerSDK : MonoBehaviour
 	// "match": {"tournamentID", "matchID", "paramsJSON"}}, each value handed on as a string.
 	static void Load()
 	{
-		if (loadedFrom == Application.persistentDataPath)
+		Dictionary<string, object> file = (Dictionary<string, object>)Json.ReadDataFile("Tournament.json", ref loadedFrom);
+		if (file == null)
 			return;
-		loadedFrom = Application.persistentDataPath;
-		string path = Path.Combine(loadedFrom, "Tournament.json");
-		if (!File.Exists(path))
-			return;
-		Dictionary<string, object> file = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(path));
 		object value;
 		if (file.TryGetValue("tournament", out value))
 			tournamentInfo = Strings(value);
