@@ -252,9 +252,8 @@ public class FuelSDKTripleTownIntegration : MonoBehaviour
 		if(m_hackToAlwaysTournament)
 		{
 			// Fake tournament ends 12h23m45s from now.
-			DateTime endTime = DateTime.Now + new TimeSpan(12, 23, 45);
-			// Seconds since 1970-01-01 from local time, despite the variable name; the parse below
-			// reads it back as seconds.
+			DateTime endTime = DateTime.UtcNow + new TimeSpan(12, 23, 45);
+			// Seconds since 1970-01-01 UTC, despite the variable name, as the parse below reads it.
 			long timeMillis = Convert.ToInt64((endTime - new DateTime (1970, 1, 1)).TotalSeconds);
 			return new Dictionary<string, string> {
 				{ "name", "test" }, { "endDate", timeMillis.ToString() }

@@ -9,7 +9,7 @@ public class Vungle : MonoBehaviour, IVideoAdProvider {
 	public VungleApi api;
 	
 	/// <summary>
-	/// Public and one-shot: cleared after a paid reward.
+	/// Public and one-shot: cleared after each view, paid or not.
 	/// </summary>
 	public System.Action rewardAction;
 
@@ -96,7 +96,7 @@ public class Vungle : MonoBehaviour, IVideoAdProvider {
 		}
 		
 		// Only a completed view ("true") pays out; with no pending handler the trial is unlocked
-		// and tracked instead.
+		// and tracked instead. A view left unfinished drops its reward.
 		if(bResult)
 		{
 			if(rewardAction != null)
@@ -117,6 +117,10 @@ public class Vungle : MonoBehaviour, IVideoAdProvider {
 
     		    GameState.Instance.UnlockBoomTownTrial();
 			}
+		}
+		else
+		{
+			rewardAction = null;
 		}
 	}
 }

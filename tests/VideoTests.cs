@@ -93,5 +93,24 @@ namespace Tests
 			Engine.RunFrame();
 			Assert.False(GameState.Instance.IsBoomTownLocked);
 		}
+
+		[Fact]
+		public void AVideoLeftUnfinishedPaysNothingThenOrWithTheNextOne()
+		{
+			Application.platform = RuntimePlatform.LinuxPlayer;
+			Start();
+			Engine.RunFrame();
+			int unfinished = 0, watched = 0;
+			// The network tells how each video ended, here without a plugin.
+			Vungle.instance.ShowAd(() => unfinished++, () => { });
+			Engine.UnitySendMessage("Vungle", "onVungleAdView", "false");
+			Engine.UnitySendMessage("Vungle", "onVungleAdEnd", "");
+			Engine.RunFrame();
+			Vungle.instance.ShowAd(() => watched++, () => { });
+			Engine.UnitySendMessage("Vungle", "onVungleAdView", "true");
+			Engine.RunFrame();
+			Assert.Equal(0, unfinished);
+			Assert.Equal(1, watched);
+		}
 	}
 }
