@@ -28,6 +28,7 @@ public class OpenMenu : MonoBehaviour {
 				closeDialog.CloseDialog(menuObject);
 				return;
 			}
+			DestroyObject(closeObject);
 		}
 
 		Instantiate(menuObject);

@@ -174,7 +174,7 @@ class Store : MonoBehaviour {
 			default					: break;
 		}
 		
-		if (!enableFeaturedTab) {
+		if (!enableFeaturedTab && tab == TabType.Featured) {
 			tab = TabType.Coins;
 		}
 		

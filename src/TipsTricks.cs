@@ -135,7 +135,9 @@ public class TipsTricks : PushButton
 	
 	public override void DoButtonAction()
 	{
-		Application.OpenURL(promotions[promoIndex].URL);
+		// Start sets up no promotion on a Kindle Fire.
+		if (promotions != null)
+			Application.OpenURL(promotions[promoIndex].URL);
 		base.DoButtonAction();
 	}
 	

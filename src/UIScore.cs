@@ -103,7 +103,7 @@ class UIScore : MonoBehaviour
                 if (rankScore > curScore || rankScore <= 0)
                     continue;
 
-                string rankLocalized = Localize.Instance.FormatText("AchievementRank", GameDatabase.Instance.GetRankName(curScore));
+                string rankLocalized = Localize.Instance.FormatText("AchievementRank", GameDatabase.Instance.GetRankName(rankScore));
                 ScoreList.Instance.AddRankAchievement(rank, rankLocalized);
                 Leaderboards.Instance.ReportAchievement(rank, 100);
             }
@@ -131,6 +131,8 @@ class UIScore : MonoBehaviour
                 else
                 {
                     rankName.text = Localize.Instance.FormatText("RankGoal", nextNeededScore);
+                    Utils.SetObjectVisible(percentage.gameObject, true);
+                    Utils.SetObjectVisible(progressBar.gameObject, true);
                 }
             }
         }

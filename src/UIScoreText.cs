@@ -11,14 +11,14 @@ public class UIScoreText : MonoBehaviour
     int displayedScore;
 
     // Ease-out!
-    static int prevScore;
+    int prevScore;
     /// <summary>
-    /// These are static, so every UIScoreText shares one target and one timer; SetDisplayedScore on
-    /// one moves them all.
+    /// Each UIScoreText has its own target and timer, so a burst's copy resetting itself leaves the
+    /// original's easing alone.
     /// </summary>
-    static int nextScore;
-    static float nextScoreDelay;
-    static float nextScoreDelayElapsed;
+    int nextScore;
+    float nextScoreDelay;
+    float nextScoreDelayElapsed;
     int nextScoreIncrement;
 
 	public void OnEnable()

@@ -830,9 +830,9 @@ class Villagers : MonoBehaviour
     if (timer > Time.timeSinceLevelLoad)
       return;
 
-    if (!isAnimal && wantsToTalk == null && GameState.RandRange(0, 99) < 20 && lastTalkTime + 30.0f < Time.timeSinceLevelLoad)
+    if (!isAnimal && wantsToTalk == null && GameState.RandRange(0, 99) < 20 && lastTalkTime + 30.0f < Time.time)
     {
-        lastTalkTime = Time.timeSinceLevelLoad;
+        lastTalkTime = Time.time;
 
         if( goingToTalk != null )
         {
@@ -844,15 +844,14 @@ class Villagers : MonoBehaviour
         }
 
       currentAction = Action.WaitingToTalk;
-      // This is an absolute time, not an offset from now, so the wait can end early late in a
-      // level.
-      timer = GameState.RandRange(180, 450);
+      // With no one coming by then, the waiter gives up.
+      timer = Time.timeSinceLevelLoad + GameState.RandRange(180, 450);
       wantsToTalk = this;
       SetAnimation(Action.Idle);
     }
     else if (!isAnimal && wantsToTalk != null && goingToTalk == null)
     {
-        lastTalkTime = Time.timeSinceLevelLoad;
+        lastTalkTime = Time.time;
 
         goingToTalk = this;
       currentAction = Action.GoToTalk;
@@ -1005,6 +1004,7 @@ class Villagers : MonoBehaviour
       {
         talkingTo.currentAction = Action.Idle;
         talkingTo.SetAnimation(Action.Idle);
+        talkingTo.HideSpeechBubble();
       }
     }
 
@@ -1026,7 +1026,7 @@ class Villagers : MonoBehaviour
     listener.HideSpeechBubble();
     ShowSpeechBubble();
 
-    lastTalkTime = Time.timeSinceLevelLoad;
+    lastTalkTime = Time.time;
       currentAction = Action.Talk;
 
     SetAnimation(Action.Talk);
@@ -1196,6 +1196,10 @@ class Villagers : MonoBehaviour
             if (Time.timeSinceLevelLoad >= timer)
                 VillagerOutOfHome();
         }
+          break;
+        case Action.WaitingToTalk:
+          if (Time.timeSinceLevelLoad >= timer)
+            VillagerIdleTalkers();
           break;
         case Action.Fidget:
         case Action.LookLeftRight:

@@ -7,14 +7,20 @@ public class WelcomeBackUI : MonoBehaviour
     public Material hintMaterial;
     public Material newsMaterial;
 
+    // The banner's picture and the material copy that shows it belong to this dialog alone.
+    Texture2D bannerImage;
+    Material bannerMaterial;
+
     /// <summary>
-    /// Undoes the push and darkening done in Start.
+    /// Undoes the push and darkening done in Start, and frees the banner's picture.
     /// </summary>
     void OnDestroy ()
     {
         DialogStack.instance.Pop(this.gameObject);
         
         GameGrid.Instance.darkenBackground.Hide(gameObject);
+        Destroy(bannerMaterial);
+        Destroy(bannerImage);
     }
     
     protected virtual void Start()
@@ -80,11 +86,12 @@ public class WelcomeBackUI : MonoBehaviour
             if (bannerImageData != null)
             {
                 // LoadImage resizes the 1x1 texture to the image's own size.
-                Texture2D bannerImage = new Texture2D(1, 1);
+                bannerImage = new Texture2D(1, 1);
                 bannerImage.LoadImage(bannerImageData);
                 
                 banner.SetContent(bannerItem.title, string.Empty);
                 banner.SetImage(bannerImage);
+                bannerMaterial = banner.imageMesh.GetComponent<Renderer>().sharedMaterial;
 
                 if (string.IsNullOrEmpty(bannerItem.link))
                 {

@@ -126,6 +126,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OnAKindleFireTheTipsPanelHasNoPromotionToOpen()
+		{
+			string model = SystemInfo.deviceModel;
+			SystemInfo.deviceModel = "Amazon KFTT";
+			try {
+				StartBoard(Board, "grass");
+				Program.Execute("key Menu");
+				Engine.RunFor(1f);
+				Program.Press("Tips");
+				Engine.RunFor(1f);
+				int logged = Debug.lines.Count;
+				Program.Press("TipPanel");
+				Assert.Empty(Application.openedUrls);
+				Assert.DoesNotContain(Debug.lines.Skip(logged), line => line.StartsWith("Exception: "));
+			} finally {
+				SystemInfo.deviceModel = model;
+			}
+		}
+
+		[Fact]
 		public void TheGameOverButtonOpensTheChooser()
 		{
 			StartBoard(FullBoard, "grass");

@@ -45,6 +45,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void WithoutItsFeaturedTabTheStoreOpensOnCoinsAndTheOtherTabsStillOpen()
+		{
+			StartBoard(Board, "grass");
+			GameGrid.Instance.store.GetComponent<Store>().enableFeaturedTab = false;
+			OpenStore();
+			Assert.Contains("HowMany: 2000 coins\n", Program.Show());
+			Program.Press("DecorativeTab");
+			Assert.Contains("Title: Autumn\n", Program.Show());
+			Program.Press("FeaturedTab");
+			Assert.Contains("HowMany: 2000 coins\n", Program.Show());
+		}
+
+		[Fact]
 		public void ACrystalBoughtForCoinsIsTheNextPieceAndTooFewCoinsBuyNothing()
 		{
 			StartBoard(Board, "grass");

@@ -23,7 +23,7 @@ namespace Tests
 		[Fact]
 		public void EachHouseHasAVillagerWhoComesOutAndTalks()
 		{
-			// The town's last talk is a static, kept from the level an earlier test played.
+			// The town's last talk is a static, kept from the program an earlier test ran.
 			typeof(Villagers).GetField("lastTalkTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -30f);
 			StartBoard(Huts, "grass");
 			Assert.Equal(3, People().Length);
