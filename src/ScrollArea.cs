@@ -146,7 +146,7 @@ class ScrollArea : GuiObject
 					newPoint.y = 0;
 					// Only the axis being scrolled contributes to the delta; the other axes are
 					// zeroed before the magnitude is taken.
-					dragUp = oldPoint.x > newPoint.x;
+					dragUp = oldPoint.x < newPoint.x;
 				}
 				else
 				{
@@ -404,17 +404,17 @@ class ScrollArea : GuiObject
         min.y -= .2f;
         contentBounds.min = min;
         Debug.DrawLine(contentBounds.min, contentBounds.max, Color.green);
-        // scrollRate is overwritten with the overflow height, so any value set in the inspector is
-        // lost. One full sweep of T moves the content by exactly this amount.
-        scrollRate = contentBounds.size.y - scissorBounds.size.y;
+        // scrollRate is overwritten with the overflow height (width when horizontal), so any value
+        // set in the inspector is lost. One full sweep of T moves the content by exactly this amount.
+        scrollRate = horizontal ? contentBounds.size.x - scissorBounds.size.x : contentBounds.size.y - scissorBounds.size.y;
 
         ScrollActor s = virtualWindowHolder.GetComponent<ScrollActor>();
         if (s != null)
         {
             s.scrollArea = this;
-            if (contentBounds.size.y > scissorBounds.size.y)
+            if (scrollRate > 0)
             {
-                s.delta = Vector3.up * scrollRate;
+                s.delta = (horizontal ? Vector3.left : Vector3.up) * scrollRate;
                 scrollEnabled = true;
             }
             else

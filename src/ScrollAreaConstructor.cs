@@ -45,6 +45,7 @@ public class ScrollAreaConstructor : MonoBehaviour
             GameObject.Destroy(instancedItem);
         }
         m_instancedItems.Clear();
+        m_heightOffset = m_scrollArea.scissorBounds.extents.y - (m_itemVerticalSeperation * 0.5f);
     }
 
     public T InstancePrefabIntoScrollArea<T>(T prefabComponent) where T : UnityEngine.Component
@@ -59,8 +60,7 @@ public class ScrollAreaConstructor : MonoBehaviour
         instance.transform.localPosition = new Vector3(ItemXPos, m_heightOffset, 0f);
         instance.layer = m_scrollArea.ScrollLayer;
 
-        // ClearScrollArea does not reset this offset, so items added after a clear continue below
-        // the old ones.
+        // ClearScrollArea resets this offset, so items added after a clear start again at the top.
         m_heightOffset -= m_itemVerticalSeperation;
 
         return type;

@@ -180,12 +180,15 @@ public class SpriteRender : MonoBehaviour {
 			// Unused index slots all point at the first unused vertex, which is then zeroed.
 			// Leftover triangles collapse to a point and draw nothing, so the mesh can keep a
 			// fixed size.
+			// Local cursors, so sprites added on a later frame still go after the active ones.
 			int ix = maximumSprites * 6;
-			while (nextIndex < ix)
-				triangles[nextIndex++] = nextVertex;
+			int i = nextIndex;
+			while (i < ix)
+				triangles[i++] = nextVertex;
 			ix = maximumSprites * 4;
-			while (nextVertex < ix)
-				vertices[nextVertex++] = Vector3.zero;
+			i = nextVertex;
+			while (i < ix)
+				vertices[i++] = Vector3.zero;
 			
 			// Vertices are assigned before triangles because Unity rejects indices beyond the
 			// current vertex count.

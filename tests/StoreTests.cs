@@ -167,5 +167,40 @@ namespace Tests
 			Program.Press("CoinsTab");
 			Assert.Contains("HowMany: Coin Doubler\n", Program.Show());
 		}
+
+		[Fact]
+		public void AHorizontalAreaScrollsSidewaysWithTheFinger()
+		{
+			StartBoard(Board, "grass");
+			OpenStore();
+			ScrollArea area = Object.FindObjectOfType<ScrollArea>();
+			area.horizontal = true;
+			Transform holder = area.VirtualWindowItemHolder.transform;
+			GameObject wide = new GameObject("Wide");
+			wide.AddComponent<MeshRenderer>();
+			wide.transform.parent = holder;
+			wide.transform.localScale = new Vector3(20f, 1f, 1f);
+			Engine.RunFrame();
+			RaycastHit hit = new RaycastHit();
+			area.OnInputMove(ref hit, true);
+			hit.point = Vector3.left;
+			area.OnInputMove(ref hit, true);
+			Engine.RunFrame();
+			Assert.Equal(-1f, holder.localPosition.x, 3);
+			Assert.Equal(0f, holder.localPosition.y, 3);
+		}
+
+		[Fact]
+		public void ItemsAddedAfterAClearStartAtTheTopAgain()
+		{
+			StartBoard(Board, "grass");
+			OpenStore();
+			ScrollAreaConstructor list = Object.FindObjectOfType<ScrollAreaConstructor>();
+			Transform item = new GameObject("Item").transform;
+			float top = list.InstancePrefabIntoScrollArea(item).localPosition.y;
+			list.InstancePrefabIntoScrollArea(item);
+			list.ClearScrollArea();
+			Assert.Equal(top, list.InstancePrefabIntoScrollArea(item).localPosition.y);
+		}
 	}
 }

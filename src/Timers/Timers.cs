@@ -16,7 +16,7 @@ namespace Timers
 	public class Elapsed
 	{
 		/// <summary>
-		/// Time.time at the last start. It only has meaning while started is true.
+		/// Time.unscaledTime at the last start. It only has meaning while started is true.
 		/// </summary>
 		float startTime;
 		bool started = false;
@@ -48,7 +48,7 @@ namespace Timers
 		{
 			started = true;
 			// Restarting a running timer moves its start to now, so ElapsedTime goes back to 0.
-			startTime = Time.time;
+			startTime = Time.unscaledTime;
 			state = newState;
 		}
 		
@@ -101,10 +101,9 @@ namespace Timers
 			{
 				if (started)
 				{
-					// Time.time is scaled, so dividing by timeScale turns it back into unscaled
-					// seconds while timeScale stays constant. Example: timeScale 0.5 with
-					// Time.time 1 past the start reports 2.
-					return (Time.time - startTime) / Time.timeScale;
+					// Unscaled seconds, so a timeScale of 0 or a change of it mid-run does not
+					// stop or rescale the timer.
+					return Time.unscaledTime - startTime;
 				}
 				else
 				{
@@ -441,7 +440,7 @@ namespace Timers
 				case InterpolationStyle.RampUp: return rampUpT * scalar;
 				case InterpolationStyle.RampDown: return rampDownT * scalar;
 				case InterpolationStyle.InverseRampUp: return rampDownT * scalar;
-				case InterpolationStyle.InverseRampDown: return rampDownT * scalar;
+				case InterpolationStyle.InverseRampDown: return rampUpT * scalar;
 				case InterpolationStyle.Bounce: return bounceT * scalar;
 				default: return standardizeT * scalar;
 				}
@@ -750,7 +749,7 @@ namespace Timers
 			
 			set
 			{
-				if (IsTimerRunning == false)
+				if (IsTimerRunning)
 				{
 					Debug.LogError("Request to change starting vector while timer is running");
 				}
@@ -772,7 +771,7 @@ namespace Timers
 			
 			set
 			{
-				if (IsTimerRunning == false)
+				if (IsTimerRunning)
 				{
 					Debug.LogError("Request to change ending vector while timer is running");
 				}

@@ -18,16 +18,17 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float timeSinceLevelLoad { get { return time - s_levelStart; } }
 		public static float realtimeSinceStartup { get { return time; } }
-		public static float unscaledTime { get { return time; } }
+		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float fixedDeltaTime = 0.02f;
 		static float s_levelStart;
-		internal static void Reset() { frameCount = 0; time = 0f; deltaTime = 0f; timeScale = 1f; s_levelStart = 0f; }
+		internal static void Reset() { frameCount = 0; time = 0f; unscaledTime = 0f; deltaTime = 0f; timeScale = 1f; s_levelStart = 0f; }
 		internal static void Advance()
 		{
 			frameCount++;
 			deltaTime = Engine.FrameTime * timeScale;
 			time += deltaTime;
+			unscaledTime += Engine.FrameTime;
 		}
 		internal static void LevelLoaded() { s_levelStart = time; }
 	}
