@@ -166,6 +166,10 @@ public class AnimationController : MonoBehaviour {
 		public override HeapManager.HeapObject CreateObject()
 		{
 			EnsureLoaded();
+			if(!IsLoaded)
+			{
+				return null;
+			}
 
 			AnimationContext result = new AnimationContext();
 			// Each context gets its own material copy so switching its texture does not affect

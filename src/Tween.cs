@@ -202,7 +202,7 @@ public class Tween {
 					ptr.onComplete = null;
 				}
 			}
-			prev = ptr;
+			else prev = ptr;
 			ptr = next;
 		}
 	}
