@@ -22,13 +22,9 @@ public class OpenMenu : MonoBehaviour {
 			return;
 
 		if (closeObject != null) {
-			SlideDialog closeDialog = closeObject.GetComponent<SlideDialog>();
-			if (closeDialog != null) {
-				// menuObject is handed to the closing dialog instead of being instantiated here.
-				closeDialog.CloseDialog(menuObject);
-				return;
-			}
-			DestroyObject(closeObject);
+			// A sliding dialog opens menuObject once it has slid out.
+			SlideDialog.Close(closeObject, menuObject);
+			return;
 		}
 
 		Instantiate(menuObject);
