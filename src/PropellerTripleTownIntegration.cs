@@ -148,13 +148,13 @@ public class FuelSDKTripleTownIntegration : MonoBehaviour
 			TripleTownPropellerListener.MatchInfoCallback onSdkExitWithMatch = (matchInfo) => {
 				Instance.SetMatchInfo(matchInfo);
 
-				GameObject grid = Instantiate(GameGrid.Instance.chooseMap) as GameObject;
+				GameObject chooser = Instantiate(GameGrid.Instance.chooseMap);
 
 				// Picks the map for the current play style that boots into Propeller, for the next
 				// match.
 				Func<SelectMap, bool> forceSelectionCriteria = (mapSelector) => (mapSelector.style == GameGrid.Instance.GamePlayStyle && mapSelector.bootIntoPropeller);
 
-				grid.BroadcastMessage("ForceSelect", forceSelectionCriteria);
+				chooser.BroadcastMessage("ForceSelect", forceSelectionCriteria);
 			};
 			
 			var tripleTownListener = new TripleTownPropellerListener {
@@ -253,10 +253,10 @@ public class FuelSDKTripleTownIntegration : MonoBehaviour
 		{
 			// Fake tournament ends 12h23m45s from now.
 			DateTime endTime = DateTime.UtcNow + new TimeSpan(12, 23, 45);
-			// Seconds since 1970-01-01 UTC, despite the variable name, as the parse below reads it.
-			long timeMillis = Convert.ToInt64((endTime - new DateTime (1970, 1, 1)).TotalSeconds);
+			// Seconds since 1970-01-01 UTC, as the parse below reads it.
+			long endSeconds = Convert.ToInt64((endTime - new DateTime (1970, 1, 1)).TotalSeconds);
 			return new Dictionary<string, string> {
-				{ "name", "test" }, { "endDate", timeMillis.ToString() }
+				{ "name", "test" }, { "endDate", endSeconds.ToString() }
 			};
 		}
 		else
@@ -301,15 +301,15 @@ public class FuelSDKTripleTownIntegration : MonoBehaviour
 		
 		// Expects "paramsJSON", "matchID" and "tournamentID" keys and boolean fields; a missing
 		// key or non-bool value throws.
-		Dictionary<string,object> tournamentDeserialized = (Dictionary<string,object>)Json.Deserialize(matchInfo["paramsJSON"]);
+		Dictionary<string,object> matchParams = (Dictionary<string,object>)Json.Deserialize(matchInfo["paramsJSON"]);
 		
-		bool adsAllowed = (bool)tournamentDeserialized["adsAllowed"];
+		bool adsAllowed = (bool)matchParams["adsAllowed"];
 		if(!adsAllowed)
 		{
 			newMatchParams |= MatchParams.NoAds;
 		}
 		
-		bool fairPlay = (bool)tournamentDeserialized["fairPlay"];
+		bool fairPlay = (bool)matchParams["fairPlay"];
 		if(fairPlay)
 		{
 			newMatchParams |= MatchParams.FairPlay;
@@ -348,11 +348,11 @@ public class FuelSDKTripleTownIntegration : MonoBehaviour
 		m_isTournamentAvailable = (tournamentInfo != null) && (tournamentInfo.Count > 0);
 		if(m_isTournamentAvailable)
 		{
-			long millis = Int64.Parse(tournamentInfo["endDate"]);
+			long endSeconds = Int64.Parse(tournamentInfo["endDate"]);
             var start = new DateTime(1970, 1, 1, 0, 0, 0, 0);
             // endDate is seconds since 1970 in UTC, converted to local time to compare with
             // DateTime.Now.
-            m_tournamentEndTime = start.AddSeconds(millis).ToLocalTime();
+            m_tournamentEndTime = start.AddSeconds(endSeconds).ToLocalTime();
 		}
 		// What shows only while a tournament runs hears of the answer.
 		foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
