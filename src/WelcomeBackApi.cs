@@ -229,7 +229,7 @@ public class WelcomeBackApi : MonoBehaviour
     }
 
     [CUDLR.Command("show welcome back", "makes the welcome back reappear at the moment to enter again to a map", true)]
-    static public void CUDLR_ResetNewsletter()
+    static public void CUDLR_ShowWelcomeBack()
     {
         // Setting the date 18 hours back makes the next ShouldShow return true.
         Instance.ShowExpiryDate = DateTime.Now.AddHours(-18);
