@@ -97,7 +97,7 @@ namespace VeldeNia.TripleTown
         [SerializeField] TextMesh m_emailField;
 
         string m_defaultEmail = "";
-        SubmissionState m_isSubmitted;
+        SubmissionState m_submissionState;
 
         public override void Start()
         {
@@ -117,7 +117,7 @@ namespace VeldeNia.TripleTown
             // Signing up ends the automatic showings for good.
             CurrentWelcomeState = WelcomeState.CompletedWelcome;
             SendTrackingEvent(SubmissionState.Submitted);
-            m_isSubmitted = SubmissionState.Submitted;
+            m_submissionState = SubmissionState.Submitted;
             // The base action runs last, after the subscription, state and tracking are done.
             base.DoButtonAction(); // call base at end
         }
@@ -149,8 +149,7 @@ namespace VeldeNia.TripleTown
             {
                 // A missing key reads as Uninitialised, which is how the reset command restarts
                 // the cycle.
-                var state = (WelcomeState)PlayerPrefs.GetInt(s_welcomeStatePref, (int)WelcomeState.Uninitialised);
-                return state;
+                return (WelcomeState)PlayerPrefs.GetInt(s_welcomeStatePref, (int)WelcomeState.Uninitialised);
             }
             set
             {                
@@ -162,7 +161,7 @@ namespace VeldeNia.TripleTown
         {
             // Closing without submitting is tracked as 0. The reason must be reset after this
             // call, because the event reads it.
-            if (m_isSubmitted == SubmissionState.NotYetSubmitted)
+            if (m_submissionState == SubmissionState.NotYetSubmitted)
             {
                 SendTrackingEvent(SubmissionState.NotYetSubmitted);
             }
