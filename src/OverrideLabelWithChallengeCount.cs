@@ -14,8 +14,7 @@ public class OverrideLabelWithChallengeCount : MonoBehaviour {
   }
 
   void Start() {
-    int challengeCount = FuelSDKTripleTownIntegration.ChallengeCount;
-    SetChallengeText(challengeCount);
+    SetChallengeText(FuelSDKTripleTownIntegration.ChallengeCount);
 
     // The count is read once before subscribing. Updates then arrive through OnChallengeUpdated.
     EventHub.StartListeningForEvent(

@@ -17,8 +17,7 @@ namespace VeldeNia.TripleTown
 		private void Awake()
 		{
 			// The state is read only once, in Awake, so later changes are not picked up here.
-			bool isFairPlayEnforced = FuelSDKTripleTownIntegration.IsFairPlayEnforced;
-			OnFairPlayChanged(isFairPlayEnforced);
+			OnFairPlayChanged(FuelSDKTripleTownIntegration.IsFairPlayEnforced);
 		}
 
 		private void OnFairPlayChanged(bool isFairPlayEnforced)

@@ -9,8 +9,7 @@ namespace VeldeNia.TripleTown
 
 		void Awake()
 		{
-			bool isTournamentAvailable = FuelSDKTripleTownIntegration.IsTournamentAvailable;
-			OnTournamentAvailabilityChanged( isTournamentAvailable );
+			OnTournamentAvailabilityChanged( FuelSDKTripleTownIntegration.IsTournamentAvailable );
 		}
 
 		void OnTournamentAvailabilityChanged( object isTournamentAvailableObj )

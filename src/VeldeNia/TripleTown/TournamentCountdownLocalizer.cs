@@ -23,9 +23,7 @@ namespace VeldeNia.TripleTown
 			string countDownString =  Mathf.FloorToInt((float)countDown.TotalHours) + ":" + countDown.Minutes.ToString("00") + ":" + countDown.Seconds.ToString("00");
 			
 			// insert into the localised text message
-			string outtext= String.Format( localisedText, countDownString );
-			
-			return outtext;
+			return String.Format( localisedText, countDownString );
 		}
 		
 		
