@@ -31,11 +31,11 @@ public static class TripleTownCUDLRHelpers
 	}
 	
 	[Command("add coins", "'add coins X' adds X coins to the player", true)]
-	public static void AddCoins(string[] coins)
+	public static void AddCoins(string[] args)
 	{
 		try {
 			
-			int inc = GetIntParameter(coins, "add coins");
+			int inc = GetIntParameter(args, "add coins");
 			int before = GameState.Instance.Gold;
 			int after = before + inc;
 			// Gold is floored at 0, but the log shows the raw sum. Example: 20 gold with "add
@@ -47,7 +47,7 @@ public static class TripleTownCUDLRHelpers
 	}
 	
 	[Command("add moves", "'add moves X' adds X moves to the player", true)]
-	public static void AddMoves(string[] moves)
+	public static void AddMoves(string[] args)
 	{
 		// Only logs here. Moves are still added below.
 		if(GameState.Instance.HasUnlimitedMoves)
@@ -56,7 +56,7 @@ public static class TripleTownCUDLRHelpers
 		}
 		try {
 			
-			int inc = GetIntParameter(moves, "add moves");
+			int inc = GetIntParameter(args, "add moves");
 			int before = GameState.Instance.MovesRemaining;
 			int after = before + inc;
 			GameState.Instance.MovesRemaining = Mathf.Max(0, after);
