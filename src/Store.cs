@@ -116,7 +116,7 @@ class Store : MonoBehaviour {
 	/// whole list.
 	/// </summary>
 	public Store Reopen(Vector3 pos) {
-		GameObject store = Instantiate(PrefabParent, pos, Quaternion.identity) as GameObject;
+		GameObject store = Instantiate(PrefabParent, pos, Quaternion.identity);
 		Store s = store.GetComponent<Store>();
 		s.PrefabParent = this.PrefabParent;
 		return s;
@@ -376,7 +376,7 @@ class Store : MonoBehaviour {
 			}
 
 
-			GameObject item = Instantiate(featureItem, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject item = Instantiate(featureItem, Vector3.zero, Quaternion.identity);
 
 			item.transform.parent = scrollArea.VirtualWindowItemHolder.transform;
 			
@@ -650,7 +650,7 @@ class Store : MonoBehaviour {
 		float startX, ref float x, ref float y) {
 		Vector3 position = new Vector3(x, y, -1.7f);
 		
-		GameObject coins = Instantiate(coinsItem, position, Quaternion.identity) as GameObject;
+		GameObject coins = Instantiate(coinsItem, position, Quaternion.identity);
 
 		coins.transform.parent = scrollArea.VirtualWindowItemHolder.transform;
 
@@ -668,7 +668,7 @@ class Store : MonoBehaviour {
 	private void AddTapjoyButton(float startX, ref float x, ref float y) {
 		Vector3 position = new Vector3(x, y, -1.7f);
 		
-		GameObject coins = Instantiate(coinsItem, position, Quaternion.identity) as GameObject;
+		GameObject coins = Instantiate(coinsItem, position, Quaternion.identity);
 
 		coins.transform.parent = scrollArea.VirtualWindowItemHolder.transform;
 

@@ -89,7 +89,7 @@ public class TipsTricks : PushButton
 		{
 				
 			newPos.y += spaceY;
-			GameObject textObj =  Instantiate(tipText.gameObject, newPos, Quaternion.identity) as GameObject;
+			GameObject textObj =  Instantiate(tipText.gameObject, newPos, Quaternion.identity);
 			TextMesh mesh = textObj.GetComponent(typeof(TextMesh)) as TextMesh;
 			// Instantiate at a world position does not parent the copy, so the parent and scale
 			// are copied from the original.
@@ -124,7 +124,7 @@ public class TipsTricks : PushButton
 		{
 				
 			newPos.y += spaceY;
-			GameObject textObj =  Instantiate(promotionText.gameObject, newPos, Quaternion.identity) as GameObject;
+			GameObject textObj =  Instantiate(promotionText.gameObject, newPos, Quaternion.identity);
 			TextMesh mesh = textObj.GetComponent(typeof(TextMesh)) as TextMesh;
 			textObj.transform.parent = promotionText.transform.parent;
 			textObj.transform.localScale = promotionText.transform.localScale;

@@ -29,6 +29,6 @@ public class TownHighScore : MonoBehaviour
 		
 		// N0 gives group separators and no decimals in the current culture. Example: 12345 becomes
 		// 12,345.
-		scoreMesh.text = string.Format("{0:N0}",score).ToString();
+		scoreMesh.text = string.Format("{0:N0}",score);
 	}
 }

@@ -34,7 +34,7 @@ public class WelcomeBackUIItem : MonoBehaviour
     {
         // Copies the material so setting the texture leaves the shared asset used elsewhere
         // unchanged.
-        imageMesh.GetComponent<Renderer>().sharedMaterial = Instantiate(imageMesh.GetComponent<Renderer>().sharedMaterial) as Material;
+        imageMesh.GetComponent<Renderer>().sharedMaterial = Instantiate(imageMesh.GetComponent<Renderer>().sharedMaterial);
         imageMesh.GetComponent<Renderer>().sharedMaterial.mainTexture = texture;
     }
 
