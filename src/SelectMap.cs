@@ -181,9 +181,7 @@ public class SelectMap : PushButton
 					{
                         dialog.button.GetComponent<PushButton>().OnButtonPress += () => { SelectMap.StartGameMode(style, IsMultiplayerDesired, isIgniteEvent, igniteEventId); };
 					}   
-                    string descText = Localize.Instance.GetText(instructionsString);
-                    Material buttonMat = originalMaterial;
-                    dialog.CreateStandardDialog(null, descText, buttonMat, true);
+                    dialog.CreateStandardDialog(null, Localize.Instance.GetText(instructionsString), originalMaterial, true);
 
                     if (PhantasmBinding.IsAvailable)
                     {

@@ -515,9 +515,7 @@ class Store : MonoBehaviour {
 
 				default:
 					if (skinAvail) {
-						GameSkins skin = GameState.Instance.Skins;
-						Material mat = skin.GetStoreMaterial(skinPiece);
-						storeItem.SetupStoreItem(i, skinPiece, mat, lastStoreAvailable);
+						storeItem.SetupStoreItem(i, skinPiece, GameState.Instance.Skins.GetStoreMaterial(skinPiece), lastStoreAvailable);
 					} else {
 						// Set the color based on the material table in the state 
 						// that changes based on seasons

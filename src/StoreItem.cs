@@ -33,9 +33,7 @@ class StoreItem : MonoBehaviour {
 	}
 
 	public void SetupStoreItem(int index, GamePieces.ID piece, bool storeAvailable) {
-		var skin = GameState.Instance.Skins;
-		Sprite sprite = skin.ResolveItemSprite(piece);
-		SetupStoreItem(index, piece, sprite, storeAvailable);
+		SetupStoreItem(index, piece, GameState.Instance.Skins.ResolveItemSprite(piece), storeAvailable);
 	}
 
 	public void SetupStoreItem(int index, GamePieces.ID piece, Material mat, bool storeAvailable) {
