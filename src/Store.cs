@@ -726,9 +726,9 @@ class Store : MonoBehaviour {
 	public static bool IsNetworkConnected {
 		get {
 			if (Application.platform == RuntimePlatform.Android) {
-				using (AndroidJavaClass friendClass = new AndroidJavaClass("com.veldenia.AndroidUtilPlugin")) {
-					if (friendClass != null) {
-						return friendClass.CallStatic<bool>("isNetworkConnected");
+				using (AndroidJavaClass pluginClass = new AndroidJavaClass("com.veldenia.AndroidUtilPlugin")) {
+					if (pluginClass != null) {
+						return pluginClass.CallStatic<bool>("isNetworkConnected");
 					}
 				}
 			}

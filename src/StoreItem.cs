@@ -60,7 +60,7 @@ class StoreItem : MonoBehaviour {
 			return;
 		}
 
-		int full = GameState.Instance.GetNumStoreItemsRemainingID(piece);
+		int remaining = GameState.Instance.GetNumStoreItemsRemainingID(piece);
 		
 		if (piece == GamePieces.ID.ITEM_UNDO ||
 			piece == GamePieces.ID.ITEM_UNDO_DISABLED ||
@@ -70,9 +70,9 @@ class StoreItem : MonoBehaviour {
 			counterObject.GetComponent<Renderer>().enabled = false;
 		} else {
 		
-			// full indexes counters directly, so the remaining count must stay below
+			// remaining indexes counters directly, so the remaining count must stay below
 			// counters.Length.
-			counterObject.GetComponent<Renderer>().material = counters[full];
+			counterObject.GetComponent<Renderer>().material = counters[remaining];
 		}
 
 		int cost = curDB.GetIntValue("price", 0);

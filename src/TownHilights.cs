@@ -14,7 +14,7 @@ public class TownHilights : MonoBehaviour
 	public GameObject bullet;
 	
 
-	public void SetupHighlight(Material image, Sprite sprite, string t, int points)
+	public void SetupHighlight(Material image, Sprite sprite, string titleText, int points)
 	{
 		
 		// A material takes priority over the sprite. When image is null, sprite is dereferenced,
@@ -32,7 +32,7 @@ public class TownHilights : MonoBehaviour
 			icon.GetComponent<Renderer>().enabled = false;
 		}
 		
-		title.text = t;
+		title.text = titleText;
 		// Zero or negative points hide the score and bullet. Nothing here turns the bullet back on
 		// for a reused object.
 		if (points >0)
