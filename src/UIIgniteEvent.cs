@@ -103,8 +103,8 @@ public class UIIgniteEvent : MonoBehaviour
                                 m_showCompleted = true;
                                 // BoomTown passes false to EndTheGame and every other style passes
                                 // true.
-                                bool showTitle = GameGrid.Instance.GamePlayStyle == GameGrid.PlayStyle.BoomTown;
-                                GameGrid.Instance.EndTheGame(!showTitle);                                      
+                                bool isBoomTown = GameGrid.Instance.GamePlayStyle == GameGrid.PlayStyle.BoomTown;
+                                GameGrid.Instance.EndTheGame(!isBoomTown);                                      
                             }
                             else if (eventData.Active)
                             {
@@ -198,10 +198,10 @@ public class UIIgniteEvent : MonoBehaviour
     }
 
     /// <summary>
-    /// fistTime forces both the bar and the text to refresh even when the values equal the cached
+    /// firstTime forces both the bar and the text to refresh even when the values equal the cached
     /// ones, as on first setup.
     /// </summary>
-    void UpdateProgressBar(bool fistTime = false)
+    void UpdateProgressBar(bool firstTime = false)
     {
         if (missionData.Rules != null)
         {
@@ -234,7 +234,7 @@ public class UIIgniteEvent : MonoBehaviour
 
                 // m_progress and m_score are shared by all rules, so with several rules the
                 // display shows the last one processed.
-                if (progress != m_progress || fistTime)
+                if (progress != m_progress || firstTime)
                 {
                     m_progress = progress;
                     if (progressBar)
@@ -242,7 +242,7 @@ public class UIIgniteEvent : MonoBehaviour
                         progressBar.SetProgress(m_progress);
                     }                    
                 }
-                if (score != m_score || fistTime)
+                if (score != m_score || firstTime)
                 {
                     m_score = score;
                     // The score is also written back to the event's visual data.
