@@ -221,13 +221,13 @@ public class UIIgniteEvent : MonoBehaviour
                         int currentMatches = GameGrid.Instance.GetAmountOfPiecesMatched(piece);
                         // Ratio rounded to three decimals, e.g. 7 of 12 gives 0.583; a target of
                         // zero yields 0, avoiding division by zero.
-                        progress = (float)(data.Target > 0 ? Math.Round((double)currentMatches / (double)data.Target, 3) : 0);
+                        progress = (float)(data.Target > 0 ? Math.Round((double)currentMatches / data.Target, 3) : 0);
                         score = currentMatches;
                     }
                     else if (data.Variable.Contains("_PLACED"))
                     {
                         int currentPlaced = GameGrid.Instance.GetAmountOfPiecesPlaced(piece);
-                        progress = (float)(data.Target > 0 ? Math.Round((double)currentPlaced / (double)data.Target, 3) : 0);
+                        progress = (float)(data.Target > 0 ? Math.Round((double)currentPlaced / data.Target, 3) : 0);
                         score = currentPlaced;
                     }
                 }
