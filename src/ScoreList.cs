@@ -10,7 +10,7 @@ class ScoreList : MonoBehaviour
     /// Pending pop-up entry, queued so pop-ups appear one per timer interval instead of all at
     /// once.
     /// </summary>
-    private struct ScoresList
+    private struct ScoreEntry
     {
         public GamePieces.ID itemID;
         public int score;
@@ -20,7 +20,7 @@ class ScoreList : MonoBehaviour
     }
 
 	public float scoreDisplayInterval = 1.0f;
-	private ScoresList[] scoreList = new ScoresList[10];
+	private ScoreEntry[] scoreList = new ScoreEntry[10];
     private int scoreListCount = 0;
     private int scoreListCurrent = 0;
 
