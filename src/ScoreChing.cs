@@ -105,17 +105,16 @@ class ScoreChing : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-		// Rises 2 units above the spawn point at fixed depth -2; the lerper runs from end to
-		// start, so the names read reversed.
+		// Rises 2 units above the spawn point at fixed depth -2.
 		Vector3 start = transform.position;
 		Vector3 end = transform.position;
 		
 		end.z = -2;
 		start.z = -2;
 		
-		start.y += 2;
+		end.y += 2;
 
-		raisePos = new Timers.LerpVector(end, start, actualRaiseRate);		
+		raisePos = new Timers.LerpVector(start, end, actualRaiseRate);		
         raisePos.StartTimer();
 
         isActive = true;
