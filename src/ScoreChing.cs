@@ -150,18 +150,17 @@ class ScoreChing : MonoBehaviour {
 		}
 
 		
-        float inc = imageAlphaOverT.Evaluate(fadeT);
-        GetComponent<Renderer>().material.color = new Color(1, 1, 1, inc);
+        float imageAlpha = imageAlphaOverT.Evaluate(fadeT);
+        GetComponent<Renderer>().material.color = new Color(1, 1, 1, imageAlpha);
 
         gameObject.transform.position = raisePos.Position;
         
-        float dec = scoreAlphaOverT.Evaluate(fadeT);
-        Color clr = new Color(scoreColor.r, scoreColor.g, scoreColor.b, dec);
-		scoreText.GetComponent<Renderer>().material.color = clr;
+        float scoreAlpha = scoreAlphaOverT.Evaluate(fadeT);
+		scoreText.GetComponent<Renderer>().material.color = new Color(scoreColor.r, scoreColor.g, scoreColor.b, scoreAlpha);
 		
 		// and the coin doubler shares the alpha with the score
 		Color doublerC = doublerObject.GetComponent<Renderer>().material.color;
-		doublerC.a = dec;
+		doublerC.a = scoreAlpha;
 		doublerObject.GetComponent<Renderer>().material.color = doublerC;        
     }
 }
