@@ -293,14 +293,14 @@ class Villagers : MonoBehaviour
   }
 
   /// <summary>
-  /// Unlike X, this rounds x itself, so 2.3 maps to 2.5 but 2.7 maps to 3.5.
+  /// Unlike X, this rounds y itself, so 2.3 maps to 2.5 but 2.7 maps to 3.5.
   /// </summary>
-  public float CoordToCornerY(float x)
+  public float CoordToCornerY(float y)
   {
-    if (x == ((int)x + 0.5f))
-      return x;
+    if (y == ((int)y + 0.5f))
+      return y;
     else
-      return (Mathf.Round(x) + 0.5f);
+      return (Mathf.Round(y) + 0.5f);
   }
 
     /// <summary>
