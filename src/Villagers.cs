@@ -579,7 +579,7 @@ class Villagers : MonoBehaviour
             case GamePieces.ID.ITEM_HOUSE2:
             case GamePieces.ID.ITEM_HOUSE:
             case GamePieces.ID.ITEM_HUT2:
-                context = AnimationController.Instance.CreateAnimation((AnimationController.ID)(GameState.RandRange(0, 99) < 50 ? AnimationController.ID.Man : AnimationController.ID.Woman));
+                context = AnimationController.Instance.CreateAnimation(GameState.RandRange(0, 99) < 50 ? AnimationController.ID.Man : AnimationController.ID.Woman);
                 break;
             case GamePieces.ID.ITEM_CATHEDRAL:
             case GamePieces.ID.ITEM_CHURCH:
@@ -587,14 +587,14 @@ class Villagers : MonoBehaviour
                 break;
             case GamePieces.ID.ITEM_MANSION:
             case GamePieces.ID.ITEM_MANSION2:
-                context = AnimationController.Instance.CreateAnimation((AnimationController.ID)(GameState.RandRange(0, 99) < 50 ? AnimationController.ID.MansionMan : AnimationController.ID.MansionWoman));
+                context = AnimationController.Instance.CreateAnimation(GameState.RandRange(0, 99) < 50 ? AnimationController.ID.MansionMan : AnimationController.ID.MansionWoman);
                 break;
             case GamePieces.ID.ITEM_FLOATINGCASTLE2:
             case GamePieces.ID.ITEM_CASTLE2:
             case GamePieces.ID.ITEM_FLOATINGCASTLE:
             case GamePieces.ID.ITEM_CASTLE:
             case GamePieces.ID.ITEM_TRIPLECASTLE:
-                context = AnimationController.Instance.CreateAnimation((AnimationController.ID)(GameState.RandRange(0, 99) < 50 ? AnimationController.ID.King : AnimationController.ID.Queen));
+                context = AnimationController.Instance.CreateAnimation(GameState.RandRange(0, 99) < 50 ? AnimationController.ID.King : AnimationController.ID.Queen);
                 break;
         }
     }
