@@ -407,10 +407,10 @@ class Villagers : MonoBehaviour
   /// </summary>
   private void VillagerMoveTo(float x, float y, float speed)
   {
-    if (x > (float)GameGrid.Instance.Width)
-        x = (float)GameGrid.Instance.Width;
-    if (y > (float)GameGrid.Instance.Height)
-        y = (float)GameGrid.Instance.Height;
+    if (x > GameGrid.Instance.Width)
+        x = GameGrid.Instance.Width;
+    if (y > GameGrid.Instance.Height)
+        y = GameGrid.Instance.Height;
 
     dest.x = x;
     dest.y = y;
@@ -551,7 +551,7 @@ class Villagers : MonoBehaviour
     if (min < 0)
         min = 0;
 
-    float max = Mathf.Min(x + (isAnimal ? 2.5f : 1.5f), (float)(GameGrid.Instance.Width-1));
+    float max = Mathf.Min(x + (isAnimal ? 2.5f : 1.5f), GameGrid.Instance.Width-1);
     return (GameState.RandRange(2.0f * min, 2.0f * max))/2.0f;
   }
 
@@ -560,7 +560,7 @@ class Villagers : MonoBehaviour
     float min = y - (isAnimal ? 2.0f : 1.0f);
     if (min < 0)
         min = 0;
-    float max = Mathf.Min(y + (isAnimal ? 2.5f : 1.5f), (float)(GameGrid.Instance.Height-1));
+    float max = Mathf.Min(y + (isAnimal ? 2.5f : 1.5f), GameGrid.Instance.Height-1);
 
     return (GameState.RandRange(1.0f * min, 1.0f * max))/1.0f;
   }
