@@ -30,19 +30,14 @@ class UIScore : MonoBehaviour
     /// </summary>
     public void PostGameLoad()
     {
-        Ranking.ID currentRankWeVeEarned = Ranking.ID.None;
-        currentRankWeVeEarned = GameDatabase.Instance.GetRankFromScore(GameDatabase.Instance.GetNextRankGoal(GameState.Instance.Score));
-        lastRank = currentRankWeVeEarned;
+        lastRank = GameDatabase.Instance.GetRankFromScore(GameDatabase.Instance.GetNextRankGoal(GameState.Instance.Score));
     }
 
 	// Use this for initialization
 	void Start()
 	{
-        Ranking.ID currentRankWeVeEarned = Ranking.ID.None;
-        int eligibleScore = 0;
-        eligibleScore = GameDatabase.Instance.GetNextRankGoal(GameState.Instance.Score);
-        currentRankWeVeEarned = GameDatabase.Instance.GetRankFromScore(eligibleScore);
-        lastRank = currentRankWeVeEarned;
+        int eligibleScore = GameDatabase.Instance.GetNextRankGoal(GameState.Instance.Score);
+        lastRank = GameDatabase.Instance.GetRankFromScore(eligibleScore);
 
 		// Removed again in OnDestroy, so Localize stops calling into a destroyed widget.
 		Localize.Instance.languageChanged += LanguageChanged;
