@@ -59,7 +59,7 @@ public class Recipes : MonoBehaviour
 		int count = 0;
 		// Steps along x are divided by the parent's x scale so spacing stays fixed in world units
 		// once children are scaled below.
-		float invAspect = 1.0f / transform.localScale.x;
+		float invScaleX = 1.0f / transform.localScale.x;
 		for(int i=0; i<pieces.Length; i++)
 		{
 			if(pieces[i] != GamePieces.ID.None)
@@ -88,7 +88,7 @@ public class Recipes : MonoBehaviour
 		// Per piece at most a count, a sprite and an operator, plus a help text, so count * 3 + 5
 		// slots covers the worst case.
 		objects = new GameObject[count * 3 + 5];
-		Vector3 def = gameObject.transform.position;
+		Vector3 pos = gameObject.transform.position;
 		int k=0;
 		for(int i=0; i<pieces.Length; i++)
 		{
@@ -111,20 +111,20 @@ public class Recipes : MonoBehaviour
 				
 				if(combineCount > 1)
 				{
-					def.y += textYOffset;
-					objects[k] = Instantiate(symbol, def, Quaternion.identity) as GameObject;
-					def.y -= textYOffset;
+					pos.y += textYOffset;
+					objects[k] = Instantiate(symbol, pos, Quaternion.identity) as GameObject;
+					pos.y -= textYOffset;
 					TextMesh mesh = objects[k].GetComponent(typeof(TextMesh)) as TextMesh;
 					objects[k].transform.parent = gameObject.transform;
 					k++;
 					mesh.text  = combineCount.ToString();
-					def.x += stepX * invAspect;
+					pos.x += stepX * invScaleX;
 					// Skips the duplicates just counted so each group draws one sprite.
 					i += (combineCount - 1);
 				}
 			}
 			
-			objects[k] = Instantiate(sprites, def, Quaternion.identity) as GameObject;
+			objects[k] = Instantiate(sprites, pos, Quaternion.identity) as GameObject;
 			Material material = GameState.Instance.ResolveMaterial(pieces[i]);
 			// Pieces without a material fall back to the highlight sprite sized to the prefab's
 			// own scale.
@@ -140,22 +140,22 @@ public class Recipes : MonoBehaviour
 			}
 			objects[k].transform.parent = gameObject.transform;
 			k++;
-			def.x += stepX * invAspect;
+			pos.x += stepX * invScaleX;
 			
 			// The operator is "=" when the next piece is the last one, "+" otherwise; a None right
 			// after this piece means no operator at all.
 			if(i + 1 < pieces.Length && pieces[i+1] != GamePieces.ID.None)
 			{
-				def.y += textYOffset;
-				objects[k] = Instantiate(symbol, def, Quaternion.identity) as GameObject;
-				def.y -= textYOffset;
+				pos.y += textYOffset;
+				objects[k] = Instantiate(symbol, pos, Quaternion.identity) as GameObject;
+				pos.y -= textYOffset;
 				TextMesh mesh = objects[k].GetComponent(typeof(TextMesh)) as TextMesh;
 				objects[k].transform.parent = gameObject.transform;
 				k++;
 				if(i + 2 >= pieces.Length || pieces[i+2] == GamePieces.ID.None)
 					mesh.text = "=";
 				else mesh.text  = "+";
-				def.x += stepX * invAspect;
+				pos.x += stepX * invScaleX;
 			}
 			
 			// Help text appears only when exactly one piece is shown; pieces with no case here get
@@ -219,8 +219,8 @@ public class Recipes : MonoBehaviour
 					break;
 				}
 				
-				def.y += textYOffset;
-				objects[k] = Instantiate(text, def, Quaternion.identity) as GameObject;
+				pos.y += textYOffset;
+				objects[k] = Instantiate(text, pos, Quaternion.identity) as GameObject;
 				WrapText wrapContol = objects[k].GetComponent<WrapText>();
 				k++;
 				// In landscape the text box is narrowed and top-aligned; portrait keeps the
