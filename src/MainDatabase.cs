@@ -464,12 +464,12 @@ internal class MainDatabase {
         item_bearBearAttack.AddStringEntry("placement", "PlacementBear");
         item_bearBearAttack.AddStringEntry("title", "ItemBear");
         
-        Database item_ninjaXmasBearAttack = bearattack.CreateSubDB("item_ninja");
-        item_ninjaXmasBearAttack.AddIntEntry("spawn", 5);
-        item_ninjaXmasBearAttack.AddIntEntry("start_at_round", 150);
-        item_ninjaXmasBearAttack.AddStringEntry("shadow", "large");
-        item_ninjaXmasBearAttack.AddStringEntry("placement", "PlacementNinja");
-        item_ninjaXmasBearAttack.AddStringEntry("title", "ItemNinja");
+        Database item_ninjaBearAttack = bearattack.CreateSubDB("item_ninja");
+        item_ninjaBearAttack.AddIntEntry("spawn", 5);
+        item_ninjaBearAttack.AddIntEntry("start_at_round", 150);
+        item_ninjaBearAttack.AddStringEntry("shadow", "large");
+        item_ninjaBearAttack.AddStringEntry("placement", "PlacementNinja");
+        item_ninjaBearAttack.AddStringEntry("title", "ItemNinja");
         
         Database item_crystalBearAttack = bearattack.CreateSubDB("item_crystal");
         item_crystalBearAttack.AddIntEntry("score", 10);
