@@ -714,7 +714,7 @@ public class GameGrid : GuiObject
 		// A match's score goes to the tournament first; its dialog opens when the service is left.
 		FuelSDKTripleTownIntegration.SubmitScoreThen(() => {
 			if (showTitle && gameOverDialog) {
-				gameOverShown = (GameObject)Instantiate(gameOverDialog);
+				gameOverShown = Instantiate(gameOverDialog);
 				DialogBox dialog = gameOverShown.GetComponent<DialogBox>();
 				dialog.CreateStandardDialog(Localize.Instance.GetText("GameOver"), Localize.Instance.FormatText("HUDScore", state.Score), null, true);
 				dialog.button.GetComponent<ExitStore>().openDialog = chooseMap;
@@ -867,7 +867,7 @@ public class GameGrid : GuiObject
 
 	Villagers NewVillager()
 	{
-		GameObject made = (GameObject)Instantiate(villager);
+		GameObject made = Instantiate(villager);
 		made.transform.parent = transform;
 		return made.GetComponent<Villagers>();
 	}
@@ -949,7 +949,7 @@ public class GameGrid : GuiObject
 		tutorialFreeMoves = step.GetIntValue("freeplay", 0);
 		foreach (string mark in new[] { "force", "highlight", "drop" }) {
 			if (step.GetIntValue(mark + "x", -1) >= 0 && cellMarker)
-				tutorialMarks.Add((GameObject)Instantiate(cellMarker, GetGridPosWorld(step.GetIntValue(mark + "x", 0), step.GetIntValue(mark + "y", 0)), Quaternion.identity));
+				tutorialMarks.Add(Instantiate(cellMarker, GetGridPosWorld(step.GetIntValue(mark + "x", 0), step.GetIntValue(mark + "y", 0)), Quaternion.identity));
 		}
 		if (step.HasString("dialog"))
 			ShowTutorialDialog(step);
@@ -961,7 +961,7 @@ public class GameGrid : GuiObject
 	void ShowTutorialDialog(Database step)
 	{
 		string type = step.GetStringValue("dialog");
-		GameObject dialogObject = (GameObject)Instantiate(UICreator.Instance.dialogPrefab);
+		GameObject dialogObject = Instantiate(UICreator.Instance.dialogPrefab);
 		dialogObject.transform.position = new Vector3(0f, type.Contains("Up") ? 2.5f : type.Contains("Down") ? -2.5f : 0f, -6f);
 		DialogBox dialog = dialogObject.GetComponent<DialogBox>();
 		string image = step.GetStringValue("dialogimage");

@@ -112,7 +112,7 @@ public class Recipes : MonoBehaviour
 				if(combineCount > 1)
 				{
 					pos.y += textYOffset;
-					objects[k] = Instantiate(symbol, pos, Quaternion.identity) as GameObject;
+					objects[k] = Instantiate(symbol, pos, Quaternion.identity);
 					pos.y -= textYOffset;
 					TextMesh mesh = objects[k].GetComponent(typeof(TextMesh)) as TextMesh;
 					objects[k].transform.parent = gameObject.transform;
@@ -124,7 +124,7 @@ public class Recipes : MonoBehaviour
 				}
 			}
 			
-			objects[k] = Instantiate(sprites, pos, Quaternion.identity) as GameObject;
+			objects[k] = Instantiate(sprites, pos, Quaternion.identity);
 			Material material = GameState.Instance.ResolveMaterial(pieces[i]);
 			// Pieces without a material fall back to the highlight sprite sized to the prefab's
 			// own scale.
@@ -147,7 +147,7 @@ public class Recipes : MonoBehaviour
 			if(i + 1 < pieces.Length && pieces[i+1] != GamePieces.ID.None)
 			{
 				pos.y += textYOffset;
-				objects[k] = Instantiate(symbol, pos, Quaternion.identity) as GameObject;
+				objects[k] = Instantiate(symbol, pos, Quaternion.identity);
 				pos.y -= textYOffset;
 				TextMesh mesh = objects[k].GetComponent(typeof(TextMesh)) as TextMesh;
 				objects[k].transform.parent = gameObject.transform;
@@ -220,7 +220,7 @@ public class Recipes : MonoBehaviour
 				}
 				
 				pos.y += textYOffset;
-				objects[k] = Instantiate(text, pos, Quaternion.identity) as GameObject;
+				objects[k] = Instantiate(text, pos, Quaternion.identity);
 				WrapText wrapContol = objects[k].GetComponent<WrapText>();
 				k++;
 				// In landscape the text box is narrowed and top-aligned; portrait keeps the

@@ -77,7 +77,7 @@ class ScoreList : MonoBehaviour
         
         if(retVal == null)
         {
-            retVal = Instantiate(scoreChing, pos, Quaternion.identity) as GameObject;
+            retVal = Instantiate(scoreChing, pos, Quaternion.identity);
         }
         ScoreChing scoreObj = retVal.GetComponent(typeof(ScoreChing)) as ScoreChing;
         return scoreObj;

@@ -13,7 +13,7 @@ class UITextBurstEffect : MonoBehaviour
 	    // Lazily instantiate...
 	    if (!burst)
 	    {
-	        burst = (GameObject)Instantiate(gameObject);
+	        burst = Instantiate(gameObject);
 		    burst.transform.parent = transform.parent;
 		    burst.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
 		}
