@@ -79,8 +79,7 @@ class ScoreList : MonoBehaviour
         {
             retVal = Instantiate(scoreChing, pos, Quaternion.identity);
         }
-        ScoreChing scoreObj = retVal.GetComponent(typeof(ScoreChing)) as ScoreChing;
-        return scoreObj;
+        return retVal.GetComponent(typeof(ScoreChing)) as ScoreChing;
     }
 
     // tracking display of number of items grabbed 
