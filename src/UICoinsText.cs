@@ -9,7 +9,6 @@ class UICoinsText : MonoBehaviour
 	void Update()
 	{
 		// Reformats every frame, so coin changes show without any notification.
-		TextMesh textMesh = GetComponent<TextMesh>();
-		textMesh.text = Localize.Instance.FormatText("HUDCoins", GameState.Instance.Gold);
+		GetComponent<TextMesh>().text = Localize.Instance.FormatText("HUDCoins", GameState.Instance.Gold);
 	}
 }

@@ -13,8 +13,7 @@ public class UICombo : MonoBehaviour
 
 	void UpdateText()
 	{
-		TextMesh textMesh = GetComponent<TextMesh>();
-		textMesh.text = Localize.Instance.FormatText("BoomTownCombo", displayedCombo);
+		GetComponent<TextMesh>().text = Localize.Instance.FormatText("BoomTownCombo", displayedCombo);
 	}
 
 	public void OnEnable()

@@ -38,7 +38,6 @@ class UIPerkCostText : MonoBehaviour
             format = "PerkSelectCostOpenStore";
         }
 
-        TextMesh text = GetComponent<TextMesh>();
-        text.text = Localize.Instance.FormatText(format, perkToggleButton.cost);
+        GetComponent<TextMesh>().text = Localize.Instance.FormatText(format, perkToggleButton.cost);
     }
 }
