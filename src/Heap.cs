@@ -6,14 +6,14 @@ using UnityEngine;
 //Memory management where we can recycle objects instead of creating and destroying them
 public class Heap: Stack {
 	// Private
-	private Stack emptyElements;
+	private Stack usedElements;
 	private bool trackUsedItems = true;
 	
 	// Default constructor
 	public Heap() 
 	{
 		// Holds elements handed out by Alloc, so Free can find them and return them to the pool.
-		emptyElements = new Stack();
+		usedElements = new Stack();
 	}
 	
 	// Create a new object of the type the heap is designed to manage
@@ -36,7 +36,7 @@ public class Heap: Stack {
 	// Get the used list
 	public Stack UsedList {
 		get {
-			return emptyElements;
+			return usedElements;
 		}
 	}
 	
@@ -61,7 +61,7 @@ public class Heap: Stack {
 		// Get the next element
 		HeapElement heapElement = Pop() as HeapElement;
 		// The element moves to the used stack so its data can be matched again in Free.
-		emptyElements.Push(heapElement);
+		usedElements.Push(heapElement);
 		
 		// Return the data
 		return heapElement.data;
@@ -71,12 +71,12 @@ public class Heap: Stack {
 	public void Free(System.Object data) {
 		if(TrackUsedItems) {
 			// Remove item from the used heap
-			emptyElements.ResetEnumeration();
-			while(emptyElements.NextEnumeration()) {
-				HeapElement heapElement = emptyElements.GetCurrentEnumeration() as HeapElement;
+			usedElements.ResetEnumeration();
+			while(usedElements.NextEnumeration()) {
+				HeapElement heapElement = usedElements.GetCurrentEnumeration() as HeapElement;
 				// Matching is by reference, so only the exact object returned by Alloc is found.
 				if(heapElement.data == data) {
-					emptyElements.Remove(heapElement);
+					usedElements.Remove(heapElement);
 					Push(heapElement);
 					return;
 				}
@@ -86,16 +86,16 @@ public class Heap: Stack {
 		}
 		
 		// Create a new heap element or reuse one if there is some hanging about
-		HeapElement heapList;
-		if(emptyElements.IsEmpty) {
-			heapList = new HeapElement();
+		HeapElement element;
+		if(usedElements.IsEmpty) {
+			element = new HeapElement();
 		}
 		else {
 			// Reuses a spare wrapper instead of allocating a new one.
-			heapList = emptyElements.Pop() as HeapElement;
+			element = usedElements.Pop() as HeapElement;
 		}
-		heapList.data = data;
-		Push(heapList);
+		element.data = data;
+		Push(element);
 	}
 	
 	// An element for storing heap items
