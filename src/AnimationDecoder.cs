@@ -47,18 +47,18 @@ public class AnimationDecoder {
     int currOffset = frameList[frameNumber];
     //this code will break if the width of the texture is not == actual width.
     for (int y = 0; y < Height; y++) {
-      int srcPixel = y * texWidth;
+      int pixel = y * texWidth;
       for (int x = 0; x < Width; x++) {
-        textureBits[srcPixel].a = animationStream[currOffset];
+        textureBits[pixel].a = animationStream[currOffset];
         // Pixels with alpha 0 take one byte and keep their old RGB; others take four.
         if (animationStream[currOffset] > 0) {
-          textureBits[srcPixel].r = animationStream[currOffset + 1];
-          textureBits[srcPixel].g = animationStream[currOffset + 2];
-          textureBits[srcPixel].b = animationStream[currOffset + 3];
+          textureBits[pixel].r = animationStream[currOffset + 1];
+          textureBits[pixel].g = animationStream[currOffset + 2];
+          textureBits[pixel].b = animationStream[currOffset + 3];
           currOffset+=3;
         } 
         currOffset++;
-        srcPixel++;
+        pixel++;
       }
     }
     return true;
