@@ -8,9 +8,9 @@ public abstract class CCTextModifier : ScriptableObject {
   /// </summary>
   public void UpdateAllCCText() {
     CCText[] allText = (CCText[])FindObjectsOfType(typeof(CCText));
-    foreach (CCText curXml in allText) {
-      if (curXml.Modifier == this) {
-        curXml.UpdateText();
+    foreach (CCText ccText in allText) {
+      if (ccText.Modifier == this) {
+        ccText.UpdateText();
       }
     }
   }
