@@ -81,7 +81,7 @@ class ScrollArea : GuiObject
 		// wins, not necessarily the nearest one.
 		RaycastHit[] hits = Physics.RaycastAll(ray);
 		
-		GuiObject gUIObject = null;
+		GuiObject guiObject = null;
 		foreach (RaycastHit h in hits)
 		{
 			// Layer collision checks
@@ -90,29 +90,29 @@ class ScrollArea : GuiObject
 			if ((objectLayerMask & virtualWindowCamera.cullingMask) != objectLayerMask )
 				continue;
 			// If we didn't get a hit on a GUIObject, do another object
-			gUIObject = h.collider.gameObject.GetComponent(typeof(GuiObject)) as GuiObject;
-			if (gUIObject == null)
+			guiObject = h.collider.gameObject.GetComponent(typeof(GuiObject)) as GuiObject;
+			if (guiObject == null)
 				continue;
 			// if we hit a GuiObject, break and hit it
 			break;
 		}
 
 		// if our item changed
-		if(overObject != gUIObject)
+		if(overObject != guiObject)
 		{
 			// if we were over an object and don't have eat input set
 			if(overObject && eatInput == false)
 				// leave it
 				overObject.OnInputLeave();
 			// if our new item is active and we don't have the eat input set
-			if(gUIObject && eatInput == false)
+			if(guiObject && eatInput == false)
 				// enter the new object. (send this hit)
-				gUIObject.OnInputEnter(ref hit);
+				guiObject.OnInputEnter(ref hit);
 			// Reset our special cases
 			sameObject = false;
 			// sameObject is cleared on every change, so a release after moving off and back onto a
 			// child no longer counts as a click on it.
-			overObject = gUIObject;
+			overObject = guiObject;
 		}
 		// we can do this last as it will check to see if we got over this object
 		base.Recast(ref hit);
