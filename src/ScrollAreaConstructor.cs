@@ -51,7 +51,7 @@ public class ScrollAreaConstructor : MonoBehaviour
     public T InstancePrefabIntoScrollArea<T>(T prefabComponent) where T : UnityEngine.Component
     {
         var instance = GameObject.Instantiate(prefabComponent.gameObject) as GameObject;
-        T type = instance.GetComponent<T>();
+        T component = instance.GetComponent<T>();
         m_instancedItems.Add(instance);
 
         instance.transform.parent = m_scrollArea.VirtualWindowItemHolder.transform;
@@ -63,7 +63,7 @@ public class ScrollAreaConstructor : MonoBehaviour
         // ClearScrollArea resets this offset, so items added after a clear start again at the top.
         m_heightOffset -= m_itemVerticalSeperation;
 
-        return type;
+        return component;
     }
 
     void Awake()
