@@ -82,7 +82,7 @@ public struct Sprite
 		Rect uv = Image.uvs;
 		// Expects a MeshFilter whose mesh has at least four uv entries. Mesh.uv returns a copy, so
 		// the array is edited and then assigned back.
-		MeshFilter mf = renderer.GetComponent<MeshFilter>() as MeshFilter;
+		MeshFilter mf = renderer.GetComponent<MeshFilter>();
 		Mesh ms = mf.mesh;
 		Vector2[] uvs = ms.uv;
 		int i = 0;
