@@ -44,18 +44,16 @@ public class AutoPosition : MonoBehaviour
 				if (GameState.IsLandscape) {
 			
 
-					Vector3 target = (GameGrid.Instance.GetGridPosWorld (landscapeHD.x, landscapeHD.y));
+					return GameGrid.Instance.GetGridPosWorld (landscapeHD.x, landscapeHD.y);
 	
-					return target;
 
 				
 
 				} else {
 				
 
-					Vector3 target = (GameGrid.Instance.GetGridPosWorld (portraitHD.x, portraitHD.y));
+					return GameGrid.Instance.GetGridPosWorld (portraitHD.x, portraitHD.y);
 			
-					return target;
 
 				}
 			}
@@ -76,17 +74,15 @@ public class AutoPosition : MonoBehaviour
 				if (GameState.IsLandscape) {
 				
 
-					Vector3 target = (GameGrid.Instance.GetGridPosWorld (landscapeSD.x, landscapeSD.y));
+					return GameGrid.Instance.GetGridPosWorld (landscapeSD.x, landscapeSD.y);
 		
-					return target;
 
 					
 				} else {
 				
 
-					Vector3 target = (GameGrid.Instance.GetGridPosWorld (portraitSD.x, portraitSD.y));
+					return GameGrid.Instance.GetGridPosWorld (portraitSD.x, portraitSD.y);
 			
-					return target;
 
 				}
 			}
