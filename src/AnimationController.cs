@@ -81,8 +81,7 @@ public class AnimationController : MonoBehaviour {
 			int index = 0;
 			foreach (var name in res.CalculateTextureNames(contextID))
 			{
-				var tex = Resources.Load(resourcePath + name) as Texture2D;
-				texs[index] = tex;
+				texs[index] = Resources.Load(resourcePath + name) as Texture2D;
 				++index;
 			}
 			// use base resource's frame width
@@ -213,9 +212,7 @@ public class AnimationController : MonoBehaviour {
 
 		public string CalculateMaterialName( ID myID )
 		{
-			string familyPrefix = HasParent ? Parent.CalculateMaterialName(parentID) : (myID.ToString() + "material");
-
-			return familyPrefix;
+			return HasParent ? Parent.CalculateMaterialName(parentID) : (myID.ToString() + "material");
 		}
 
 		public IEnumerable<string> CalculateTextureNames( ID myID )
@@ -225,8 +222,7 @@ public class AnimationController : MonoBehaviour {
 			{
 				// A single texture uses the bare ID name; several get suffixes _0, _1 and so on.
 				var textureSuffix = textureCount > 1 ? "_" + textureIndex : string.Empty;
-				var textureName = resourceName + textureSuffix;
-				yield return textureName;
+				yield return resourceName + textureSuffix;
 			}
 		}			
 
@@ -301,9 +297,7 @@ public class AnimationController : MonoBehaviour {
 	public AnimationContext CreateAnimation(ID id)
 	{
 		// this will automatically handle lazy instantiation
-		var result = heaps[(int)id].AllocContext();
-
-		return result;
+		return heaps[(int)id].AllocContext();
 	}
 
 	// Release an animation
