@@ -129,12 +129,11 @@ public class SpriteSheet : MonoBehaviour
 		SpriteSheetImage image = GetSpriteImage(name);
 		if ( image == null )
 			return Sprite.InvalidSprite;
-		Sprite s = new Sprite()
+		return new Sprite()
 		{
 			Image = image,
 			Material = material,
 			Parent = this
 		};
-		return s;
 	}
 }
