@@ -23,7 +23,7 @@ public class PrefabLoader : MonoBehaviour
 		foreach (PrefabLoadDetails details in prefabs) {
 			if (details.IsDevelopmentOnly && !development)
 				continue;
-			GameObject loaded = (GameObject)Instantiate(details.PrefabToLoad);
+			GameObject loaded = Instantiate(details.PrefabToLoad);
 			loaded.name = details.PrefabToLoad.name;
 			DontDestroyOnLoad(loaded);
 		}

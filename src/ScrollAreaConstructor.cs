@@ -50,7 +50,7 @@ public class ScrollAreaConstructor : MonoBehaviour
 
     public T InstancePrefabIntoScrollArea<T>(T prefabComponent) where T : UnityEngine.Component
     {
-        var instance = GameObject.Instantiate(prefabComponent.gameObject) as GameObject;
+        var instance = GameObject.Instantiate(prefabComponent.gameObject);
         T component = instance.GetComponent<T>();
         m_instancedItems.Add(instance);
 
