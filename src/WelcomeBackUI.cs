@@ -49,7 +49,7 @@ public class WelcomeBackUI : MonoBehaviour
                 if (PhantasmBinding.IsAvailable) { PhantasmBinding.TrackAdImpression("welcome_news", newsItem.id); } 
                 // Adds tracking alongside the URL handler from WelcomeBackUIItem.Start; both run
                 // on a press.
-                hint.button.buttonPressed += delegate(DelegateButton DelegateButton) 
+                hint.button.buttonPressed += delegate(DelegateButton button) 
                 {
                     KontagentApi.Instance.TrackThirdPartyCommunicationClick("partner", new KontagentApi.ThirdPartyCommunicationClickParams()
                     {
@@ -105,7 +105,7 @@ public class WelcomeBackUI : MonoBehaviour
                     subtype1 = "welcome_banner", subtype2 = bannerItem.id
                 });
                 if (PhantasmBinding.IsAvailable) { PhantasmBinding.TrackAdImpression("welcome_banner", bannerItem.id); }
-                banner.button.buttonPressed += delegate(DelegateButton DelegateButton) 
+                banner.button.buttonPressed += delegate(DelegateButton button) 
                 {
                     KontagentApi.Instance.TrackThirdPartyCommunicationClick("partner", new KontagentApi.ThirdPartyCommunicationClickParams()
                     {
